@@ -1,0 +1,12 @@
+using UnityEngine;
+using PathologicalGames;
+using MovementEffects;
+
+public class BossExplosion : MonoBehaviour
+{
+
+
+		public void procDoExplosion ()
+		{
+		}
+}
