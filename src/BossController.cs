@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using CodeStage.AntiCheat.ObscuredTypes;
-using Pvr_UnitySDKAPI;
 using System.Collections.Generic;
 using PathologicalGames;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using PathologicalGames;
-using MovementEffects;
 
 public class BossExplosion : MonoBehaviour
 {

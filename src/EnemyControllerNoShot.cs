@@ -12,8 +12,8 @@ using SWS;
 public class EnemyControllerNoShot : MonoBehaviour
 {
 	public GameController gameController;
-	public Header.EnemySizeType enemySizeType = Header.EnemySizeType.SMALL;
-	public Header.EnemyHealthGrade enemyHealthGrade = Header.EnemyHealthGrade.REGULAR;
+	public Header.EnemySizeType enemySizeType = Header.EnemySizeType.ENEMY_LITE;
+	public Header.EnemyHealthGrade enemyHealthGrade = Header.EnemyHealthGrade.ENEMY_HP_GRADE_1;
 	public bool partOfBody = false;
 	public GameObject explosion;
 	public int explosionTimes;

@@ -31,6 +31,12 @@ public class Header : MonoBehaviour
     public static string BOSS_MODE_HIGH_SCORE = "BOSS_MODE_HIGH_SCORE";
     public static string LAST_DRONE_NUM = "LAST_DRONE_NUM";
     public static string GAME_MODE = "GAME_MODE";
+
+    /// <summary>
+    /// Menu panels in menuUIPanel / menuCheckBox order; GameMode is the value saved under GAME_MODE.
+    /// </summary>
+    public enum MenuPanel { MenuBase, Drone, Shop, Config }
+    public enum GameMode { Normal = 0, Boss = 1 }
     
     //////////////////////////////
     // RESOURCE_PATH

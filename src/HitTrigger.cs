@@ -23,7 +23,7 @@ public class HitTrigger : MonoBehaviour
 			 || other.gameObject.tag == "EnemyBoss") {
 			playerController.procHitEffect ();
 		} else if (other.tag == "EnemyBolt") {			
-			PathologicalGames.PoolManager.Pools["BulletPool"].Despawn(other.gameObject.transform);
+			PathologicalGames.PoolManager.Pools[Header.POOL_BULLET].Despawn(other.gameObject.transform);
             playerController.procHitEffect();
 		} else if (other.tag == "UbhBullet") {
 			// The UbhBullet collider sits on a child, so the bullet component is taken from its

@@ -12,7 +12,7 @@ public class LoadingGame : MonoBehaviour
     public GameObject mainCamera;
     public GameObject loadingLabelObj;
 
-    void startRun()
+    void Start()
     {
         // Mode 1 is the boss stage; 0 and every other value load the normal stage.
         int gameMode = ObscuredPrefs.GetInt(Header.GAME_MODE);

@@ -21,7 +21,7 @@ public class MenuControl : MonoBehaviour {
 	public void loadMenu(){
 		Time.timeScale = 0;
 		NGUITools.SetActive(menuPanelObj, false);
-		SceneManager.LoadScene("MENU_MAIN");		
+		SceneManager.LoadScene("MENU");		
 	}
 
 	public void pauseGame(){

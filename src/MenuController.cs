@@ -135,7 +135,7 @@ public class MenuController : MonoBehaviour
 	{
 		// A missing key reads as 0, so a fresh install fails this check and gets the default data
 		// written before anything is loaded.
-		int evtanixDataInitialized = ObscuredPrefs.GetInt(Header.EVTANIX_DATA_INITIALIZED);
+		int evtanixDataInitialized = ObscuredPrefs.GetInt(Header.GAME_DATA_INITIALIZED);
 
 		if(evtanixDataInitialized != 1)
 		{
@@ -207,12 +207,12 @@ public class MenuController : MonoBehaviour
 		bgmVolume	= ObscuredPrefs.GetFloat(Header.BGM_VOLUME);
 		fxVolume	= ObscuredPrefs.GetFloat(Header.FX_VOLUME);
 
-		ObscuredPrefs.SetInt(Header.PLAYER_SHIP_LEVEL_KEY + 1,	Header.PLAYER_SHIP_LEVEL_START);
+		ObscuredPrefs.SetInt(Header.PLAYER_SHIP_LEVEL_KEY + 0,	Header.PLAYER_SHIP_LEVEL_START);
+		ObscuredPrefs.SetInt(Header.PLAYER_SHIP_LEVEL_KEY + 1,		Header.PLAYER_SHIP_LEVEL_START);
 		ObscuredPrefs.SetInt(Header.PLAYER_SHIP_LEVEL_KEY + 2,		Header.PLAYER_SHIP_LEVEL_START);
-		ObscuredPrefs.SetInt(Header.PLAYER_SHIP_LEVEL_KEY + 3,		Header.PLAYER_SHIP_LEVEL_START);
+		ObscuredPrefs.SetInt(Header.PLAYER_SHIP_LEVEL_KEY + 3,	Header.PLAYER_SHIP_LEVEL_START);
 		ObscuredPrefs.SetInt(Header.PLAYER_SHIP_LEVEL_KEY + 4,	Header.PLAYER_SHIP_LEVEL_START);
 		ObscuredPrefs.SetInt(Header.PLAYER_SHIP_LEVEL_KEY + 5,	Header.PLAYER_SHIP_LEVEL_START);
-		ObscuredPrefs.SetInt(Header.PLAYER_SHIP_LEVEL_KEY + 6,	Header.PLAYER_SHIP_LEVEL_START);
 
 		ObscuredPrefs.SetInt(Header.GOLD_AMOUNT, 					Header.START_GOLD_AMOUNT);
 		ObscuredPrefs.SetInt(Header.ENERSTONE_AMOUNT, 				Header.START_ENERSTONE_AMOUNT);
@@ -227,7 +227,7 @@ public class MenuController : MonoBehaviour
 		ObscuredPrefs.SetInt(Header.SELECTED_SHIP, 0);
 
 		// 초기화는 1번으로
-		ObscuredPrefs.SetInt(Header.EVTANIX_DATA_INITIALIZED, 1);
+		ObscuredPrefs.SetInt(Header.GAME_DATA_INITIALIZED, 1);
 
 		// -1 marks an empty drone slot; initializeDroneOwnCount skips slots holding -1.
 		ObscuredPrefs.SetInt(Header.DRONE_SET_KEY + 0, -1);
@@ -378,9 +378,8 @@ public class MenuController : MonoBehaviour
 		MasterAudio.SetBusVolumeByName("EXPLOSION", val);
 		MasterAudio.SetBusVolumeByName("BeamFx", val);
 
-		// The value is saved under a literal key, while init reads FX volume through
-		// Header.FX_VOLUME.
-		ObscuredPrefs.SetFloat("fxVolume", val);
+		// Saved under Header.FX_VOLUME, the key init reads.
+		ObscuredPrefs.SetFloat(Header.FX_VOLUME, val);
 		ObscuredPrefs.Save();
 	}
 
@@ -1246,10 +1245,7 @@ public class MenuController : MonoBehaviour
 		}
 		
 		totalSeconds	+= seconds;
-		// The remainder uses the boss period while the count below uses the normal period, so
-		// leftSeconds and energyRecoveryCount are on different scales whenever the two periods
-		// differ.
-		leftSeconds		= totalSeconds % Header.ENERGY_BOSS_RECOVER_TIME_PERIOD;			// 남은 시간
+		leftSeconds		= totalSeconds % Header.ENERGY_RECOVER_TIME_PERIOD;			// 남은 시간
 		
 		// For example, 7 minutes 30 seconds is 450 seconds; with a 300-second period that recovers
 		// one energy and leaves 150 seconds toward the next.

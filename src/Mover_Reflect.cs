@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Bullet that bounces off tagged walls up to reflectLimit times, then returns to "BulletPool".
+/// Bullet that bounces off tagged walls up to reflectLimit times, then returns to the Header.POOL_BULLET pool.
 /// </summary>
 public class Mover_Reflect : MonoBehaviour
 {
@@ -68,7 +68,7 @@ public class Mover_Reflect : MonoBehaviour
 			// Count and velocity are reset before the despawn so a reused bullet starts fresh.
 			reflectCur = 0;
 			GetComponent<Rigidbody>().velocity = transform.forward * speed;
-			PathologicalGames.PoolManager.Pools["BulletPool"].Despawn(gameObject.transform);
+			PathologicalGames.PoolManager.Pools[Header.POOL_BULLET].Despawn(gameObject.transform);
 		}
 	}
 
@@ -80,7 +80,7 @@ public class Mover_Reflect : MonoBehaviour
 		if (reflectCur >= reflectLimit) {
 			reflectCur = 0;
 			GetComponent<Rigidbody>().velocity = transform.forward * speed;
-			PathologicalGames.PoolManager.Pools["BulletPool"].Despawn(gameObject.transform);
+			PathologicalGames.PoolManager.Pools[Header.POOL_BULLET].Despawn(gameObject.transform);
 			return false;
 		} else {
 			return true;

@@ -93,7 +93,7 @@ public class TargetTracking : MonoBehaviour
     IEnumerator TimeOut()
     {
         yield return new WaitForSeconds(mTimeUp);
-        PathologicalGames.PoolManager.Pools["BulletPool"].Despawn(transform);
+        PathologicalGames.PoolManager.Pools[Header.POOL_BULLET].Despawn(transform);
 
     }
 }
