@@ -194,7 +194,7 @@ public class MenuController : MonoBehaviour
 	private void setDefaultEnv()
 	{
 		//-------------------------------------
-		// EVTANIX_DATA_INITIALIZED가 1이 아니라면
+		// GAME_DATA_INITIALIZED가 1이 아니라면
 		// 데이터는 초기화되지 않았음
 		//-------------------------------------
 		Util.Msg("=== INIT START ===");

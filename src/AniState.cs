@@ -1,0 +1,12 @@
+/// <summary>
+/// Animation states that playAnimation switches on.
+/// </summary>
+public enum AniState
+{
+	None,
+	Idle,
+	Walk,
+	Hit,
+	Dead,
+	Revive
+}
