@@ -1,0 +1,219 @@
+// Stand-in for Uni Bullet Hell (asset store): UbhBaseShot (bullet settings and the helpers a shot
+// pattern fires with) and UbhShotCtrl (runs a list of shots in order, with delays, looping).
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public abstract class UbhBaseShot : UbhMonoBehaviour
+{
+    public GameObject m_bulletPrefab;
+    public int m_bulletNum = 10;
+    public float m_bulletSpeed = 2f;
+    public float m_accelerationSpeed = 0f;
+    public bool m_useMaxSpeed = false;
+    public float m_maxSpeed = 0f;
+    public bool m_useMinSpeed = false;
+    public float m_minSpeed = 0f;
+    public float m_accelerationTurn = 0f;
+    public bool m_usePauseAndResume = false;
+    public float m_pauseTime = 0f;
+    public float m_resumeTime = 0f;
+    public bool m_useAutoRelease = false;
+    public float m_autoReleaseTime = 10f;
+
+    protected bool m_shooting;
+    UbhShotCtrl m_shotCtrl;
+    int m_firedCount;
+
+    /// <summary>True from the start of a volley until FinishedShot.</summary>
+    public bool shooting { get { return m_shooting; } }
+
+    /// <summary>How many volleys this shot has reported fired.</summary>
+    public int firedCount { get { return m_firedCount; } }
+
+    public virtual bool lockOnShot { get { return false; } }
+
+    /// <summary>The controller running this shot (set by it, else found on this object or a parent).</summary>
+    public UbhShotCtrl shotCtrl
+    {
+        get
+        {
+            if (m_shotCtrl == null)
+            {
+                m_shotCtrl = GetComponentInParent<UbhShotCtrl>();
+            }
+            return m_shotCtrl;
+        }
+    }
+
+    public void SetShotCtrl(UbhShotCtrl ctrl)
+    {
+        m_shotCtrl = ctrl;
+    }
+
+    public abstract void Shot();
+
+    protected virtual void OnDisable()
+    {
+        // Coroutines end with the object, so a volley in flight ends too.
+        m_shooting = false;
+    }
+
+    /// <summary>Marks a volley as fired.</summary>
+    public void FiredShot()
+    {
+        m_firedCount++;
+    }
+
+    /// <summary>Ends the volley: the shot can be fired again.</summary>
+    public void FinishedShot()
+    {
+        m_shooting = false;
+    }
+
+    /// <summary>A bullet of m_bulletPrefab from the pool, placed at position (null without a prefab).</summary>
+    protected UbhBullet GetBullet(Vector3 position, bool forceInstantiate = false)
+    {
+        if (m_bulletPrefab == null)
+        {
+            Debug.LogWarning("Cannot generate a bullet because BulletPrefab is not set: " + name);
+            return null;
+        }
+        return UbhObjectPool.instance.GetBullet(m_bulletPrefab, position, forceInstantiate);
+    }
+
+    protected UbhBullet GetBullet(Vector3 position, Quaternion rotation, bool forceInstantiate = false)
+    {
+        UbhBullet bullet = GetBullet(position, forceInstantiate);
+        if (bullet != null)
+        {
+            bullet.transform.rotation = rotation;
+        }
+        return bullet;
+    }
+
+    /// <summary>Sends the bullet off at speed along angle, with this shot's acceleration and pause/release settings.</summary>
+    protected void ShotBullet(UbhBullet bullet, float speed, float angle,
+                              bool homing = false, Transform homingTarget = null, float homingAngleSpeed = 0f,
+                              bool sinWave = false, float sinWaveSpeed = 0f, float sinWaveRangeSize = 0f,
+                              bool sinWaveInverse = false)
+    {
+        if (bullet == null)
+        {
+            return;
+        }
+        UbhShotCtrl ctrl = shotCtrl;
+        bullet.Shot(this, speed, angle, m_accelerationSpeed, m_accelerationTurn,
+                    homing, homingTarget, homingAngleSpeed,
+                    sinWave, sinWaveSpeed, sinWaveRangeSize, sinWaveInverse,
+                    m_usePauseAndResume, m_pauseTime, m_resumeTime,
+                    m_useAutoRelease, m_autoReleaseTime,
+                    m_useMaxSpeed, m_maxSpeed, m_useMinSpeed, m_minSpeed,
+                    ctrl != null ? ctrl.m_axisMove : UbhUtil.AXIS.X_AND_Y);
+    }
+
+    /// <summary>Older UBH argument order (with maxHomingAngle, unused here).</summary>
+    protected void ShotBullet(UbhBullet bullet, float speed, float angle,
+                              bool homing, Transform homingTarget, float homingAngleSpeed, float maxHomingAngle,
+                              bool sinWave, float sinWaveSpeed, float sinWaveRangeSize)
+    {
+        ShotBullet(bullet, speed, angle, homing, homingTarget, homingAngleSpeed, sinWave, sinWaveSpeed, sinWaveRangeSize, false);
+    }
+}
+
+public class UbhShotCtrl : UbhMonoBehaviour
+{
+    [System.Serializable]
+    public class ShotInfo
+    {
+        public UbhBaseShot m_shotObj;
+        public float m_afterDelay;
+    }
+
+    public UbhUtil.AXIS m_axisMove = UbhUtil.AXIS.X_AND_Y;
+    public bool m_loop = true;
+    public bool m_atRandom = false;
+    public List<ShotInfo> m_shotList = new List<ShotInfo>();
+
+    bool m_shooting;
+    Coroutine m_routine;
+
+    public bool shooting { get { return m_shooting; } }
+
+    /// <summary>Runs the shot list (after startDelay); does nothing while it already runs.</summary>
+    public void StartShotRoutine(float startDelay = 0f)
+    {
+        if (m_shooting)
+        {
+            return;
+        }
+        if (m_shotList == null || m_shotList.Count == 0)
+        {
+            Debug.LogWarning("Cannot shot because ShotList is empty: " + name);
+            return;
+        }
+        m_shooting = true;
+        m_routine = StartCoroutine(ShotCoroutine(startDelay));
+    }
+
+    public void StopShotRoutine()
+    {
+        if (m_routine != null)
+        {
+            StopCoroutine(m_routine);
+            m_routine = null;
+        }
+        m_shooting = false;
+    }
+
+    void OnDisable()
+    {
+        m_routine = null;
+        m_shooting = false;
+    }
+
+    IEnumerator ShotCoroutine(float startDelay)
+    {
+        if (startDelay > 0f)
+        {
+            yield return UbhUtil.WaitForSeconds(startDelay);
+        }
+        int index = 0;
+        bool waitedThisPass = false;
+        while (m_shotList.Count > 0)
+        {
+            if (m_atRandom)
+            {
+                index = Random.Range(0, m_shotList.Count);
+            }
+            ShotInfo info = m_shotList[index];
+            if (info != null && info.m_shotObj != null && info.m_shotObj.gameObject.activeInHierarchy)
+            {
+                info.m_shotObj.SetShotCtrl(this);
+                info.m_shotObj.Shot();
+            }
+            if (info != null && info.m_afterDelay > 0f)
+            {
+                waitedThisPass = true;
+                yield return UbhUtil.WaitForSeconds(info.m_afterDelay);
+            }
+
+            if (m_atRandom || ++index >= m_shotList.Count)
+            {
+                if (!m_loop)
+                {
+                    break;
+                }
+                index = 0;
+                if (!waitedThisPass)
+                {
+                    // A loop with no delays fires once per step rather than hanging the step.
+                    yield return null;
+                }
+                waitedThisPass = false;
+            }
+        }
+        m_routine = null;
+        m_shooting = false;
+    }
+}
