@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using PathologicalGames;
 using UnityEngine;
 
 /// <summary>
@@ -51,7 +52,11 @@ public static class SceneKit
 	{
 		EventDelegate ed = new EventDelegate(target, method);
 		for (int i = 0; i < args.Length && i < ed.parameters.Length; i++)
-			ed.parameters[i].obj = args[i] == Self ? self : args[i];
+		{
+			object arg = args[i] == Self ? self : args[i];
+			if (arg is UnityEngine.Object o) ed.parameters[i].obj = o;
+			else ed.parameters[i].value = arg;
+		}
 		EventDelegate.Add(list, ed);
 	}
 
@@ -76,5 +81,35 @@ public static class SceneKit
 		pool.poolName = poolName;
 		foreach (GameObject prefab in prefabs) pool.AddPrefab(prefab.transform);
 		return pool;
+	}
+
+	/// <summary>
+	/// A popup as the menus hold them: active but hidden at scale 0 by its UIScaleAnimation until it pops
+	/// in; child 0 its message label; a close button.
+	/// </summary>
+	public static GameObject Popup(string name, Transform parent, string message)
+	{
+		GameObject popup = Obj(name, parent);
+		Label("Label_Message", popup.transform, message);
+		popup.AddComponent<UIScaleAnimation>();
+		CloseButton("Btn_Close", popup.transform);
+		return popup;
+	}
+
+	/// <summary>A popup's close button: PopupWindowHandler.clickHandler then closeWindow (closes its parent).</summary>
+	public static UIButton CloseButton(string name, Transform popup)
+	{
+		UIButton button = Button(name, popup, null, null);
+		ClosesPopup(button);
+		return button;
+	}
+
+	/// <summary>After the button's own action, closes the popup it sits in (PopupWindowHandler.closeWindow).</summary>
+	public static UIButton ClosesPopup(UIButton button)
+	{
+		PopupWindowHandler handler = button.gameObject.AddComponent<PopupWindowHandler>();
+		Bind(button.onClick, button.gameObject, handler, "clickHandler");
+		Bind(button.onClick, button.gameObject, handler, "closeWindow");
+		return button;
 	}
 }

@@ -33,6 +33,10 @@ public class GameController : MonoBehaviour
 	public UILabel gameOverLabel;
 	public UILabel restartLabel;
 	/// <summary>
+	/// Game-over panel (retry and home buttons), hidden until GameOver.
+	/// </summary>
+	public GameObject gameOverPanel;
+	/// <summary>
 	/// Boss health bar; carries a UISlider (on itself or a child).
 	/// </summary>
 	public GameObject bossEnergyBarObj;
@@ -77,6 +81,9 @@ public class GameController : MonoBehaviour
 		showCoin();
 		showRound();
 		hideBossHealthBar();
+		if (gameOverPanel != null) {
+			gameOverPanel.SetActive(false);
+		}
 
 		StartCoroutine(startSpawners());
 	}
@@ -259,6 +266,9 @@ public class GameController : MonoBehaviour
 
 		setLabel(gameOverLabel, Header.MSG_GAME_OVER);
 		setLabel(restartLabel, Header.MSG_RESTART);
+		if (gameOverPanel != null) {
+			gameOverPanel.SetActive(true);
+		}
 
 		string highScoreKey = Header.NORMAL_MODE_HIGH_SCORE;
 		if (ObscuredPrefs.GetInt(Header.GAME_MODE) == (int)Header.GameMode.Boss) {

@@ -1,0 +1,487 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using CodeStage.AntiCheat.ObscuredTypes;
+using DarkTonic.MasterAudio;
+using PathologicalGames;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The stage jobs (issue 6), each played through the stage as StageScene builds it, then the
+/// GameController and gun rules issue 4 asks for.
+/// </summary>
+public class StageTests
+{
+	// ---------------------------------------------------------------- helpers
+
+	/// <summary>A fresh stage with this loadout (ship index 0..5, drone numbers or -1).</summary>
+	static void Stage(int mode = 0, int ship = 0, int drone1 = -1, int drone2 = -1, int shipLevel = 1)
+	{
+		TestKit.Fresh();
+		ObscuredPrefs.SetInt(Header.GAME_MODE, mode);
+		ObscuredPrefs.SetInt(Header.SELECTED_SHIP, ship);
+		ObscuredPrefs.SetInt(Header.PLAYER_SHIP_LEVEL_KEY + ship, shipLevel);
+		ObscuredPrefs.SetInt(Header.DRONE_SET_KEY + 0, drone1);
+		ObscuredPrefs.SetInt(Header.DRONE_SET_KEY + 1, drone2);
+		TestKit.Load(mode == 1 ? "STAGE_VS_BOSS" : "STAGE_NORMAL");
+	}
+
+	/// <summary>Runs game time until the player has flown in (y about -14).</summary>
+	static PlayerController Settled()
+	{
+		Engine.RunGameSeconds(3f);
+		return Player;
+	}
+
+	static PlayerController Player => GameObject.FindGameObjectWithTag("PlayerBase")?.GetComponent<PlayerController>();
+	static GameController Game => GameObject.FindGameObjectWithTag("GameController").GetComponent<GameController>();
+
+	static T[] Active<T>() where T : Component =>
+		Engine.SceneObjects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<T>()).Where(c => c != null).ToArray();
+
+	/// <summary>Active UBH bullets whose body carries the given tag.</summary>
+	static UbhBullet[] Bullets(string tag) =>
+		UbhObjectPool.instance.ActiveBullets.Where(b => b.transform.GetChild(0).tag == tag).ToArray();
+
+	static bool StepUntil(Func<bool> done, float seconds)
+	{
+		for (int i = 0; i < seconds / Engine.StepSeconds; i++)
+		{
+			if (done()) return true;
+			Engine.Step();
+		}
+		return done();
+	}
+
+	/// <summary>Spawns a wave enemy as EnemySpawnController does, on the given path of the stage.</summary>
+	static EnemyController SpawnEnemy(int kind, int path)
+	{
+		EnemySpawnController spawner = Game.GetComponent<EnemySpawnController>();
+		GameObject prefab = spawner.hazards[kind];
+		Transform t = PoolManager.Pools[Header.POOL_ENEMY].Spawn(prefab.transform, spawner.spawnAreaValues, prefab.transform.rotation);
+		EnemyController enemy = t.GetComponent<EnemyController>();
+		enemy.gameController = Game;
+		t.GetComponent<SWS.splineMove>().pathContainer = spawner.enemyPathContainerArray[path];
+		enemy.startActing();
+		return enemy;
+	}
+
+	static void SetBossClock(double secondsAgo)
+	{
+		typeof(BossController).GetField("startTime", BindingFlags.NonPublic | BindingFlags.Instance)
+			.SetValue(Game.GetComponent<BossController>(), DateTime.Now.AddSeconds(-secondsAgo));
+	}
+
+	static EnemyController Boss => Active<EnemyController>().FirstOrDefault(e => e.tag == "EnemyBoss");
+
+	// ---------------------------------------------------------------- the stage jobs
+
+	[Fact]
+	public void SavedShipAndDronesFlyInSettleAndFire()
+	{
+		Stage(ship: 1, drone1: 23, drone2: 105);
+		PlayerController player = Player;
+		Assert.True(player.transform.position.y < -25f);
+		Engine.RunGameSeconds(0.6f);
+		Assert.True(player.transform.position.y > -20f, "flies up first");
+
+		PlayerController settled = Settled();
+		Assert.InRange(settled.transform.position.y, -14.6f, -13.9f);
+		Transform ship = player.transform.Cast<Transform>().Single(t => t.name.StartsWith("Player_Ship_2"));
+		Assert.Equal(2, ship.GetComponent<PlayerController>().characterNumber);
+		Assert.StartsWith("Drone_023", player.droneList[0].transform.GetChild(0).name);
+		Assert.StartsWith("Drone_105", player.droneList[1].transform.GetChild(0).name);
+
+		// Hazards come in; the lock-on guns of ship and drones open fire at them.
+		Assert.True(StepUntil(() => Bullets("ubhPlayerBullet").Select(b => b.GetComponentInChildren<WeaponPower>().weaponGroupName).Distinct().Count() == 3, 6f));
+		Assert.All(Bullets("ubhPlayerBullet"), b => Assert.True(b.speed > 0));
+	}
+
+	[Fact]
+	public void TouchMovesThePlayerInsideTheBoundaryUntilPaused()
+	{
+		Stage();
+		PlayerController player = Settled();
+		Engine.SetPointer(6f, -8f);
+		Engine.RunGameSeconds(0.1f);
+		Assert.True(player.transform.position.x > 0.5f && player.transform.position.x < 3f, "moves at its speed");
+		Engine.RunGameSeconds(1f);
+		Assert.Equal(6f, player.transform.position.x, 2);
+		Assert.Equal(-8f, player.transform.position.y, 2);
+		Engine.SetPointer(30f, -8f);
+		Engine.RunGameSeconds(1.5f);
+		Assert.Equal(14f, player.transform.position.x, 2);
+
+		TestKit.Click("Btn_Pause");
+		Engine.SetPointer(-5f, 5f);
+		Engine.Step(20);
+		Assert.Equal(14f, player.transform.position.x, 2);
+
+		TestKit.Click("Btn_Resume");
+		Engine.RunGameSeconds(1.5f);
+		Assert.Equal(-5f, player.transform.position.x, 2);
+		Assert.Equal(5f, player.transform.position.y, 2);
+		Engine.ReleasePointer();
+	}
+
+	[Fact]
+	public void NormalModeSendsHazardWavesDown()
+	{
+		Stage();
+		Engine.RunGameSeconds(4f);
+		HazardControllerNoShot[] hazards = Active<HazardControllerNoShot>();
+		Assert.NotEmpty(hazards);
+		float y = hazards[0].transform.position.y;
+		Engine.RunGameSeconds(0.5f);
+		Assert.True(hazards[0].transform.position.y < y - 2f);
+		Assert.Empty(Active<EnemyController>());
+	}
+
+	[Fact]
+	public void BossModeSendsBossesThenEnemyWavesOnPathsFiring()
+	{
+		Stage(mode: 1);
+		Engine.RunGameSeconds(4f);
+		Assert.Equal("Boss_1", Boss.name.Replace("(Clone)", ""));
+		Assert.NotEmpty(Bullets("UbhBullet"));
+		Assert.DoesNotContain(Active<EnemyController>(), e => e.tag != "EnemyBoss");
+
+		// While the boss lives no minions come; once it is gone they fly their paths and fire.
+		Boss.enemyHealth = 1f;
+		Assert.True(StepUntil(() => Active<EnemyController>().Any(e => e.tag != "EnemyBoss"), 8f));
+		EnemyController minion = Active<EnemyController>().First(e => e.tag != "EnemyBoss");
+		SWS.PathManager path = minion.GetComponent<SWS.splineMove>().pathContainer;
+		Assert.Contains(path, Game.GetComponent<EnemySpawnController>().enemyPathContainerArray
+			.Concat(Game.GetComponent<EnemySpawnController>().enemyPathContainerArrayPair));
+		Engine.RunGameSeconds(2f);
+		Assert.True(minion.transform.position.y < 34f);
+		Assert.True(StepUntil(() => Bullets("UbhBullet").Any(b => b.parentShot != null && b.parentShot.transform.IsChildOf(minion.transform)), 4f));
+		Assert.True(StepUntil(() => Boss != null && Boss.name.StartsWith("Boss_2"), 10f), "the next boss comes in turn");
+	}
+
+	[Fact]
+	public void BulletsDamageByShipLevelFlashKillExplodeDropAndScore()
+	{
+		Stage(shipLevel: 5);
+		Engine.Step(2);
+		// No hazards: the enemy is the only target.
+		Game.GetComponent<HazardSpawnController>().StopCoroutine("SpawnWaves");
+		Settled();
+		EnemyController enemy = SpawnEnemy(2, 1);
+		float full = 0;
+		Assert.True(StepUntil(() => { if (full == 0) full = enemy.enemyHealth; return enemy.enemyHealth < full; }, 6f));
+		// One ship bullet (base 2, group P01) at level 5: (5 * 3 * 0.01 + 1) * 2 * 2 = 4.6.
+		float lost = full - enemy.enemyHealth;
+		Assert.Equal(0f, Math.Abs(lost / 4.6f - Math.Round(lost / 4.6f)), 3);
+		Assert.Equal(Color.red, enemy.GetComponentInChildren<SpriteRenderer>().color);
+
+		Assert.True(StepUntil(() => !enemy.gameObject.activeSelf, 6f), "dies");
+		Assert.Contains(Active<SelfDestructByTime>(), e => e.name.StartsWith("Explosion_Small"));
+		Assert.Contains(Active<ItemController>(), i => i.tag == "coin");
+		Assert.Contains(Active<ItemController>(), i => i.tag == "heal");
+		Assert.Equal("300", TestKit.Text("Label_Score"));
+	}
+
+	[Fact]
+	public void ItemsFallMagnetPullsAndPickupPaysOrHeals()
+	{
+		Stage();
+		ObscuredPrefs.SetInt(Header.GOLD_AMOUNT, 1000);
+		PlayerController player = Settled();
+		Vector3 p = player.transform.position;
+		Transform coin = PoolManager.Pools[Header.POOL_ITEM].Spawn(StagePrefabs.Coin().transform, p + new Vector3(6f, 14f, 0f), Quaternion.identity);
+		Engine.RunGameSeconds(0.5f);
+		Assert.True(coin.position.y < p.y + 13f, "falls");
+		Assert.True(StepUntil(() => coin.GetComponent<ItemController>().enterMagnet, 3f), "the magnet catches it");
+		Assert.True(StepUntil(() => !coin.gameObject.activeSelf, 2f), "pulled in and picked up");
+		Assert.Equal("1", TestKit.Text("Label_Coin"));
+		Assert.Equal(1001, ObscuredPrefs.GetInt(Header.GOLD_AMOUNT));
+
+		player.playerShield = 0;
+		player.hitPoint.GetComponent<HitTrigger>().hit();
+		Assert.Equal(2, player.playerHealth);
+		PoolManager.Pools[Header.POOL_ITEM].Spawn(StagePrefabs.HealOrb().transform, player.transform.position + new Vector3(0f, 4f, 0f), Quaternion.identity);
+		Assert.True(StepUntil(() => player.playerHealth == 3, 3f));
+		Assert.Equal("3", TestKit.Text("Label_Health"));
+	}
+
+	[Fact]
+	public void HitsTakeShieldThenHealthThenGameOverKeepsBestScoreAndRRestarts()
+	{
+		Stage();
+		ObscuredPrefs.SetInt(Header.NORMAL_MODE_HIGH_SCORE, 100);
+		PlayerController player = Settled();
+		Game.addScore(250);
+		Collider2D hit = player.hitPoint.GetComponent<Collider2D>();
+
+		// An enemy bullet on the hit point: the shield goes first, the ship blinks and cannot be hit.
+		UbhObjectPool.instance.GetBullet(StagePrefabs.EnemyBullet(), player.hitPoint.transform.position);
+		Engine.Step(2);
+		Assert.Equal(0, player.playerShield);
+		Assert.Equal(3, player.playerHealth);
+		Assert.Equal("0", TestKit.Text("Label_Shield"));
+		Assert.False(hit.enabled);
+		Assert.True(StepUntil(() => !player.playerShipSprite.gameObject.activeSelf, 0.5f), "blinks");
+		UbhObjectPool.instance.GetBullet(StagePrefabs.EnemyBullet(), player.hitPoint.transform.position);
+		Engine.Step(2);
+		Assert.Equal(3, player.playerHealth);
+		Assert.True(StepUntil(() => hit.enabled, 2f));
+
+		// Then bodies take health, down to game over.
+		for (int health = 2; health >= 0; health--)
+		{
+			GameObject rock = Game.GetComponent<HazardSpawnController>().hazards[0];
+			PoolManager.Pools[Header.POOL_HAZARD].Spawn(rock.transform, player.hitPoint.transform.position + Vector3.up, Quaternion.identity);
+			Assert.True(StepUntil(() => player == null || player.playerHealth == health, 1f));
+			if (health > 0) Assert.True(StepUntil(() => hit.enabled, 2f));
+		}
+		Engine.Step();
+		Assert.Null(Player);
+		Assert.Equal(Header.MSG_GAME_OVER, TestKit.Text("Label_GameOver"));
+		Assert.Equal(Header.MSG_RESTART, TestKit.Text("Label_Restart"));
+		Assert.NotNull(TestKit.Find("Btn_Retry"));
+		Assert.Equal(int.Parse(TestKit.Text("Label_Score")), ObscuredPrefs.GetInt(Header.NORMAL_MODE_HIGH_SCORE));
+
+		Engine.HoldKey(KeyCode.R);
+		Engine.Step(2);
+		Assert.NotNull(Player);
+		Assert.Equal("0", TestKit.Text("Label_Score"));
+		Assert.Null(TestKit.Find("Panel_GameOver"));
+	}
+
+	[Fact]
+	public void NormalModeBossComesAt30sArmsWithItsShotsDiesInStagesAndTheLastRaisesTheRound()
+	{
+		Stage();
+		Settled();
+		SetBossClock(26);
+		Engine.RunGameSeconds(1.1f);
+		Assert.Equal(1, Game.bossEncounter);
+		Assert.Null(Boss);
+		int hazards = Engine.SceneObjects.Count(o => o.GetComponent<HazardControllerNoShot>() != null);
+		SetBossClock(31);
+		Assert.True(StepUntil(() => Boss != null, 1.2f));
+		EnemyController boss = Boss;
+		Assert.True(StepUntil(() => Game.bossEnergyBarObj.activeSelf, 1f));
+
+		// Hit before its shots start, it takes no damage; then it does and the bar follows.
+		Engine.RunGameSeconds(2f);
+		Assert.True(Bullets("ubhPlayerBullet").Length > 0);
+		Assert.Equal(Header.ENEMY_BOSS_HP_GRADE_1_VALUE, boss.enemyHealth);
+		Assert.Equal(1f, Game.bossEnergyBarObj.GetComponent<UISlider>().value);
+		Assert.True(StepUntil(() => boss.enemyHealth < Header.ENEMY_BOSS_HP_GRADE_1_VALUE, 3f));
+		Assert.True(StepUntil(() => Game.bossEnergyBarObj.GetComponent<UISlider>().value < 1f, 1f));
+		Assert.Equal(hazards, Engine.SceneObjects.Count(o => o.GetComponent<HazardControllerNoShot>() != null));
+
+		boss.enemyHealth = 1f;
+		Assert.True(StepUntil(() => !Game.bossEnergyBarObj.activeSelf, 2f));
+		Assert.Contains(Active<CoinController>(), c => true);
+		Assert.True(StepUntil(() => Active<SelfDestructByTime>().Count(e => e.name.StartsWith("Explosion_Big")) == 2, 3f), "big blasts");
+		Assert.True(StepUntil(() => !boss.gameObject.activeSelf, 3f));
+		Assert.Equal(0, Game.bossEncounter);
+		Assert.True(Active<ItemController>().Count(i => i.tag == "coin") >= 5, "coin burst");
+		Assert.Equal("1", TestKit.Text("Label_Round"));
+
+		// The next boss is the last of the list: its death raises the next round.
+		SetBossClock(31);
+		Assert.True(StepUntil(() => Boss != null, 2.5f));
+		Assert.StartsWith("Boss_2", Boss.name);
+		Engine.RunGameSeconds(4f);
+		Boss.enemyHealth = 1f;
+		Assert.True(StepUntil(() => TestKit.Text("Label_Round") == "2", 3f));
+		Assert.Equal(Header.WAVE_MODIFIER_ENEMY_HEALTH, Game.waveHealthModifier, 4);
+		Assert.Equal(Header.WAVE_MODIFIER_ENEMY_HEALTH_BOSS, Game.waveHealthModifierBoss, 4);
+	}
+
+	[Theory]
+	[InlineData(0)]
+	[InlineData(1)]
+	[InlineData(2)]
+	[InlineData(3)]
+	[InlineData(4)]
+	[InlineData(5)]
+	public void SpecialWeaponButtonLaunchesTheShipsWeaponAfterHalfSpeed(int ship)
+	{
+		Stage(ship: ship);
+		Settled();
+		MasterAudio.PlayedSounds.Clear();
+		TestKit.Click("Btn_SpecialWeapon");
+		Assert.Equal(0.5f, Time.timeScale);
+		Assert.Contains(Active<ParticleSystem>(), p => p.name.StartsWith("SpWp_Aura"));
+		Assert.True(StepUntil(() => Time.timeScale == 1f, 2f));
+		Engine.RunGameSeconds(1.5f);
+		switch (ship)
+		{
+			case 0: Assert.Contains(Active<Mover>(), m => m.name.StartsWith("MoonBolt")); break;
+			case 1: Assert.Contains(Active<FallMover>(), m => true); break;
+			case 2: Assert.Contains(Active<SelfFadeOut>(), m => true); break;
+			case 3: Assert.Contains(Active<WeaponPower>(), w => w.name == "FireCollider"); break;
+			default: Assert.Contains("StarFall_dropFx", MasterAudio.PlayedSounds); break;
+		}
+	}
+
+	[Fact]
+	public void PauseStopsTimeAndInputResumeRestartsMenuShowsEarnedCoins()
+	{
+		TestKit.Fresh();
+		TestKit.Load("MENU");
+		int gold = int.Parse(TestKit.Text("goldAmountLbl"), System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture);
+		TestKit.Click("startGame");
+		Assert.Equal("STAGE_NORMAL", Engine.ActiveSceneName);
+		PlayerController player = Settled();
+		PoolManager.Pools[Header.POOL_ITEM].Spawn(StagePrefabs.Coin().transform, player.transform.position, Quaternion.identity);
+		Engine.Step(2);
+		Assert.Equal("1", TestKit.Text("Label_Coin"));
+
+		TestKit.Click("Btn_Pause");
+		Assert.Equal(0f, Time.timeScale);
+		Assert.NotNull(TestKit.Find("Panel_Menu"));
+		Assert.Null(TestKit.Find("Btn_Pause"));
+		HazardControllerNoShot rock = Active<HazardControllerNoShot>().FirstOrDefault();
+		Engine.SetPointer(8f, -14f);
+		Engine.Step(25);
+		Assert.Equal(0f, player.transform.position.x, 3);
+		TestKit.Click("Btn_Resume");
+		Assert.Equal(1f, Time.timeScale);
+		Engine.Step(10);
+		Assert.True(player.transform.position.x > 1f);
+		Engine.ReleasePointer();
+
+		TestKit.Click("Btn_Pause");
+		TestKit.Click("Btn_Menu");
+		Assert.Equal("MENU", Engine.ActiveSceneName);
+		Engine.Step();
+		Assert.Equal(gold + 1, int.Parse(TestKit.Text("goldAmountLbl"), System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture));
+	}
+
+	// ---------------------------------------------------------------- issue 4 rules
+
+	[Fact]
+	public void ScoreAndCoinsAddUpAndCoinsGoToTheSavedWallet()
+	{
+		Stage();
+		ObscuredPrefs.SetInt(Header.GOLD_AMOUNT, 500);
+		Game.addScore(120);
+		Game.addScore(30);
+		Game.addCoin(2);
+		Game.addCoin(3);
+		Assert.Equal("150", TestKit.Text("Label_Score"));
+		Assert.Equal("5", TestKit.Text("Label_Coin"));
+		Assert.Equal(505, ObscuredPrefs.GetInt(Header.GOLD_AMOUNT));
+		ObscuredPrefs.UseFile(ObscuredPrefs.FilePath);
+		Assert.Equal(505, ObscuredPrefs.GetInt(Header.GOLD_AMOUNT));
+	}
+
+	[Fact]
+	public void BossBarShowsHealthOverItsMaximum()
+	{
+		Stage();
+		GameController game = Game;
+		UISlider bar = game.bossEnergyBarObj.GetComponent<UISlider>();
+		Assert.False(game.bossEnergyBarObj.activeSelf);
+		game.initBossHealth(2000);
+		game.showBossHealthBar();
+		Assert.True(game.bossEnergyBarObj.activeSelf);
+		Assert.Equal(1f, bar.value);
+		game.updateBossHealth(500);
+		Assert.Equal(0.25f, bar.value, 4);
+		game.updateBossHealth(-40);
+		Assert.Equal(0f, bar.value);
+		game.hideBossHealthBar();
+		Assert.False(game.bossEnergyBarObj.activeSelf);
+	}
+
+	[Fact]
+	public void EachNextRoundCompoundsTheHealthModifiers()
+	{
+		Stage();
+		Assert.Equal(1f, Game.waveHealthModifier);
+		Game.setUpNextRound();
+		Game.setUpNextRound();
+		Assert.Equal("3", TestKit.Text("Label_Round"));
+		Assert.Equal(1.44f, Game.waveHealthModifier, 4);
+		Assert.Equal(4f, Game.waveHealthModifierBoss, 4);
+	}
+
+	[Theory]
+	[InlineData(0, 900, 1000, 1000)]
+	[InlineData(0, 1200, 1000, 1200)]
+	[InlineData(1, 1200, 1000, 1200)]
+	public void HighScoreOfTheModeIsKeptOnlyWhenBeaten(int mode, int score, int best, int kept)
+	{
+		Stage(mode: mode);
+		string key = mode == 1 ? Header.BOSS_MODE_HIGH_SCORE : Header.NORMAL_MODE_HIGH_SCORE;
+		string other = mode == 1 ? Header.NORMAL_MODE_HIGH_SCORE : Header.BOSS_MODE_HIGH_SCORE;
+		ObscuredPrefs.SetInt(key, best);
+		Game.addScore(score);
+		Game.GameOver();
+		Game.addScore(5000);
+		Game.GameOver();
+		Assert.Equal(kept, ObscuredPrefs.GetInt(key));
+		Assert.Equal(0, ObscuredPrefs.GetInt(other));
+	}
+
+	[Fact]
+	public void FireRateSpeedsUpSlowsDownAndRecovers()
+	{
+		Stage();
+		GameObject bolt = SceneKit.Prefab("TestBolt");
+		// Set as the inspector would, before the gun wakes up.
+		GameObject gunPrefab = SceneKit.Prefab("PlayerGun");
+		WeaponController_Player template = gunPrefab.AddComponent<WeaponController_Player>();
+		template.shot = bolt;
+		template.delayPerShot = 0.2f;
+		template.shotCount = 3;
+		WeaponController_Player gun = UnityEngine.Object.Instantiate(gunPrefab).GetComponent<WeaponController_Player>();
+		Engine.Step();
+
+		// Shots fired in two seconds at the gun's current rate.
+		Func<int> fired = () =>
+		{
+			int before = Engine.SceneObjects.Count(o => o.name.StartsWith("TestBolt"));
+			Engine.RunGameSeconds(2f);
+			return Engine.SceneObjects.Count(o => o.name.StartsWith("TestBolt")) - before;
+		};
+		gun.startShot();
+		Assert.InRange(fired(), 9, 11);
+		gun.speedUpFireRate();
+		Assert.Equal(0.1f, gun.delayPerShot, 4);
+		Assert.InRange(fired(), 19, 21);
+		gun.speedDownFireRate();
+		gun.speedDownFireRate();
+		Assert.Equal(0.4f, gun.delayPerShot, 4);
+		Assert.InRange(fired(), 4, 6);
+		gun.recoverFireRate();
+		Assert.Equal(0.2f, gun.delayPerShot, 4);
+		Assert.InRange(fired(), 9, 11);
+		gun.stopShot();
+		Assert.Equal(0, fired());
+	}
+
+	[Fact]
+	public void SineWaveNwayFiresLinesOfWaysSpreadAroundTheCenter()
+	{
+		Stage();
+		GameObject gunObj = new GameObject("EnemyGun");
+		UbhSinWaveBulletNwayShot_Custom shot = gunObj.AddComponent<UbhSinWaveBulletNwayShot_Custom>();
+		shot.m_bulletPrefab = StagePrefabs.EnemyBullet();
+		shot.m_bulletSpeed = 5f;
+		shot.m_wayNum = 5;
+		shot.m_bulletNum = 10;
+		shot.m_centerAngle = 180f;
+		shot.m_betweenAngle = 10f;
+		shot.m_nextLineDelay = 0.2f;
+		Engine.Step();
+
+		int before = UbhObjectPool.instance.ActiveBullets.Count();
+		shot.Shot();
+		UbhBullet[] line = UbhObjectPool.instance.ActiveBullets.Where(b => b.parentShot == shot).ToArray();
+		Assert.True(shot.shooting);
+		Assert.Equal(new float[] { 160, 170, 180, 190, 200 }, line.Select(b => b.angle).OrderBy(a => a));
+		Engine.RunGameSeconds(0.25f);
+		Assert.Equal(10, UbhObjectPool.instance.ActiveBullets.Count(b => b.parentShot == shot));
+		Assert.False(shot.shooting);
+		Assert.Equal(2, shot.firedCount);
+	}
+}
