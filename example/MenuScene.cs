@@ -85,7 +85,7 @@ public static class MenuScene
 		for (int i = 0; i < 4; i++)
 		{
 			UIButton tab = Button(tabs[i], bar, menu, "changeMenu", Self);
-			tab.gameObject.AddComponent<UIToggle>();
+			tab.gameObject.AddComponent<UIToggle>().group = 1;
 			Bind(tab.onClick, tab.gameObject, scrollView, scrollTo[i]);
 			Bind(tab.onClick, tab.gameObject, moveCamera, cameraTo[i]);
 			menu.menuCheckBox[i] = tab.gameObject;
@@ -101,7 +101,7 @@ public static class MenuScene
 
 		Transform panels = Obj("Menus", ui).transform;
 		Transform popups = Obj("Dialogs", ui).transform;
-		menu.menuUIPanel = new GameObject[] { HomePanel(menu, panels, popups), DronePanel(menu, panels), ShopPanel(shop, panels, popups), ConfigPanel(menu, shop, panels, ui) };
+		menu.menuUIPanel = new GameObject[] { HomePanel(menu, panels, popups), DronePanel(menu, panels), ShopPanel(shop, panels, popups, particles), ConfigPanel(menu, shop, panels, ui) };
 
 		// Menu popups.
 		// The ship popup is looked into by name while open (openShipPurchasePopup), so it must stay
@@ -173,7 +173,10 @@ public static class MenuScene
 	static GameObject ShopOffer(string name, Transform parent, MenuController menu, string message)
 	{
 		GameObject popup = Popup(name, parent, message);
-		ClosesPopup(Button("Btn_Go_Shop", popup.transform, menu, "changeMenuPanel", (int)Header.MenuPanel.Shop));
+		UIButton go = Button("Btn_Go_Shop", popup.transform, menu, "changeMenuPanel", (int)Header.MenuPanel.Shop);
+		Bind(go.onClick, go.gameObject, Object.FindObjectOfType<MenuScrollViewCtrl>(), "setPositionShop");
+		Bind(go.onClick, go.gameObject, Object.FindObjectOfType<MoveCamera>(), "moveCameraToShop");
+		ClosesPopup(go);
 		return popup;
 	}
 
@@ -188,7 +191,7 @@ public static class MenuScene
 		{
 			UIButton ship = Button("Ship_" + (i + 1), t, menu, "changeShip", Self);
 			menu.shipCheckBox[i] = Obj("Checkbox", ship.transform);
-			menu.shipCheckBox[i].AddComponent<UIToggle>();
+			menu.shipCheckBox[i].AddComponent<UIToggle>().group = 2;
 			menu.shipLockObj[i] = Label("Lock_Ship_" + (i + 1), ship.transform, "LOCKED").gameObject;
 		}
 		UIButton unlock = Button("shipUnlockButton", t, menu, "openShipPurchasePopup");
@@ -214,7 +217,7 @@ public static class MenuScene
 	static GameObject GameModeBox(string name, string text, Transform parent, MenuController menu)
 	{
 		UIButton box = Button(name, parent, menu, "changeGameMode", Self);
-		box.gameObject.AddComponent<UIToggle>();
+		box.gameObject.AddComponent<UIToggle>().group = 3;
 		Bind(box.onClick, box.gameObject, menu, "setGameModeToButton");
 		Label("Label", box.transform, text);
 		return box.gameObject;
@@ -232,7 +235,7 @@ public static class MenuScene
 			UIButton button = slot.AddComponent<UIButton>();
 			UILabel label = Label("Label_Slot", slot.transform, "SLOT " + (s + 1));
 			GameObject checkbox = Obj("Checkbox", slot.transform);
-			checkbox.AddComponent<UIToggle>();
+			checkbox.AddComponent<UIToggle>().group = 4;
 			Bind(button.onClick, slot, menu, "selectDroneSlot", Self, label, checkbox);
 			Button("Button_Equip_Drone", slot.transform, menu, "equipSeletedDrone");
 			Label("Label_Drone_Selected", slot.transform, "SLOT " + (s + 1) + " EQUIPPED").gameObject.SetActive(false);
@@ -254,7 +257,7 @@ public static class MenuScene
 			UIButton entry = Button(Prefabs.DroneName(number), list.transform, menu, "changeDrone", Self);
 			Label("Label_OwnCount", entry.transform, "OWN : 0");
 			Obj("Lock1", entry.transform).AddComponent<UISprite>().spriteName = "lock";
-			Obj("Checkbox", entry.transform).AddComponent<UIToggle>();
+			Obj("Checkbox", entry.transform).AddComponent<UIToggle>().group = 5;
 			DroneInfoClass droneInfo = entry.gameObject.AddComponent<DroneInfoClass>();
 			droneInfo.atlasName = "DroneAtlas";
 			droneInfo.spriteName = "drone_" + string.Format("{0:D3}", number);
@@ -274,7 +277,7 @@ public static class MenuScene
 	}
 
 	/// <summary>Shop: gold, enerstone and energy packs through billing, random drones for gold or enerstone.</summary>
-	static GameObject ShopPanel(PurchaseController shop, Transform panels, Transform popups)
+	static GameObject ShopPanel(PurchaseController shop, Transform panels, Transform popups, GameObject[] particles)
 	{
 		GameObject panel = Obj("Panel_Shop", panels);
 		Transform t = panel.transform;
@@ -309,6 +312,9 @@ public static class MenuScene
 		// The drone-summon effect on its own button.
 		GameObject summon = Obj("SpawnRandomDrone", t);
 		SpawnRandomDrone spawner = summon.AddComponent<SpawnRandomDrone>();
+		spawner.spawnParticle1 = particles[0];
+		spawner.spawnParticle2 = particles[1];
+		spawner.spawnParticle3 = particles[2];
 		Button("startSpawn", t, spawner, "startSpawn");
 
 		shop.insufficientGoldPopup = Popup("insufficientGoldPopup", popups, "Insufficient gold.");

@@ -102,7 +102,7 @@ public static class StageScene
 		boss.spawnValues = new Vector3(0f, 38f, 0f);
 		boss.spawnWait = 2f;
 		boss.startWait = 2f;
-		boss.waveWait = 6f;
+		boss.waveWait = 10f;
 		boss.nextBossWait = 6f;
 
 		EnemySpawnController esc = gc.AddComponent<EnemySpawnController>();

@@ -70,6 +70,8 @@ public class UIToggle : MonoBehaviour
 {
     public List<EventDelegate> onChange = new List<EventDelegate>();
     public static UIToggle current;
+    /// <summary>Radio group: checking a toggle of a non-zero group unchecks the others of that group.</summary>
+    public int group;
     bool m_isActive;
 
     /// <summary>The checked state; setting it notifies like Set(value, true).</summary>
@@ -84,6 +86,13 @@ public class UIToggle : MonoBehaviour
     {
         if (m_isActive == state) return;
         m_isActive = state;
+        if (state && group != 0)
+        {
+            foreach (UIToggle other in FindObjectsOfType<UIToggle>())
+            {
+                if (other != this && other.group == group) other.Set(false, notify);
+            }
+        }
         if (notify)
         {
             UIToggle prev = current;
