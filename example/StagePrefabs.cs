@@ -209,6 +209,8 @@ public static class StagePrefabs
 		ec.explosionStarts = new GameObject[0];
 		ec.explosionEnds = new GameObject[0];
 		go.AddComponent<EnemyShotEnabler_EC>().delayTime = 1.0f;
+		// Back to the pool once its path has taken it off screen.
+		go.AddComponent<SelfDestructByTime>().lifeTime = 20f;
 		return go;
 	}
 
@@ -263,6 +265,8 @@ public static class StagePrefabs
 		hc.enemyScore = score;
 		hc.explosion = Explosion("Explosion_Small", 1.0f);
 		hc.explosionTimes = 1;
+		// Back to the pool once it has fallen off the bottom of the screen.
+		go.AddComponent<SelfDestructByTime>().lifeTime = 64f / speed;
 		return go;
 	}
 

@@ -145,11 +145,11 @@ public static class StageScene
 		GameObject hitPoint = Obj("HitPoint", player.transform, "PlayerHitPoint");
 		hitPoint.AddComponent<CircleCollider2D>().radius = 0.6f;
 		hitPoint.AddComponent<HitTrigger>();
-		GameObject itemTrigger = Obj("ItemTrigger", player.transform);
+		GameObject itemTrigger = Obj("ItemTrigger", player.transform, "ItemTrigger");
 		itemTrigger.AddComponent<CircleCollider2D>().radius = 1.5f;
 		itemTrigger.AddComponent<ItemTrigger>();
 		GameObject magnet = Obj("Magnet", player.transform, "magnetPower");
-		magnet.AddComponent<CircleCollider2D>().radius = 7f;
+		magnet.AddComponent<CircleCollider2D>().radius = 10f;
 		GameObject shield = Obj("ShieldEffect", player.transform);
 		ParticleSystem shieldPs = shield.AddComponent<ParticleSystem>();
 		ParticleSystem.MainModule shieldMain = shieldPs.main;

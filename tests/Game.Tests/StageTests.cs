@@ -259,20 +259,26 @@ public class StageTests
 		Engine.RunGameSeconds(1.1f);
 		Assert.Equal(1, Game.bossEncounter);
 		Assert.Null(Boss);
-		int hazards = Engine.SceneObjects.Count(o => o.GetComponent<HazardControllerNoShot>() != null);
+		// New hazards show above y 30 for a second: none come while the boss is due or fought.
+		Func<bool> newHazard = () => Active<HazardControllerNoShot>().Any(h => h.transform.position.y > 30f);
+		Engine.RunGameSeconds(1.5f);
+		Assert.False(newHazard());
 		SetBossClock(31);
 		Assert.True(StepUntil(() => Boss != null, 1.2f));
 		EnemyController boss = Boss;
 		Assert.True(StepUntil(() => Game.bossEnergyBarObj.activeSelf, 1f));
 
 		// Hit before its shots start, it takes no damage; then it does and the bar follows.
-		Engine.RunGameSeconds(2f);
+		for (int i = 0; i < 4; i++)
+		{
+			Engine.RunGameSeconds(0.5f);
+			Assert.False(newHazard());
+		}
 		Assert.True(Bullets("ubhPlayerBullet").Length > 0);
 		Assert.Equal(Header.ENEMY_BOSS_HP_GRADE_1_VALUE, boss.enemyHealth);
 		Assert.Equal(1f, Game.bossEnergyBarObj.GetComponent<UISlider>().value);
 		Assert.True(StepUntil(() => boss.enemyHealth < Header.ENEMY_BOSS_HP_GRADE_1_VALUE, 3f));
 		Assert.True(StepUntil(() => Game.bossEnergyBarObj.GetComponent<UISlider>().value < 1f, 1f));
-		Assert.Equal(hazards, Engine.SceneObjects.Count(o => o.GetComponent<HazardControllerNoShot>() != null));
 
 		boss.enemyHealth = 1f;
 		Assert.True(StepUntil(() => !Game.bossEnergyBarObj.activeSelf, 2f));
@@ -306,19 +312,25 @@ public class StageTests
 		Stage(ship: ship);
 		Settled();
 		MasterAudio.PlayedSounds.Clear();
+		Func<bool> launched = () =>
+		{
+			switch (ship)
+			{
+				case 0: return Active<Mover>().Any(m => m.name.StartsWith("MoonBolt"));
+				case 1: return Active<FallMover>().Any();
+				case 2: return Active<SelfFadeOut>().Any();
+				case 3: return Active<WeaponPower>().Any(w => w.name == "FireCollider");
+				default: return MasterAudio.PlayedSounds.Contains("StarFall_dropFx");
+			}
+		};
 		TestKit.Click("Btn_SpecialWeapon");
 		Assert.Equal(0.5f, Time.timeScale);
 		Assert.Contains(Active<ParticleSystem>(), p => p.name.StartsWith("SpWp_Aura"));
-		Assert.True(StepUntil(() => Time.timeScale == 1f, 2f));
-		Engine.RunGameSeconds(1.5f);
-		switch (ship)
-		{
-			case 0: Assert.Contains(Active<Mover>(), m => m.name.StartsWith("MoonBolt")); break;
-			case 1: Assert.Contains(Active<FallMover>(), m => true); break;
-			case 2: Assert.Contains(Active<SelfFadeOut>(), m => true); break;
-			case 3: Assert.Contains(Active<WeaponPower>(), w => w.name == "FireCollider"); break;
-			default: Assert.Contains("StarFall_dropFx", MasterAudio.PlayedSounds); break;
-		}
+		// Three 0.2 s waits at half speed (60 steps of 0.01 s), then the weapon.
+		for (int i = 0; i < 50; i++, Engine.Step())
+			Assert.True(Time.timeScale == 0.5f && !launched());
+		Assert.True(StepUntil(launched, 3f));
+		Assert.Equal(1f, Time.timeScale);
 	}
 
 	[Fact]
@@ -338,10 +350,12 @@ public class StageTests
 		Assert.Equal(0f, Time.timeScale);
 		Assert.NotNull(TestKit.Find("Panel_Menu"));
 		Assert.Null(TestKit.Find("Btn_Pause"));
-		HazardControllerNoShot rock = Active<HazardControllerNoShot>().FirstOrDefault();
+		HazardControllerNoShot rock = Active<HazardControllerNoShot>().First();
+		Vector3 rockAt = rock.transform.position;
 		Engine.SetPointer(8f, -14f);
 		Engine.Step(25);
 		Assert.Equal(0f, player.transform.position.x, 3);
+		Assert.Equal(rockAt, rock.transform.position);
 		TestKit.Click("Btn_Resume");
 		Assert.Equal(1f, Time.timeScale);
 		Engine.Step(10);
