@@ -111,22 +111,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
         public static void SetString(string key, string value) { Set(key, value ?? ""); }
 
-        public static bool HasKey(string key)
-        {
-            lock (s_lock) { EnsureFile(); return key != null && s_values.ContainsKey(key); }
-        }
-
-        public static void DeleteKey(string key)
-        {
-            lock (s_lock) { EnsureFile(); if (key != null) s_values.Remove(key); }
-        }
-
-        /// <summary>Clears every key in memory (the file changes at the next Save).</summary>
-        public static void DeleteAll()
-        {
-            lock (s_lock) { EnsureFile(); s_values.Clear(); }
-        }
-
         /// <summary>Writes every key to the prefs file (creating its folder), replacing its contents.</summary>
         public static void Save()
         {

@@ -53,8 +53,6 @@ public class UM_BillingClient
     public event Action<UM_BillingConnectionResult> OnServiceConnected;
     public event Action<UM_PurchaseResult> OnPurchaseFinished;
 
-    public bool IsConnected { get { return m_connected; } }
-
     /// <summary>Connects and raises OnServiceConnected (success) at once.</summary>
     public void Connect()
     {

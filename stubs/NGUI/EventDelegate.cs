@@ -13,31 +13,14 @@ public class EventDelegate
     public class Parameter
     {
         public UnityEngine.Object obj;
-        public string field;
         public Type expectedType = typeof(void);
         object m_value;
         bool m_hasValue;
 
-        public Parameter() { }
-        public Parameter(UnityEngine.Object obj, string field) { this.obj = obj; this.field = field; }
-        public Parameter(object value) { this.value = value; }
-
-        /// <summary>A value set directly, else obj's member named field, else obj.</summary>
+        /// <summary>A value set directly, else obj.</summary>
         public object value
         {
-            get
-            {
-                if (m_hasValue) return m_value;
-                if (obj != null && !string.IsNullOrEmpty(this.field))
-                {
-                    const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-                    FieldInfo fi = obj.GetType().GetField(this.field, flags);
-                    if (fi != null) return fi.GetValue(obj);
-                    PropertyInfo pi = obj.GetType().GetProperty(this.field, flags);
-                    if (pi != null) return pi.GetValue(obj, null);
-                }
-                return obj == null ? null : obj;
-            }
+            get { return m_hasValue ? m_value : obj == null ? null : obj; }
             set { m_value = value; m_hasValue = true; }
         }
     }
@@ -46,7 +29,6 @@ public class EventDelegate
     string m_methodName;
     MethodInfo m_method;
     public Parameter[] parameters;
-    public bool oneShot;
 
     public EventDelegate() { }
 
@@ -54,9 +36,6 @@ public class EventDelegate
     {
         Set(target, methodName);
     }
-
-    public MonoBehaviour target { get { return m_target; } }
-    public string methodName { get { return m_methodName; } }
 
     /// <summary>Binds the target's method (any access level, the class or its bases); parameters is sized to its parameter count.</summary>
     public void Set(MonoBehaviour target, string methodName)
@@ -138,11 +117,6 @@ public class EventDelegate
     /// <summary>Adds the delegate unless one with the same target and method is already there.</summary>
     public static EventDelegate Add(List<EventDelegate> list, EventDelegate ev)
     {
-        return Add(list, ev, ev != null && ev.oneShot);
-    }
-
-    public static EventDelegate Add(List<EventDelegate> list, EventDelegate ev, bool oneShot)
-    {
         if (list == null || ev == null) return null;
         foreach (EventDelegate d in list)
         {
@@ -151,25 +125,17 @@ public class EventDelegate
                 return d;
             }
         }
-        ev.oneShot = oneShot;
         list.Add(ev);
         return ev;
     }
 
-    public static bool Remove(List<EventDelegate> list, EventDelegate ev)
-    {
-        return list != null && list.Remove(ev);
-    }
-
-    /// <summary>Runs every delegate of the list in order (one-shot ones are removed after running).</summary>
+    /// <summary>Runs every delegate of the list in order.</summary>
     public static void Execute(List<EventDelegate> list)
     {
         if (list == null) return;
         foreach (EventDelegate d in list.ToArray())
         {
-            if (d == null) continue;
-            if (d.oneShot) list.Remove(d);
-            d.Execute();
+            if (d != null) d.Execute();
         }
     }
 

@@ -22,9 +22,6 @@ public abstract class UITweener : MonoBehaviour
         set { m_factor = Mathf.Clamp01(value); Sample(m_factor); }
     }
 
-    /// <summary>Plays from the current point toward the target.</summary>
-    public void PlayForward() { Play(true); }
-
     /// <summary>Plays from the current point back to the start value.</summary>
     public void PlayReverse() { Play(false); }
 

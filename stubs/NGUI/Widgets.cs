@@ -24,52 +24,29 @@ public class UISprite : UIWidget
 
 public class UIPanel : MonoBehaviour
 {
-    public float alpha = 1f;
-    public int depth;
 }
 
 public class UIInput : MonoBehaviour
 {
     string m_value = "";
-    public List<EventDelegate> onChange = new List<EventDelegate>();
-    public static UIInput current;
 
-    /// <summary>The typed text; a change runs onChange.</summary>
+    /// <summary>The typed text.</summary>
     public string value
     {
         get { return m_value; }
-        set
-        {
-            string v = value ?? "";
-            if (v == m_value) return;
-            m_value = v;
-            UIInput prev = current;
-            current = this;
-            try { EventDelegate.Execute(onChange); } finally { current = prev; }
-        }
+        set { m_value = value ?? ""; }
     }
 }
 
 public class UIButton : MonoBehaviour
 {
+    /// <summary>What a click runs (the start and tests run it with EventDelegate.Execute).</summary>
     public List<EventDelegate> onClick = new List<EventDelegate>();
-    public bool isEnabled = true;
-    public static UIButton current;
-
-    /// <summary>What a click does: runs onClick (while enabled).</summary>
-    public void OnClick()
-    {
-        if (!isEnabled || !enabled) return;
-        UIButton prev = current;
-        current = this;
-        try { EventDelegate.Execute(onClick); } finally { current = prev; }
-    }
 }
 
 public class UIToggle : MonoBehaviour
 {
     public List<EventDelegate> onChange = new List<EventDelegate>();
-    public static UIToggle current;
     /// <summary>Radio group: checking a toggle of a non-zero group unchecks the others of that group.</summary>
     public int group;
     bool m_isActive;
@@ -81,7 +58,7 @@ public class UIToggle : MonoBehaviour
         set { Set(value, true); }
     }
 
-    /// <summary>Changes the state; when it changed and notify, runs onChange with current set to this toggle.</summary>
+    /// <summary>Changes the state; when it changed and notify, runs onChange.</summary>
     public void Set(bool state, bool notify)
     {
         if (m_isActive == state) return;
@@ -93,22 +70,16 @@ public class UIToggle : MonoBehaviour
                 if (other != this && other.group == group) other.Set(false, notify);
             }
         }
-        if (notify)
-        {
-            UIToggle prev = current;
-            current = this;
-            try { EventDelegate.Execute(onChange); } finally { current = prev; }
-        }
+        if (notify) EventDelegate.Execute(onChange);
     }
 }
 
 public class UISlider : MonoBehaviour
 {
     public List<EventDelegate> onChange = new List<EventDelegate>();
-    public static UISlider current;
     float m_value = 1f;
 
-    /// <summary>0..1; a change runs onChange with current set to this slider.</summary>
+    /// <summary>0..1; a change runs onChange.</summary>
     public float value
     {
         get { return m_value; }
@@ -117,9 +88,7 @@ public class UISlider : MonoBehaviour
             float v = value < 0f ? 0f : value > 1f ? 1f : value;
             if (v == m_value) return;
             m_value = v;
-            UISlider prev = current;
-            current = this;
-            try { EventDelegate.Execute(onChange); } finally { current = prev; }
+            EventDelegate.Execute(onChange);
         }
     }
 }

@@ -46,8 +46,6 @@ namespace PathologicalGames
             return false;
         }
 
-        public int Count { get { return m_pools.Count; } }
-
         internal void Register(SpawnPool pool, string oldName)
         {
             SpawnPool current;
@@ -90,9 +88,6 @@ namespace PathologicalGames
                 PoolManager.Pools.Register(this, old);
             }
         }
-
-        /// <summary>The prefabs this pool holds, found by name with Spawn(string).</summary>
-        public IList<Transform> prefabs { get { return m_prefabs.AsReadOnly(); } }
 
         void Awake()
         {
@@ -142,11 +137,6 @@ namespace PathologicalGames
                 return null;
             }
             return Spawn(prefab, pos, rot);
-        }
-
-        public Transform Spawn(Transform prefab)
-        {
-            return prefab == null ? null : Spawn(prefab, prefab.position, prefab.rotation);
         }
 
         /// <summary>

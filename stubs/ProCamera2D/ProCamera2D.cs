@@ -18,8 +18,6 @@ namespace Com.LuisPedroFonseca.ProCamera2D
         Vector3 m_restPosition;
         Coroutine m_routine;
 
-        public bool IsShaking { get { return m_shaking; } }
-
         /// <summary>Jitters the position (x/y, fading out) for duration of game time, then restores it.</summary>
         public void Shake()
         {

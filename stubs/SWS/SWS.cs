@@ -43,8 +43,6 @@ namespace SWS
 
         bool m_moving;
 
-        public bool isMoving { get { return m_moving; } }
-
         /// <summary>Places the object at waypoint 0 and moves it along the path until the last waypoint.</summary>
         public void StartMove()
         {

@@ -17,8 +17,6 @@ public class UbhBullet : UbhMonoBehaviour
     float m_pauseTime, m_resumeTime, m_autoReleaseTime, m_maxSpeed, m_minSpeed;
     UbhUtil.AXIS m_axisMove;
 
-    /// <summary>True while the bullet is out and moving.</summary>
-    public bool isShooting { get { return m_shooting; } }
     public float speed { get { return m_speed; } }
     public float angle { get { return m_angle; } }
     public UbhBaseShot parentShot { get { return m_parentShot; } }

@@ -111,14 +111,6 @@ public abstract class UbhBaseShot : UbhMonoBehaviour
                     m_useMaxSpeed, m_maxSpeed, m_useMinSpeed, m_minSpeed,
                     ctrl != null ? ctrl.m_axisMove : UbhUtil.AXIS.X_AND_Y);
     }
-
-    /// <summary>Older UBH argument order (with maxHomingAngle, unused here).</summary>
-    protected void ShotBullet(UbhBullet bullet, float speed, float angle,
-                              bool homing, Transform homingTarget, float homingAngleSpeed, float maxHomingAngle,
-                              bool sinWave, float sinWaveSpeed, float sinWaveRangeSize)
-    {
-        ShotBullet(bullet, speed, angle, homing, homingTarget, homingAngleSpeed, sinWave, sinWaveSpeed, sinWaveRangeSize, false);
-    }
 }
 
 public class UbhShotCtrl : UbhMonoBehaviour

@@ -8,9 +8,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public enum HideFlags { None = 0, HideInHierarchy = 1, DontSave = 52, HideAndDontSave = 61 }
 	public enum Space { World = 0, Self = 1 }
-	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
 
 	/// <summary>Base of everything the engine owns. A destroyed object compares equal to null.</summary>
 	public class Object
@@ -21,8 +19,6 @@ namespace UnityEngine
 		string objName = "";
 
 		public virtual string name { get => objName; set => objName = value ?? ""; }
-		public HideFlags hideFlags { get; set; }
-		public int GetInstanceID() => id;
 		internal Object ShallowCopy() { var o = (Object)MemberwiseClone(); o.id = ++nextId; o.destroyed = false; return o; }
 		public override string ToString() => name + " (" + GetType().FullName + ")";
 		public override int GetHashCode() => id;
@@ -40,13 +36,6 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj) => Destroy(obj, 0f);
 		public static void Destroy(Object obj, float t) { if (!IsNull(obj)) Engine.QueueDestroy(obj, t); }
-		public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Engine.DestroyNow(obj); }
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => DestroyImmediate(obj);
-		public static void DontDestroyOnLoad(Object target)
-		{
-			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-			if (go != null) go.transform.root.gameObject.persistent = true;
-		}
 
 		public static Object Instantiate(Object original) => Cloner.Clone(original, null, false, null, null);
 		public static Object Instantiate(Object original, Transform parent) => Cloner.Clone(original, parent, false, null, null);
@@ -72,15 +61,13 @@ namespace UnityEngine
 		}
 		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
 		public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
-		public static T FindAnyObjectByType<T>() where T : Object => FindObjectOfType<T>();
-		public static T FindFirstObjectByType<T>() where T : Object => FindObjectOfType<T>();
 	}
 
 	/// <summary>An object in a scene (or inside a prefab): a transform, components, children.</summary>
 	public sealed class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
-		internal bool prefab, persistent, active = true;
+		internal bool prefab, active = true;
 		Transform tr;
 
 		public GameObject() : this("New Game Object") { }
@@ -100,10 +87,8 @@ namespace UnityEngine
 		public GameObject gameObject => this;
 		public string tag { get; set; } = "Untagged";
 		public int layer { get; set; }
-		public bool isStatic { get; set; }
 		public bool activeSelf => active;
 		public bool activeInHierarchy => active && (tr.parent is null || tr.parent.gameObject.activeInHierarchy);
-		public SceneManagement.Scene scene => SceneManagement.SceneManager.GetActiveScene();
 		public bool CompareTag(string t) => tag == t;
 
 		/// <summary>In the running scene and active: gets messages, physics and is found by searches.</summary>
@@ -151,12 +136,6 @@ namespace UnityEngine
 			foreach (Component c in components) if (!c.destroyed && c is T t) return t;
 			return default;
 		}
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in components) if (!c.destroyed && c.GetType().Name == type) return c;
-			return null;
-		}
-		public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
 		public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
 		public Component[] GetComponents(Type type) => components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray();
 
@@ -173,7 +152,6 @@ namespace UnityEngine
 			Tree(includeInactive).SelectMany(g => g.GetComponents(type)).ToArray();
 		public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
 		public T[] GetComponentsInChildren<T>(bool includeInactive) => Tree(includeInactive).SelectMany(g => g.GetComponents<T>()).ToArray();
-		public void GetComponentsInChildren<T>(bool includeInactive, List<T> result) { result.Clear(); result.AddRange(GetComponentsInChildren<T>(includeInactive)); }
 		public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
 		public T GetComponentInChildren<T>(bool includeInactive)
 		{
@@ -195,24 +173,6 @@ namespace UnityEngine
 			for (Transform t = tr; t != null; t = t.parent) { Component c = t.gameObject.GetComponent(type); if (c != null) return c; }
 			return null;
 		}
-		public T[] GetComponentsInParent<T>(bool includeInactive = false)
-		{
-			var list = new List<T>();
-			for (Transform t = tr; t != null; t = t.parent) list.AddRange(t.gameObject.GetComponents<T>());
-			return list.ToArray();
-		}
-
-		public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-		public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
-		{
-			bool found = false;
-			foreach (Component c in components.ToArray())
-				if (c is MonoBehaviour && !c.destroyed) found |= Messages.Send(c, methodName, value, true);
-			if (!found && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessage " + methodName + " has no receiver on " + name);
-		}
 
 		public static GameObject Find(string name)
 		{
@@ -230,7 +190,6 @@ namespace UnityEngine
 			return Engine.LiveObjects().FirstOrDefault(g => g.name == name);
 		}
 		public static GameObject FindGameObjectWithTag(string tag) => Engine.LiveObjects().FirstOrDefault(g => g.tag == tag);
-		public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
 		public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.LiveObjects().Where(g => g.tag == tag).ToArray();
 	}
 
@@ -254,8 +213,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
 		public Component GetComponent(Type type) => gameObject.GetComponent(type);
-		public Component GetComponent(string type) => gameObject.GetComponent(type);
-		public bool TryGetComponent<T>(out T component) => gameObject.TryGetComponent(out component);
 		public T[] GetComponents<T>() => gameObject.GetComponents<T>();
 		public Component[] GetComponents(Type type) => gameObject.GetComponents(type);
 		public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>(false);
@@ -263,28 +220,22 @@ namespace UnityEngine
 		public Component GetComponentInChildren(Type type, bool includeInactive = false) => gameObject.GetComponentInChildren(type, includeInactive);
 		public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>(false);
 		public T[] GetComponentsInChildren<T>(bool includeInactive) => gameObject.GetComponentsInChildren<T>(includeInactive);
-		public void GetComponentsInChildren<T>(bool includeInactive, List<T> result) => gameObject.GetComponentsInChildren(includeInactive, result);
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => gameObject.GetComponentsInChildren(type, includeInactive);
 		public T GetComponentInParent<T>(bool includeInactive = false) => gameObject.GetComponentInParent<T>(includeInactive);
 		public Component GetComponentInParent(Type type, bool includeInactive = false) => gameObject.GetComponentInParent(type, includeInactive);
-		public T[] GetComponentsInParent<T>(bool includeInactive = false) => gameObject.GetComponentsInParent<T>(includeInactive);
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => gameObject.SendMessage(methodName, value, options);
 	}
 
 	public class Behaviour : Component
 	{
 		internal bool on = true;
 		public bool enabled { get => on; set { if (on == value) return; on = value; Engine.Touch(gameObject); } }
-		public bool isActiveAndEnabled => on && gameObject.Live;
 		internal override bool IsOn => on;
 	}
 
-	/// <summary>Base of the game's scripts: messages by name, coroutines, Invoke.</summary>
+	/// <summary>Base of the game's scripts: messages by name, coroutines.</summary>
 	public class MonoBehaviour : Behaviour
 	{
 		internal readonly List<Coroutine> routines = new List<Coroutine>();
-		public bool useGUILayout { get; set; } = true;
-		public static void print(object message) => Debug.Log(message);
 
 		public Coroutine StartCoroutine(IEnumerator routine) => Coroutines.Start(this, routine, null);
 		public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
@@ -300,12 +251,6 @@ namespace UnityEngine
 		public void StopCoroutine(string methodName) { foreach (Coroutine c in routines.ToArray()) if (c.method == methodName) c.Stop(); }
 		public void StopAllCoroutines() { foreach (Coroutine c in routines.ToArray()) c.Stop(); }
 
-		public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.Invocation(this, methodName, time, -1));
-		public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.invokes.Add(new Engine.Invocation(this, methodName, time, repeatRate));
-		public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.target == this);
-		public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.target == this && i.method == methodName);
-		public bool IsInvoking() => Engine.invokes.Any(i => i.target == this);
-		public bool IsInvoking(string methodName) => Engine.invokes.Any(i => i.target == this && i.method == methodName);
 	}
 
 	/// <summary>Position, rotation and scale in a parent/child hierarchy.</summary>
@@ -316,7 +261,6 @@ namespace UnityEngine
 		public Vector3 localPosition { get; set; }
 		public Quaternion localRotation { get; set; } = Quaternion.identity;
 		public Vector3 localScale { get; set; } = Vector3.one;
-		public bool hasChanged { get; set; }
 
 		public Transform parent { get => parentTr; set => SetParent(value, true); }
 		public Transform root { get { Transform t = this; while (t.parentTr != null) t = t.parentTr; return t; } }
@@ -335,13 +279,11 @@ namespace UnityEngine
 			set => localRotation = parentTr == null ? value : Quaternion.Inverse(parentTr.rotation) * value;
 		}
 		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-		public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 		public Vector3 lossyScale => parentTr == null ? localScale : Vector3.Scale(parentTr.lossyScale, localScale);
 		public Vector3 up { get => rotation * Vector3.up; set => rotation = Quaternion.FromToRotation(Vector3.up, value); }
 		public Vector3 right { get => rotation * Vector3.right; set => rotation = Quaternion.FromToRotation(Vector3.right, value); }
 		public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
 
-		public void SetPositionAndRotation(Vector3 position, Quaternion rotation) { this.position = position; this.rotation = rotation; }
 		public void SetParent(Transform p) => SetParent(p, true);
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
@@ -366,11 +308,6 @@ namespace UnityEngine
 		static float Div(float a, float b) => b == 0 ? a : a / b;
 
 		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentTr) if (t == p) return true; return false; }
-		public void DetachChildren() { foreach (Transform c in children.ToArray()) c.SetParent(null); }
-		public int GetSiblingIndex() => parentTr == null ? 0 : parentTr.children.IndexOf(this);
-		public void SetSiblingIndex(int i) { if (parentTr == null) return; parentTr.children.Remove(this); parentTr.children.Insert(Math.Clamp(i, 0, parentTr.children.Count), this); }
-		public void SetAsFirstSibling() => SetSiblingIndex(0);
-		public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 
 		/// <summary>A direct child by name, or a path of names separated by '/'.</summary>
 		public Transform Find(string n)
@@ -384,26 +321,20 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform FindChild(string n) => Find(n);
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
 			Vector3 q = localPosition + localRotation * Vector3.Scale(localScale, p);
 			return parentTr == null ? q : parentTr.TransformPoint(q);
 		}
-		public Vector3 TransformPoint(float x, float y, float z) => TransformPoint(new Vector3(x, y, z));
 		public Vector3 InverseTransformPoint(Vector3 p)
 		{
 			Vector3 q = parentTr == null ? p : parentTr.InverseTransformPoint(p);
 			q = Quaternion.Inverse(localRotation) * (q - localPosition);
 			return new Vector3(Div(q.x, localScale.x), Div(q.y, localScale.y), Div(q.z, localScale.z));
 		}
-		public Vector3 InverseTransformPoint(float x, float y, float z) => InverseTransformPoint(new Vector3(x, y, z));
 		public Vector3 TransformDirection(Vector3 d) => rotation * d;
 		public Vector3 TransformDirection(float x, float y, float z) => rotation * new Vector3(x, y, z);
-		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
-		public Vector3 TransformVector(Vector3 v) => TransformPoint(v) - TransformPoint(Vector3.zero);
-		public Vector3 InverseTransformVector(Vector3 v) => InverseTransformPoint(v) - InverseTransformPoint(Vector3.zero);
 
 		public void Translate(Vector3 t) => Translate(t, Space.Self);
 		public void Translate(Vector3 t, Space relativeTo) => position += relativeTo == Space.Self ? TransformDirection(t) : t;

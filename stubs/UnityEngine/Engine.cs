@@ -17,7 +17,6 @@ namespace UnityEngine
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<Component> comps = new List<Component>();
 		internal static readonly List<Coroutine> routines = new List<Coroutine>();
-		internal static readonly List<Invocation> invokes = new List<Invocation>();
 		static readonly List<(Object obj, double due)> destroys = new List<(Object, double)>();
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		internal static readonly List<string> sceneOrder = new List<string>();
@@ -34,12 +33,6 @@ namespace UnityEngine
 		public static string ActiveSceneName { get; private set; }
 		/// <summary>The last exception a script threw (it was logged and the step went on).</summary>
 		public static Exception LastException { get; set; }
-
-		internal sealed class Invocation
-		{
-			public MonoBehaviour target; public string method; public double due; public float repeat; public long made;
-			public Invocation(MonoBehaviour t, string m, float delay, float rep) { target = t; method = m; due = gameTime + delay; repeat = rep; made = stepCount; }
-		}
 
 		public static void RegisterScene(string name, Action build)
 		{
@@ -82,7 +75,7 @@ namespace UnityEngine
 			if (!additive)
 			{
 				foreach (GameObject go in objects.ToArray())
-					if (!go.destroyed && !go.prefab && !go.persistent && go.transform.parent == null) DestroyNow(go);
+					if (!go.destroyed && !go.prefab && go.transform.parent == null) DestroyNow(go);
 				Cleanup();
 				ActiveSceneName = name;
 			}
@@ -92,7 +85,6 @@ namespace UnityEngine
 			finally { deferDepth--; }
 			touched.Clear();
 			Refresh(objects.Where(g => !g.prefab && !g.destroyed).ToList());
-			SceneManagement.SceneManager.RaiseLoaded(name, additive);
 		}
 
 		// ---- stepping ----
@@ -134,7 +126,7 @@ namespace UnityEngine
 				string name = pendingScene; AsyncOperation op = pendingOp;
 				pendingScene = null; pendingOp = null;
 				LoadSceneNow(name, false);
-				if (op != null) { op.progress = 1f; op.isDone = true; op.Complete(); }
+				if (op != null) { op.progress = 1f; op.isDone = true; }
 			}
 			Input.EndStep();
 			if (dirty) Cleanup();
@@ -159,13 +151,6 @@ namespace UnityEngine
 			foreach (Coroutine co in routines.ToArray())
 				if (!co.done && co.lastStep != stepCount) co.Advance();
 			routines.RemoveAll(c => c.done);
-			foreach (Invocation inv in invokes.ToArray())
-			{
-				if (inv.made == stepCount || inv.due > gameTime + 1e-6 || !invokes.Contains(inv)) continue;
-				if (inv.target == null) { invokes.Remove(inv); continue; }
-				if (inv.repeat > 0) inv.due += Math.Max(inv.repeat, 1e-4); else invokes.Remove(inv);
-				Messages.Send(inv.target, inv.method);
-			}
 		}
 
 		// ---- lifecycle ----
@@ -265,7 +250,7 @@ namespace UnityEngine
 
 		static void Kill(Component c)
 		{
-			if (c is MonoBehaviour mb) { mb.StopAllCoroutines(); invokes.RemoveAll(i => i.target == mb); }
+			if (c is MonoBehaviour mb) mb.StopAllCoroutines();
 			c.destroyed = true;
 		}
 
@@ -295,7 +280,7 @@ namespace UnityEngine
 			foreach (GameObject go in objects.ToArray())
 				if (!go.destroyed && !go.prefab && go.transform.parent == null) DestroyNow(go);
 			foreach (GameObject go in objects) { go.destroyed = true; foreach (Component c in go.components) Kill(c); }
-			objects.Clear(); comps.Clear(); routines.Clear(); invokes.Clear(); destroys.Clear(); touched.Clear();
+			objects.Clear(); comps.Clear(); routines.Clear(); destroys.Clear(); touched.Clear();
 			Physics.Reset(); Camera.all.Clear();
 			resources.Clear();
 			Input.Reset();

@@ -6,18 +6,13 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
-	public enum ForceMode2D { Force = 0, Impulse = 1 }
-	public enum RigidbodyType2D { Dynamic = 0, Kinematic = 1, Static = 2 }
+	public enum ForceMode { Force = 0, Impulse = 1 }
 
 	public struct LayerMask
 	{
 		int mask;
-		public int value { get => mask; set => mask = value; }
 		public static implicit operator int(LayerMask m) => m.mask;
 		public static implicit operator LayerMask(int v) => new LayerMask { mask = v };
-		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
-		public static int NameToLayer(string layerName) => Array.IndexOf(names, layerName) is int i && i >= 0 && layerName != "" ? i : -1;
 	}
 
 	/// <summary>A collider's flat shape in world space: an axis-aligned box, or a circle when radius &gt;= 0.</summary>
@@ -47,7 +42,6 @@ namespace UnityEngine
 			float rr = Math.Abs(r) * Math.Max(Math.Abs(s.x), Math.Abs(s.y));
 			return new Shape { c = t.TransformPoint(offset), half = new Vector2(rr, rr), radius = rr };
 		}
-		public Bounds ToBounds(float z) => new Bounds(new Vector3(c.x, c.y, z), new Vector3(half.x * 2, half.y * 2, 0));
 	}
 
 	// ---- 3D ----
@@ -55,11 +49,8 @@ namespace UnityEngine
 	{
 		bool on = true;
 		public bool enabled { get => on; set => on = value; }
-		public bool isTrigger { get; set; }
 		internal override bool IsOn => on;
-		public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
 		internal virtual Shape Shape() => UnityEngine.Shape.Box(transform, Vector3.zero, Vector2.one);
-		public Bounds bounds => Shape().ToBounds(transform.position.z);
 	}
 	public class BoxCollider : Collider
 	{
@@ -67,52 +58,21 @@ namespace UnityEngine
 		public Vector3 size { get; set; } = Vector3.one;
 		internal override Shape Shape() => UnityEngine.Shape.Box(transform, center, size);
 	}
-	public class SphereCollider : Collider
-	{
-		public Vector3 center { get; set; }
-		public float radius { get; set; } = 0.5f;
-		internal override Shape Shape() => UnityEngine.Shape.Circle(transform, center, radius);
-	}
 
 	public class Rigidbody : Component
 	{
 		internal Vector3 force;
 		public Vector3 velocity { get; set; }
 		public Vector3 angularVelocity { get; set; }
-		public float mass { get; set; } = 1f;
-		public float drag { get; set; }
-		public float angularDrag { get; set; } = 0.05f;
-		/// <summary>Off by default here: the game is flat and DESIGN gives gravity to 2D bodies only.</summary>
-		public bool useGravity { get; set; }
-		public bool isKinematic { get; set; }
-		public bool detectCollisions { get; set; } = true;
-		public Vector3 position { get => transform.position; set => transform.position = value; }
-		public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
-		public void MovePosition(Vector3 p) => transform.position = p;
-		public void MoveRotation(Quaternion r) => transform.rotation = r;
-		public void AddForce(Vector3 f) => AddForce(f, ForceMode.Force);
-		public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force) => AddForce(new Vector3(x, y, z), mode);
+		/// <summary>Mass 1: a force changes velocity over the next step, an impulse at once.</summary>
 		public void AddForce(Vector3 f, ForceMode mode)
 		{
-			float m = mass > 0 ? mass : 1f;
-			switch (mode)
-			{
-				case ForceMode.Impulse: velocity += f / m; break;
-				case ForceMode.VelocityChange: velocity += f; break;
-				case ForceMode.Acceleration: force += f * m; break;
-				default: force += f; break;
-			}
+			if (mode == ForceMode.Impulse) velocity += f; else force += f;
 		}
-		public void AddTorque(Vector3 t, ForceMode mode = ForceMode.Force) => angularVelocity += mode == ForceMode.Force ? t * Time.deltaTime : t;
-		public void Sleep() { }
-		public void WakeUp() { }
 		internal void Move(float dt)
 		{
-			if (isKinematic) { force = Vector3.zero; return; }
-			float m = mass > 0 ? mass : 1f;
-			velocity += force / m * dt + (useGravity ? Physics.gravity * dt : Vector3.zero);
+			velocity += force * dt;
 			force = Vector3.zero;
-			if (drag > 0) velocity *= Math.Max(0f, 1f - drag * dt);
 			transform.position += velocity * dt;
 			Vector3 w = angularVelocity;
 			if (w.sqrMagnitude > 0) transform.rotation = Quaternion.AngleAxis(w.magnitude * dt * Mathf.Rad2Deg, w) * transform.rotation;
@@ -122,21 +82,16 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point { get; set; }
-		public Vector3 normal { get; set; }
 		public float distance { get; set; }
 		public Collider collider { get; set; }
 		public Transform transform => collider != null ? collider.transform : null;
-		public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
 	}
 
 	// ---- 2D ----
 	public class Collider2D : Behaviour
 	{
-		public bool isTrigger { get; set; }
 		public Vector2 offset { get; set; }
-		public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
 		internal virtual Shape Shape() => UnityEngine.Shape.Box(transform, offset, Vector2.one);
-		public Bounds bounds => Shape().ToBounds(transform.position.z);
 	}
 	public class BoxCollider2D : Collider2D
 	{
@@ -151,44 +106,20 @@ namespace UnityEngine
 	/// <summary>Treated as a unit box.</summary>
 	public class PolygonCollider2D : Collider2D
 	{
-		public Vector2[] points { get; set; } = new Vector2[0];
-		public int pathCount { get; set; } = 1;
 	}
 
 	public class Rigidbody2D : Component
 	{
 		internal Vector2 force;
 		public Vector2 velocity { get; set; }
-		public float angularVelocity { get; set; }
 		public float gravityScale { get; set; } = 1f;
-		public float mass { get; set; } = 1f;
-		public float drag { get; set; }
-		public float angularDrag { get; set; } = 0.05f;
-		public bool simulated { get; set; } = true;
-		public bool freezeRotation { get; set; }
-		public RigidbodyType2D bodyType { get; set; }
-		public bool isKinematic { get => bodyType == RigidbodyType2D.Kinematic; set => bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
-		public Vector2 position { get => transform.position; set => transform.position = new Vector3(value.x, value.y, transform.position.z); }
-		public float rotation { get => transform.eulerAngles.z; set => transform.rotation = Quaternion.Euler(0, 0, value); }
-		public void MovePosition(Vector2 p) => position = p;
-		public void MoveRotation(float angle) => rotation = angle;
-		public void AddForce(Vector2 f) => AddForce(f, ForceMode2D.Force);
-		public void AddForce(Vector2 f, ForceMode2D mode)
-		{
-			if (mode == ForceMode2D.Impulse) velocity += f / (mass > 0 ? mass : 1f); else force += f;
-		}
-		public void AddTorque(float t, ForceMode2D mode = ForceMode2D.Force) => angularVelocity += mode == ForceMode2D.Force ? t * Time.deltaTime : t;
-		public void Sleep() { }
-		public void WakeUp() { }
+		/// <summary>Mass 1: the force changes velocity over the next step.</summary>
+		public void AddForce(Vector2 f) => force += f;
 		internal void Move(float dt)
 		{
-			if (!simulated || bodyType == RigidbodyType2D.Static) return;
-			if (bodyType == RigidbodyType2D.Dynamic)
-				velocity += force / (mass > 0 ? mass : 1f) * dt + Physics2D.gravity * gravityScale * dt;
+			velocity += force * dt + Physics2D.gravity * gravityScale * dt;
 			force = Vector2.zero;
-			if (drag > 0) velocity *= Math.Max(0f, 1f - drag * dt);
 			transform.position += (Vector3)(velocity * dt);
-			if (angularVelocity != 0 && !freezeRotation) transform.rotation = Quaternion.Euler(0, 0, angularVelocity * dt) * transform.rotation;
 		}
 	}
 
@@ -196,10 +127,6 @@ namespace UnityEngine
 	public static class Physics
 	{
 		public const int DefaultRaycastLayers = -5;
-		public const int AllLayers = -1;
-		public const int IgnoreRaycastLayer = 4;
-		public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
-		public static bool queriesHitTriggers { get; set; } = true;
 
 		static readonly List<Component> colliders2D = new List<Component>(), colliders3D = new List<Component>(), bodies = new List<Component>();
 		static HashSet<(Component, Component)> pairs2D = new HashSet<(Component, Component)>(), pairs3D = new HashSet<(Component, Component)>();
@@ -265,15 +192,12 @@ namespace UnityEngine
 		static bool Accepts(Component c, int mask, float minDepth, float maxDepth)
 		{
 			if (!Running(c) || (mask & (1 << c.gameObject.layer)) == 0) return false;
-			if (!queriesHitTriggers && (c as Collider2D)?.isTrigger == true) return false;
 			float z = c.transform.position.z;
 			return z >= minDepth && z <= maxDepth;
 		}
 		internal static IEnumerable<Collider2D> Query2D(Shape area, int mask, float minDepth, float maxDepth) =>
 			colliders2D.ToArray().Where(c => Accepts(c, mask, minDepth, maxDepth) && ((Collider2D)c).Shape().Overlaps(area)).Cast<Collider2D>();
 
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) =>
-			Raycast(origin, direction, out _, maxDistance, layerMask);
 		/// <summary>The nearest 3D collider the ray enters, judged in x/y (colliders are flat shapes extended along z).</summary>
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
 		{
@@ -287,7 +211,7 @@ namespace UnityEngine
 				if (t >= 0 && t <= maxDistance && t < best)
 				{
 					best = t;
-					hitInfo = new RaycastHit { point = origin + d * t, distance = t, collider = (Collider)c, normal = -d };
+					hitInfo = new RaycastHit { point = origin + d * t, distance = t, collider = (Collider)c };
 				}
 			}
 			return best < float.PositiveInfinity;
@@ -323,9 +247,7 @@ namespace UnityEngine
 	public static class Physics2D
 	{
 		public const int DefaultRaycastLayers = -5;
-		public const int AllLayers = -1;
 		public static Vector2 gravity { get; set; } = new Vector2(0, -9.81f);
-		public static bool queriesHitTriggers { get => Physics.queriesHitTriggers; set => Physics.queriesHitTriggers = value; }
 
 		static Shape Area(Vector2 a, Vector2 b) => new Shape { c = (a + b) * 0.5f, half = new Vector2(Math.Abs(a.x - b.x), Math.Abs(a.y - b.y)) * 0.5f, radius = -1 };
 		static Shape Box(Vector2 p, Vector2 size) => new Shape { c = p, half = new Vector2(Math.Abs(size.x), Math.Abs(size.y)) * 0.5f, radius = -1 };
@@ -339,7 +261,5 @@ namespace UnityEngine
 			Physics.Query2D(Box(point, size), layerMask, minDepth, maxDepth).FirstOrDefault();
 		public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask = DefaultRaycastLayers, float minDepth = NegInf, float maxDepth = PosInf) =>
 			Physics.Query2D(Circle(point, radius), layerMask, minDepth, maxDepth).FirstOrDefault();
-		public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask = DefaultRaycastLayers, float minDepth = NegInf, float maxDepth = PosInf) =>
-			Physics.Query2D(Circle(point, radius), layerMask, minDepth, maxDepth).ToArray();
 	}
 }
