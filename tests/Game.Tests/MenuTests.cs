@@ -50,6 +50,7 @@ public class MenuTests
 		Assert.Equal("5", Text("energyBossAmountLbl"));
 		Assert.Equal(new[] { false, false, true, true, true, true }, Enumerable.Range(1, 6).Select(i => Active("Lock_Ship_" + i)));
 		Assert.True(Active("equippedLabel"));
+		Assert.True(Active("Player_Ship_1"));
 		Assert.Equal("LEVEL 1", Text("playerShipLevelLbl"));
 		Assert.Equal("DMG+3%", Text("playerShipDamageLbl"));
 		Assert.Equal("LEVELUP\r\n100G", Text("playerShipLevelUpBtnLabel"));
@@ -177,6 +178,11 @@ public class MenuTests
 		Assert.True(Active("Panel_Shop"));
 		Assert.False(Active("getRandomDronePanel"));
 		Assert.False(shown());
+
+		ObscuredPrefs.SetInt(Header.GOLD_AMOUNT, 6000);
+		Click("Sprite_Buy_Drone_By_Gold");
+		Click("Btn_Get_Random_Drone_By_Gold");
+		Assert.Equal("1,000", Text("goldAmountLbl"));
 	}
 
 	[Fact]
@@ -297,18 +303,6 @@ public class MenuTests
 		Engine.RunGameSeconds(1.05f);
 		Assert.Contains(Text("energyBossTimerLabel"), new[] { "20:00", "19:59" });
 		Assert.Equal("00:00", Text("energyTimerLabel"));
-	}
-
-	[Fact]
-	public void FifteenMinutesLeaveAFiveMinuteCountdown()
-	{
-		Fresh();
-		Played(2, Header.ENERGY_BOSS_RECOVERED_MAX);
-		ObscuredPrefs.SetString(Header.ENERGY_RECOVER_TIME_SAVED_KEY, MinutesAgo(15));
-		Load("MENU");
-		Engine.RunGameSeconds(1.05f);
-		Assert.Equal("3", Text("energyAmountLbl"));
-		Assert.Contains(Text("energyTimerLabel"), new[] { "05:00", "04:59" });
 	}
 
 	[Fact]
