@@ -166,6 +166,11 @@ public static class Commands
 		int items = active.Count(o => o.GetComponent<ItemController>() != null);
 		Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "player: ({0:0.##}, {1:0.##})  enemies: {2}  bullets: {3}  items: {4}",
 			p.x, p.y, enemies, bullets, items));
+		if (Time.timeScale != 1f) Console.WriteLine("time scale: " + Time.timeScale.ToString("0.##", CultureInfo.InvariantCulture));
+		// Super-weapon effects on screen: moon shots, falling stars, lightning, fire.
+		List<string> effects = active.Where(o => o.tag == "laserBeam" || o.tag == "ubhPlayerBulletPiercing" || o.tag == "piercingBolt")
+			.GroupBy(o => o.name.Replace("(Clone)", "")).Select(g => g.Key + " x" + g.Count()).ToList();
+		if (effects.Count > 0) Console.WriteLine("special weapon: " + string.Join(", ", effects));
 	}
 
 	static bool IsNamed(GameObject o, string part)

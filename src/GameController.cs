@@ -81,6 +81,8 @@ public class GameController : MonoBehaviour
 		showCoin();
 		showRound();
 		hideBossHealthBar();
+		// The drone bonus getBulletDamage reads, from the drones owned now.
+		Header.initDroneBulletDamage();
 		if (gameOverPanel != null) {
 			gameOverPanel.SetActive(false);
 		}

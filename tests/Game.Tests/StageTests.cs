@@ -24,6 +24,9 @@ public class StageTests
 		ObscuredPrefs.SetInt(Header.PLAYER_SHIP_LEVEL_KEY + ship, shipLevel);
 		ObscuredPrefs.SetInt(Header.DRONE_SET_KEY + 0, drone1);
 		ObscuredPrefs.SetInt(Header.DRONE_SET_KEY + 1, drone2);
+		// An equipped drone is an owned one.
+		foreach (int drone in new[] { drone1, drone2 })
+			if (drone > 0) ObscuredPrefs.SetInt(Header.DRONE_OWN_NUM_KEY + string.Format("{0:D3}", drone), 1);
 		TestKit.Load(mode == 1 ? "STAGE_VS_BOSS" : "STAGE_NORMAL");
 	}
 
@@ -163,19 +166,26 @@ public class StageTests
 	[Fact]
 	public void BulletsDamageByShipLevelFlashKillExplodeDropAndScore()
 	{
-		Stage(shipLevel: 5);
+		Stage(shipLevel: 5, drone1: 23);
 		Engine.Step(2);
 		// No hazards: the enemy is the only target.
 		Game.GetComponent<HazardSpawnController>().StopCoroutine("SpawnWaves");
-		Settled();
+		PlayerController player = Settled();
+		// The ship's guns held first: drone 023's bullets (base 1, group D02, one grade-3 drone
+		// owned) take, at ship level 5, (5 * 3 * 0.01 + 1) * 1 * 1 + 1 * (0.1 + 1) = 2.25 each.
+		player.playerUbhShotController.StopShot();
 		EnemyController enemy = SpawnEnemy(2, 1);
 		float full = 0;
 		Assert.True(StepUntil(() => { if (full == 0) full = enemy.enemyHealth; return enemy.enemyHealth < full; }, 6f));
-		// One ship bullet (base 2, group P01) at level 5: (5 * 3 * 0.01 + 1) * 2 * 2 = 4.6.
-		float lost = full - enemy.enemyHealth;
-		Assert.Equal(0f, Math.Abs(lost / 4.6f - Math.Round(lost / 4.6f)), 3);
+		Assert.Equal(0f, Math.Abs((full - enemy.enemyHealth) / 2.25f - Math.Round((full - enemy.enemyHealth) / 2.25f)), 3);
 		Assert.Equal(Color.red, enemy.GetComponentInChildren<SpriteRenderer>().color);
 
+		// Then the ship's: one bullet (base 2, group P01) takes (5 * 3 * 0.01 + 1) * 2 * 2 = 4.6.
+		player.playerUbhShotController.StartShot();
+		bool shipHit = false;
+		float last = enemy.enemyHealth;
+		StepUntil(() => { shipHit |= Math.Abs(last - enemy.enemyHealth - 4.6f) < 0.001f; last = enemy.enemyHealth; return shipHit; }, 4f);
+		Assert.True(shipHit);
 		Assert.True(StepUntil(() => !enemy.gameObject.activeSelf, 6f), "dies");
 		Assert.Contains(Active<SelfDestructByTime>(), e => e.name.StartsWith("Explosion_Small"));
 		Assert.Contains(Active<ItemController>(), i => i.tag == "coin");
