@@ -11,11 +11,14 @@ using Xunit;
 /// </summary>
 public static class TestKit
 {
+	static string path;
+
 	public static void Fresh(string prefs = null)
 	{
 		Engine.Reset();
 		Scenes.RegisterAll();
-		string path = Path.Combine(Path.GetTempPath(), "game-test-" + System.Guid.NewGuid() + ".prefs");
+		if (path != null) File.Delete(path);
+		path = Path.Combine(Path.GetTempPath(), "game-test-" + System.Guid.NewGuid() + ".prefs");
 		if (prefs != null) File.WriteAllText(path, prefs);
 		ObscuredPrefs.UseFile(path);
 		UnityEngine.Random.InitState(1);
