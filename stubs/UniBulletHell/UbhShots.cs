@@ -9,15 +9,6 @@ public abstract class UbhBaseShot : UbhMonoBehaviour
     public GameObject m_bulletPrefab;
     public int m_bulletNum = 10;
     public float m_bulletSpeed = 2f;
-    public float m_accelerationSpeed = 0f;
-    public bool m_useMaxSpeed = false;
-    public float m_maxSpeed = 0f;
-    public bool m_useMinSpeed = false;
-    public float m_minSpeed = 0f;
-    public float m_accelerationTurn = 0f;
-    public bool m_usePauseAndResume = false;
-    public float m_pauseTime = 0f;
-    public float m_resumeTime = 0f;
     public bool m_useAutoRelease = false;
     public float m_autoReleaseTime = 10f;
 
@@ -72,43 +63,25 @@ public abstract class UbhBaseShot : UbhMonoBehaviour
     }
 
     /// <summary>A bullet of m_bulletPrefab from the pool, placed at position (null without a prefab).</summary>
-    protected UbhBullet GetBullet(Vector3 position, bool forceInstantiate = false)
+    protected UbhBullet GetBullet(Vector3 position)
     {
         if (m_bulletPrefab == null)
         {
             Debug.LogWarning("Cannot generate a bullet because BulletPrefab is not set: " + name);
             return null;
         }
-        return UbhObjectPool.instance.GetBullet(m_bulletPrefab, position, forceInstantiate);
+        return UbhObjectPool.instance.GetBullet(m_bulletPrefab, position);
     }
 
-    protected UbhBullet GetBullet(Vector3 position, Quaternion rotation, bool forceInstantiate = false)
-    {
-        UbhBullet bullet = GetBullet(position, forceInstantiate);
-        if (bullet != null)
-        {
-            bullet.transform.rotation = rotation;
-        }
-        return bullet;
-    }
-
-    /// <summary>Sends the bullet off at speed along angle, with this shot's acceleration and pause/release settings.</summary>
-    protected void ShotBullet(UbhBullet bullet, float speed, float angle,
-                              bool homing = false, Transform homingTarget = null, float homingAngleSpeed = 0f,
-                              bool sinWave = false, float sinWaveSpeed = 0f, float sinWaveRangeSize = 0f,
-                              bool sinWaveInverse = false)
+    /// <summary>Sends the bullet off at speed along angle, weaving when waveRange is set, released after m_autoReleaseTime if asked.</summary>
+    protected void ShotBullet(UbhBullet bullet, float speed, float angle, float waveSpeed = 0f, float waveRange = 0f)
     {
         if (bullet == null)
         {
             return;
         }
         UbhShotCtrl ctrl = shotCtrl;
-        bullet.Shot(this, speed, angle, m_accelerationSpeed, m_accelerationTurn,
-                    homing, homingTarget, homingAngleSpeed,
-                    sinWave, sinWaveSpeed, sinWaveRangeSize, sinWaveInverse,
-                    m_usePauseAndResume, m_pauseTime, m_resumeTime,
-                    m_useAutoRelease, m_autoReleaseTime,
-                    m_useMaxSpeed, m_maxSpeed, m_useMinSpeed, m_minSpeed,
+        bullet.Shot(this, speed, angle, waveSpeed, waveRange, m_useAutoRelease ? m_autoReleaseTime : 0f,
                     ctrl != null ? ctrl.m_axisMove : UbhUtil.AXIS.X_AND_Y);
     }
 }
@@ -124,7 +97,6 @@ public class UbhShotCtrl : UbhMonoBehaviour
 
     public UbhUtil.AXIS m_axisMove = UbhUtil.AXIS.X_AND_Y;
     public bool m_loop = true;
-    public bool m_atRandom = false;
     public List<ShotInfo> m_shotList = new List<ShotInfo>();
 
     bool m_shooting;
@@ -174,10 +146,6 @@ public class UbhShotCtrl : UbhMonoBehaviour
         bool waitedThisPass = false;
         while (m_shotList.Count > 0)
         {
-            if (m_atRandom)
-            {
-                index = Random.Range(0, m_shotList.Count);
-            }
             ShotInfo info = m_shotList[index];
             if (info != null && info.m_shotObj != null && info.m_shotObj.gameObject.activeInHierarchy)
             {
@@ -190,7 +158,7 @@ public class UbhShotCtrl : UbhMonoBehaviour
                 yield return UbhUtil.WaitForSeconds(info.m_afterDelay);
             }
 
-            if (m_atRandom || ++index >= m_shotList.Count)
+            if (++index >= m_shotList.Count)
             {
                 if (!m_loop)
                 {
