@@ -207,12 +207,12 @@ public class MenuController : MonoBehaviour
 		bgmVolume	= ObscuredPrefs.GetFloat(Header.BGM_VOLUME);
 		fxVolume	= ObscuredPrefs.GetFloat(Header.FX_VOLUME);
 
-		ObscuredPrefs.SetInt(Header.PLAYER_SHIP_LEVEL_KEY + 0,	Header.PLAYER_SHIP_LEVEL_START);
-		ObscuredPrefs.SetInt(Header.PLAYER_SHIP_LEVEL_KEY + 1,		Header.PLAYER_SHIP_LEVEL_START);
+		ObscuredPrefs.SetInt(Header.PLAYER_SHIP_LEVEL_KEY + 1,	Header.PLAYER_SHIP_LEVEL_START);
 		ObscuredPrefs.SetInt(Header.PLAYER_SHIP_LEVEL_KEY + 2,		Header.PLAYER_SHIP_LEVEL_START);
-		ObscuredPrefs.SetInt(Header.PLAYER_SHIP_LEVEL_KEY + 3,	Header.PLAYER_SHIP_LEVEL_START);
+		ObscuredPrefs.SetInt(Header.PLAYER_SHIP_LEVEL_KEY + 3,		Header.PLAYER_SHIP_LEVEL_START);
 		ObscuredPrefs.SetInt(Header.PLAYER_SHIP_LEVEL_KEY + 4,	Header.PLAYER_SHIP_LEVEL_START);
 		ObscuredPrefs.SetInt(Header.PLAYER_SHIP_LEVEL_KEY + 5,	Header.PLAYER_SHIP_LEVEL_START);
+		ObscuredPrefs.SetInt(Header.PLAYER_SHIP_LEVEL_KEY + 0,	Header.PLAYER_SHIP_LEVEL_START);
 
 		ObscuredPrefs.SetInt(Header.GOLD_AMOUNT, 					Header.START_GOLD_AMOUNT);
 		ObscuredPrefs.SetInt(Header.ENERSTONE_AMOUNT, 				Header.START_ENERSTONE_AMOUNT);
