@@ -222,11 +222,7 @@ public class GameController : MonoBehaviour
 		if (bossEnergyBarObj == null) {
 			return null;
 		}
-		UISlider slider = bossEnergyBarObj.GetComponent<UISlider>();
-		if (slider == null) {
-			slider = bossEnergyBarObj.GetComponentInChildren<UISlider>();
-		}
-		return slider;
+		return bossEnergyBarObj.GetComponentInChildren<UISlider>(true);
 	}
 
 	//--- bullets
@@ -292,9 +288,9 @@ public class GameController : MonoBehaviour
 
 	void setSlider(UISlider slider, int value, int max)
 	{
+		// The slider keeps its value within 0..1 itself.
 		if (slider != null) {
-			float ratio = max > 0 ? (float)value / max : 0f;
-			slider.value = ratio < 0f ? 0f : (ratio > 1f ? 1f : ratio);
+			slider.value = max > 0 ? (float)value / max : 0f;
 		}
 	}
 }

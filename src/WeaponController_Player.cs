@@ -50,14 +50,6 @@ public class WeaponController_Player : MonoBehaviour
 		saveOrgDelay();
 	}
 
-	void Start()
-	{
-		// With no spawn point set, bullets come from this object.
-		if (shotSpawn == null) {
-			shotSpawn = gameObject.transform;
-		}
-	}
-
 	void saveOrgDelay()
 	{
 		if (!orgDelaySaved) {
@@ -127,6 +119,7 @@ public class WeaponController_Player : MonoBehaviour
 		if (shot == null) {
 			return;
 		}
+		// With no spawn point set, bullets come from this object.
 		Transform spawn = shotSpawn != null ? shotSpawn : transform;
 		Transform bullet = PoolManager.Pools[Header.POOL_BULLET].Spawn(shot.transform, spawn.position, spawn.rotation);
 		// Rotation is set again since a pooled bullet may keep its last rotation.
