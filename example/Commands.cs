@@ -125,9 +125,9 @@ public static class Commands
 		HashSet<string> seen = new HashSet<string>(), repeated = new HashSet<string>();
 		foreach (GameObject o in active)
 			if (!seen.Add(o.name)) repeated.Add(o.name);
-		foreach (GameObject o in active)
+		List<GameObject> shown = active.Where(o => Visible(o.transform)).ToList();
+		foreach (GameObject o in shown)
 		{
-			if (!Visible(o.transform)) continue;
 			// A name many objects share (Label_OwnCount, Checkbox, ...) is shown with its parent's.
 			string name = repeated.Contains(o.name) && o.transform.parent != null ? o.transform.parent.name + "/" + o.name : o.name;
 			UILabel label = o.GetComponent<UILabel>();
@@ -141,10 +141,10 @@ public static class Commands
 			UIToggle toggle = o.GetComponent<UIToggle>();
 			if (toggle != null && toggle.value) Console.WriteLine("  " + name + ": checked");
 		}
-		List<string> popups = active.Where(o => o.GetComponent<UILabel>() == null && o.GetComponent<UIButton>() == null && (IsNamed(o, "Popup") || IsNamed(o, "Panel") || o.GetComponent<UIPanel>() != null))
-			.Where(o => Visible(o.transform)).Select(o => o.name).ToList();
+		List<string> popups = shown.Where(o => o.GetComponent<UILabel>() == null && o.GetComponent<UIButton>() == null && (IsNamed(o, "Popup") || IsNamed(o, "Panel") || o.GetComponent<UIPanel>() != null))
+			.Select(o => o.name).ToList();
 		Console.WriteLine("popups/panels: " + (popups.Count == 0 ? "-" : string.Join(", ", popups)));
-		List<string> buttons = active.Where(o => o.GetComponent<UIButton>() != null && Visible(o.transform)).Select(o => o.name).Distinct().ToList();
+		List<string> buttons = shown.Where(o => o.GetComponent<UIButton>() != null).Select(o => o.name).Distinct().ToList();
 		Console.WriteLine("buttons: " + (buttons.Count == 0 ? "-" : string.Join(" ", buttons)));
 		List<string> firing = active.Where(o => o.GetComponent<PlayerUbhShotController>() != null
 			&& o.GetComponentsInChildren<UbhShotCtrl>().Any(c => c.shooting)).Select(o => o.name).ToList();

@@ -113,11 +113,11 @@ public static class MenuScene
 		Button("purchaseShip", shipPopup.transform, menu, "purchaseShip");
 		Button("Btn_Cancel", shipPopup.transform, shipPopupScale, "close");
 		menu.shipPurchasePopup = shipPopup;
-		menu.goldPurchasePopup = ShopOffer("goldPurchasePopup", popups, menu, "Insufficient gold.\r\nWould purchase gold?");
-		menu.enerstonePurchasePopup = ShopOffer("enerstonePurchasePopup", popups, menu, "Would purchase enerstone?");
-		menu.insufficientFundPopup = ShopOffer("insufficientFundPopup", popups, menu, "Insufficient enerstone.");
-		menu.insufficientEnergyPopup = ShopOffer("insufficientEnergyPopup", popups, menu, "Insufficient energy.\r\nWould purchase energy?");
-		menu.insufficientEnergyBossPopup = ShopOffer("insufficientEnergyBossPopup", popups, menu, "Insufficient boss energy.\r\nWait for it to recover.");
+		menu.goldPurchasePopup = ShopOffer("goldPurchasePopup", popups, menu, scrollView, moveCamera, "Insufficient gold.\r\nWould purchase gold?");
+		menu.enerstonePurchasePopup = ShopOffer("enerstonePurchasePopup", popups, menu, scrollView, moveCamera, "Would purchase enerstone?");
+		menu.insufficientFundPopup = ShopOffer("insufficientFundPopup", popups, menu, scrollView, moveCamera, "Insufficient enerstone.");
+		menu.insufficientEnergyPopup = ShopOffer("insufficientEnergyPopup", popups, menu, scrollView, moveCamera, "Insufficient energy.\r\nWould purchase energy?");
+		menu.insufficientEnergyBossPopup = ShopOffer("insufficientEnergyBossPopup", popups, menu, scrollView, moveCamera, "Insufficient boss energy.\r\nWait for it to recover.");
 		GameObject quitPanel = Popup("quitGamePanel", popups, "Quit the game?");
 		Button("quitGame", quitPanel.transform, menu, "quitGame");
 		menu.quitGamePanel = quitPanel;
@@ -163,19 +163,13 @@ public static class MenuScene
 		shop.spawnDroneParticle_4 = particles[3];
 	}
 
-	/// <summary>A placeholder audio clip of that name (MasterAudio plays sounds by clip name).</summary>
-	static AudioClip Clip(string name)
-	{
-		return new AudioClip(name);
-	}
-
 	/// <summary>A popup offering the shop: its message, a button to the shop panel, a close button.</summary>
-	static GameObject ShopOffer(string name, Transform parent, MenuController menu, string message)
+	static GameObject ShopOffer(string name, Transform parent, MenuController menu, MenuScrollViewCtrl scrollView, MoveCamera moveCamera, string message)
 	{
 		GameObject popup = Popup(name, parent, message);
 		UIButton go = Button("Btn_Go_Shop", popup.transform, menu, "changeMenuPanel", (int)Header.MenuPanel.Shop);
-		Bind(go.onClick, go.gameObject, Object.FindObjectOfType<MenuScrollViewCtrl>(), "setPositionShop");
-		Bind(go.onClick, go.gameObject, Object.FindObjectOfType<MoveCamera>(), "moveCameraToShop");
+		Bind(go.onClick, go.gameObject, scrollView, "setPositionShop");
+		Bind(go.onClick, go.gameObject, moveCamera, "moveCameraToShop");
 		ClosesPopup(go);
 		return popup;
 	}

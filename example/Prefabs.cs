@@ -7,8 +7,6 @@ using UnityEngine;
 /// </summary>
 public static class Prefabs
 {
-	static readonly Dictionary<int, GameObject> drones = new Dictionary<int, GameObject>();
-
 	/// <summary>The drone numbers: group 1..10 then grade 1..5, e.g. 11, 12, ... 15, 21, ... 105.</summary>
 	public static IEnumerable<int> DroneNumbers()
 	{
@@ -27,18 +25,19 @@ public static class Prefabs
 	/// </summary>
 	public static GameObject Drone(int number)
 	{
-		// Built once per engine run (Engine.Reset destroys prefabs, which then compare equal to null).
-		if (drones.TryGetValue(number, out GameObject built) && built != null) return built;
-		int group = number / 10, grade = number % 10;
-		GameObject drone = SceneKit.Prefab(DroneName(number));
-		drone.AddComponent<SpriteRenderer>();
-		GameObject bullet = PlayerBullet("Bullet_" + DroneName(number), "D" + string.Format("{0:D2}", group), 1f);
-		GameObject gun = Gun(SceneKit.Prefab("ShotSpawn", drone.transform), bullet, 1 + (grade + 1) / 2, 0.4f);
-		PlayerUbhShotController shots = drone.AddComponent<PlayerUbhShotController>();
-		shots.shotSpawns = new GameObject[] { gun };
-		shots.shotSpawnSuperShot = gun;
-		drones[number] = drone;
-		return drone;
+		return SceneKit.Cached(DroneName(number), () =>
+		{
+			int group = number / 10, grade = number % 10;
+			GameObject drone = SceneKit.Prefab(DroneName(number));
+			drone.AddComponent<SpriteRenderer>();
+			GameObject bullet = PlayerBullet("Bullet_" + DroneName(number), "D" + string.Format("{0:D2}", group), 1f);
+			// Drone bullets that miss go back to the UBH pool once off screen.
+			GameObject gun = Gun(SceneKit.Prefab("ShotSpawn", drone.transform), bullet, 1 + (grade + 1) / 2, 0.4f, 2.5f);
+			PlayerUbhShotController shots = drone.AddComponent<PlayerUbhShotController>();
+			shots.shotSpawns = new GameObject[] { gun };
+			shots.shotSpawnSuperShot = gun;
+			return drone;
+		});
 	}
 
 	/// <summary>Puts every drone in Resources under Prefabs/Player/Drone/Drone_NNN, as the stage loads them.</summary>
@@ -67,9 +66,9 @@ public static class Prefabs
 
 	/// <summary>
 	/// Makes gun a shot spawn: a UbhShotCtrl looping one upward nWay shot of ways bullets, then
-	/// waiting delay seconds; the bullets return to the pool after 3 s (off screen).
+	/// waiting delay seconds; the bullets return to the pool after release seconds (off screen).
 	/// </summary>
-	public static GameObject Gun(GameObject gun, GameObject bullet, int ways, float delay)
+	public static GameObject Gun(GameObject gun, GameObject bullet, int ways, float delay, float release = 3f)
 	{
 		UbhSinWaveBulletNwayShot_Custom shot = gun.AddComponent<UbhSinWaveBulletNwayShot_Custom>();
 		shot.m_bulletPrefab = bullet;
@@ -80,7 +79,7 @@ public static class Prefabs
 		shot.m_betweenAngle = 6f;
 		shot.m_waveRangeSize = 0f;
 		shot.m_useAutoRelease = true;
-		shot.m_autoReleaseTime = 3f;
+		shot.m_autoReleaseTime = release;
 		UbhShotCtrl ctrl = gun.AddComponent<UbhShotCtrl>();
 		ctrl.m_loop = true;
 		ctrl.m_shotList.Add(new UbhShotCtrl.ShotInfo { m_shotObj = shot, m_afterDelay = delay });

@@ -27,11 +27,6 @@ public static class SceneKit
 		return go;
 	}
 
-	public static T Add<T>(GameObject go) where T : Component
-	{
-		return go.AddComponent<T>();
-	}
-
 	public static UILabel Label(string name, Transform parent, string text = "")
 	{
 		UILabel label = Obj(name, parent).AddComponent<UILabel>();
@@ -65,6 +60,23 @@ public static class SceneKit
 		UISlider slider = Obj(name, parent).AddComponent<UISlider>();
 		slider.value = value;
 		return slider;
+	}
+
+	/// <summary>Prefabs that reference no scene object are built once per engine run and reused.</summary>
+	static readonly Dictionary<string, GameObject> cache = new Dictionary<string, GameObject>();
+
+	/// <summary>The prefab built under key, built by make when missing (Engine.Reset destroys prefabs, which then compare equal to null).</summary>
+	public static GameObject Cached(string key, Func<GameObject> make)
+	{
+		GameObject go;
+		if (!cache.TryGetValue(key, out go) || go == null) cache[key] = go = make();
+		return go;
+	}
+
+	/// <summary>A placeholder audio clip of that name (MasterAudio plays sounds by clip name).</summary>
+	public static AudioClip Clip(string name)
+	{
+		return new AudioClip(name);
 	}
 
 	/// <summary>A template object outside the scene, for Instantiate, pools and Resources.</summary>

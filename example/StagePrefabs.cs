@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using static SceneKit;
 
 /// <summary>
 /// The stage's prefabs, as its inspector and Resources folder hold them: the ships
@@ -9,21 +10,6 @@ using UnityEngine;
 /// </summary>
 public static class StagePrefabs
 {
-	/// <summary>Prefabs that reference no scene object are built once per engine run and reused.</summary>
-	static readonly Dictionary<string, GameObject> cache = new Dictionary<string, GameObject>();
-
-	static GameObject Cached(string key, System.Func<GameObject> make)
-	{
-		GameObject go;
-		if (!cache.TryGetValue(key, out go) || go == null) cache[key] = go = make();
-		return go;
-	}
-
-	public static AudioClip Clip(string name)
-	{
-		return new AudioClip(name);
-	}
-
 	static GameObject Blank(string name, Transform parent, Vector3 localPosition)
 	{
 		GameObject go = SceneKit.Prefab(name, parent);
@@ -187,31 +173,34 @@ public static class StagePrefabs
 	/// </summary>
 	public static GameObject Enemy(string name, float health, int score, GameObject orb)
 	{
-		GameObject go = SceneKit.Prefab(name, null, "EnemyUbh");
-		go.layer = Header.TARGET_LAYER;
-		Sprite(go);
-		go.AddComponent<BoxCollider2D>().size = new Vector2(2f, 2f);
-		SWS.splineMove move = go.AddComponent<SWS.splineMove>();
-		move.speed = 7f;
-		GameObject gun = EnemyGun(Blank("ShotSpawn", go.transform, new Vector3(0f, -1f, 0f)), 3, 20f, 7f, 1, 1.6f);
-		EnemyController ec = go.AddComponent<EnemyController>();
-		ec.enemySizeType = Header.EnemySizeType.ENEMY_BASIC;
-		ec.enemyHealthGrade = Header.EnemyHealthGrade.ENEMY_HP_GRADE_3;
-		ec.enemyHealth = health;
-		ec.enemyScore = score;
-		ec.explosion = Explosion("Explosion_Small", 1.0f);
-		ec.explosionTimes = 1;
-		ec.explosionSnd = Clip("Explosion_Small_Snd");
-		ec.coin = Coin();
-		ec.powerOrb = orb;
-		ec.shotSpawn = new GameObject[] { gun };
-		ec.coinBank = new GameObject[0];
-		ec.explosionStarts = new GameObject[0];
-		ec.explosionEnds = new GameObject[0];
-		go.AddComponent<EnemyShotEnabler_EC>().delayTime = 1.0f;
-		// Back to the pool once its path has taken it off screen.
-		go.AddComponent<SelfDestructByTime>().lifeTime = 20f;
-		return go;
+		return Cached(name, () =>
+		{
+			GameObject go = SceneKit.Prefab(name, null, "EnemyUbh");
+			go.layer = Header.TARGET_LAYER;
+			Sprite(go);
+			go.AddComponent<BoxCollider2D>().size = new Vector2(2f, 2f);
+			SWS.splineMove move = go.AddComponent<SWS.splineMove>();
+			move.speed = 7f;
+			GameObject gun = EnemyGun(Blank("ShotSpawn", go.transform, new Vector3(0f, -1f, 0f)), 3, 20f, 7f, 1, 1.6f);
+			EnemyController ec = go.AddComponent<EnemyController>();
+			ec.enemySizeType = Header.EnemySizeType.ENEMY_BASIC;
+			ec.enemyHealthGrade = Header.EnemyHealthGrade.ENEMY_HP_GRADE_3;
+			ec.enemyHealth = health;
+			ec.enemyScore = score;
+			ec.explosion = Explosion("Explosion_Small", 1.0f);
+			ec.explosionTimes = 1;
+			ec.explosionSnd = Clip("Explosion_Small_Snd");
+			ec.coin = Coin();
+			ec.powerOrb = orb;
+			ec.shotSpawn = new GameObject[] { gun };
+			ec.coinBank = new GameObject[0];
+			ec.explosionStarts = new GameObject[0];
+			ec.explosionEnds = new GameObject[0];
+			go.AddComponent<EnemyShotEnabler_EC>().delayTime = 1.0f;
+			// Back to the pool once its path has taken it off screen.
+			go.AddComponent<SelfDestructByTime>().lifeTime = 20f;
+			return go;
+		});
 	}
 
 	/// <summary>
@@ -254,20 +243,23 @@ public static class StagePrefabs
 	/// <summary>A falling hazard (tag Enemy, layer 17): HazardControllerNoShot and a Mover heading down.</summary>
 	public static GameObject Hazard(string name, Header.HazardHealthGrade grade, float health, int score, float radius, float speed)
 	{
-		GameObject go = SceneKit.Prefab(name, null, "Enemy");
-		go.layer = Header.TARGET_LAYER;
-		Sprite(go);
-		go.AddComponent<CircleCollider2D>().radius = radius;
-		go.AddComponent<Mover>().speed = -speed;
-		HazardControllerNoShot hc = go.AddComponent<HazardControllerNoShot>();
-		hc.hazardHealthGrade = grade;
-		hc.enemyHealth = health;
-		hc.enemyScore = score;
-		hc.explosion = Explosion("Explosion_Small", 1.0f);
-		hc.explosionTimes = 1;
-		// Back to the pool once it has fallen off the bottom of the screen.
-		go.AddComponent<SelfDestructByTime>().lifeTime = 64f / speed;
-		return go;
+		return Cached(name, () =>
+		{
+			GameObject go = SceneKit.Prefab(name, null, "Enemy");
+			go.layer = Header.TARGET_LAYER;
+			Sprite(go);
+			go.AddComponent<CircleCollider2D>().radius = radius;
+			go.AddComponent<Mover>().speed = -speed;
+			HazardControllerNoShot hc = go.AddComponent<HazardControllerNoShot>();
+			hc.hazardHealthGrade = grade;
+			hc.enemyHealth = health;
+			hc.enemyScore = score;
+			hc.explosion = Explosion("Explosion_Small", 1.0f);
+			hc.explosionTimes = 1;
+			// Back to the pool once it has fallen off the bottom of the screen.
+			go.AddComponent<SelfDestructByTime>().lifeTime = 64f / speed;
+			return go;
+		});
 	}
 
 	// ---------------------------------------------------------------- super weapons
@@ -442,15 +434,6 @@ public static class StagePrefabs
 	public static void RegisterResources()
 	{
 		for (int i = 1; i <= 6; i++) Engine.RegisterResource(ShipPath(i), Ship(i));
-		Object drone = Resources.Load(Header.RESOURCE_PATH_DRONE_NAME + "011");
-		if (drone != null) return;
 		Prefabs.RegisterDroneResources();
-		// Drone bullets that miss go back to the UBH pool once off screen, as the ships' do.
-		foreach (int n in Prefabs.DroneNumbers())
-			foreach (UbhBaseShot shot in ((GameObject)Resources.Load(Header.RESOURCE_PATH_DRONE_NAME + string.Format("{0:D3}", n))).GetComponentsInChildren<UbhBaseShot>(true))
-			{
-				shot.m_useAutoRelease = true;
-				shot.m_autoReleaseTime = 2.5f;
-			}
 	}
 }

@@ -61,7 +61,7 @@ public static class StageScene
 		Pool("ParticleEffectPool", pools, StagePrefabs.ImpactParticle());
 		SpawnPool dronePool = Pool(Header.POOL_DRONE, pools);
 		foreach (int n in Prefabs.DroneNumbers())
-			dronePool.AddPrefab(((GameObject)Resources.Load(Header.RESOURCE_PATH_DRONE_NAME + string.Format("{0:D3}", n))).transform);
+			dronePool.AddPrefab(Prefabs.Drone(n).transform);
 
 		// ---- paths: enemy waves enter from the top and leave at the bottom, pairs mirrored
 		Transform paths = Obj("Paths").transform;
@@ -168,12 +168,12 @@ public static class StageScene
 		pc.boundary = new Done_Boundary { xMin = -14f, xMax = 14f, zMin = -20f, zMax = 24f };
 		pc.superWeaponAura = StagePrefabs.Aura();
 		pc.shieldEffectObj = shield;
-		pc.hitFx = StagePrefabs.Clip("Player_Hit");
-		pc.attackSpeedUpFx = StagePrefabs.Clip("Player_SpeedUp");
-		pc.attackPowerUpFx = StagePrefabs.Clip("Player_PowerUp");
-		pc.healFx = StagePrefabs.Clip("Player_Heal");
-		pc.specialAttackFx = StagePrefabs.Clip("SpWp_Attack");
-		pc.getCoinFx = StagePrefabs.Clip("Get_Coin");
+		pc.hitFx = Clip("Player_Hit");
+		pc.attackSpeedUpFx = Clip("Player_SpeedUp");
+		pc.attackPowerUpFx = Clip("Player_PowerUp");
+		pc.healFx = Clip("Player_Heal");
+		pc.specialAttackFx = Clip("SpWp_Attack");
+		pc.getCoinFx = Clip("Get_Coin");
 		pc.increment = 0.05f;
 		pc.fireRate = 0.12f;
 		pc.speed = 20f;

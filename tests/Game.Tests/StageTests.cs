@@ -498,7 +498,6 @@ public class StageTests
 		shot.m_nextLineDelay = 0.2f;
 		Engine.Step();
 
-		int before = UbhObjectPool.instance.ActiveBullets.Count();
 		shot.Shot();
 		UbhBullet[] line = UbhObjectPool.instance.ActiveBullets.Where(b => b.parentShot == shot).ToArray();
 		Assert.True(shot.shooting);
