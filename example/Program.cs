@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 
@@ -11,7 +10,7 @@ public static class Program
 {
 	public static int Main(string[] args)
 	{
-		ObscuredPrefs.UseFile(PrefsPath());
+		ObscuredPrefs.UseFile(ObscuredPrefs.DefaultFilePath());
 		Scenes.RegisterAll();
 		Engine.LoadScene("LOGIN");
 
@@ -34,15 +33,5 @@ public static class Program
 			}
 		}
 		return 0;
-	}
-
-	/// <summary>$GAME_PREFS_FILE if set, else StarShooter/prefs.txt in the user's data folder.</summary>
-	public static string PrefsPath()
-	{
-		string path = Environment.GetEnvironmentVariable("GAME_PREFS_FILE");
-		if (!string.IsNullOrEmpty(path)) return path;
-		string dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "StarShooter");
-		Directory.CreateDirectory(dir);
-		return Path.Combine(dir, "prefs.txt");
 	}
 }

@@ -10,14 +10,13 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 {
     public static class ObscuredPrefs
     {
-        static readonly object s_lock = new object();
         static readonly Dictionary<string, object> s_values = new Dictionary<string, object>();
         static string s_path;
 
         /// <summary>The prefs file in use (chosen at first use if UseFile was not called).</summary>
         public static string FilePath
         {
-            get { lock (s_lock) { EnsureFile(); return s_path; } }
+            get { EnsureFile(); return s_path; }
         }
 
         /// <summary>$GAME_PREFS_FILE, else [LocalApplicationData]/StarShooter/prefs.txt.</summary>
@@ -34,35 +33,32 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         /// <summary>Switches to that prefs file, replacing what memory holds with what the file holds (or nothing).</summary>
         public static void UseFile(string path)
         {
-            lock (s_lock)
+            s_path = Path.GetFullPath(path);
+            s_values.Clear();
+            if (File.Exists(s_path))
             {
-                s_path = Path.GetFullPath(path);
-                s_values.Clear();
-                if (File.Exists(s_path))
+                foreach (string line in File.ReadAllLines(s_path, Encoding.UTF8))
                 {
-                    foreach (string line in File.ReadAllLines(s_path, Encoding.UTF8))
+                    string[] parts = line.Split('\t');
+                    if (parts.Length != 3)
                     {
-                        string[] parts = line.Split('\t');
-                        if (parts.Length != 3)
-                        {
-                            continue;
-                        }
-                        string key = Unescape(parts[0]);
-                        string v = Unescape(parts[2]);
-                        int i;
-                        float f;
-                        switch (parts[1])
-                        {
-                            case "int":
-                                if (int.TryParse(v, NumberStyles.Integer, CultureInfo.InvariantCulture, out i)) s_values[key] = i;
-                                break;
-                            case "float":
-                                if (float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out f)) s_values[key] = f;
-                                break;
-                            case "string":
-                                s_values[key] = v;
-                                break;
-                        }
+                        continue;
+                    }
+                    string key = Unescape(parts[0]);
+                    string v = Unescape(parts[2]);
+                    int i;
+                    float f;
+                    switch (parts[1])
+                    {
+                        case "int":
+                            if (int.TryParse(v, NumberStyles.Integer, CultureInfo.InvariantCulture, out i)) s_values[key] = i;
+                            break;
+                        case "float":
+                            if (float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out f)) s_values[key] = f;
+                            break;
+                        case "string":
+                            s_values[key] = v;
+                            break;
                     }
                 }
             }
@@ -78,12 +74,9 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
         static T Get<T>(string key, T defaultValue)
         {
-            lock (s_lock)
-            {
-                EnsureFile();
-                object v;
-                return key != null && s_values.TryGetValue(key, out v) && v is T t ? t : defaultValue;
-            }
+            EnsureFile();
+            object v;
+            return key != null && s_values.TryGetValue(key, out v) && v is T t ? t : defaultValue;
         }
 
         static void Set(string key, object value)
@@ -92,51 +85,42 @@ namespace CodeStage.AntiCheat.ObscuredTypes
             {
                 throw new ArgumentNullException(nameof(key));
             }
-            lock (s_lock)
-            {
-                EnsureFile();
-                s_values[key] = value;
-            }
+            EnsureFile();
+            s_values[key] = value;
         }
 
         public static int GetInt(string key) { return Get(key, 0); }
-        public static int GetInt(string key, int defaultValue) { return Get(key, defaultValue); }
         public static void SetInt(string key, int value) { Set(key, value); }
 
         public static float GetFloat(string key) { return Get(key, 0f); }
-        public static float GetFloat(string key, float defaultValue) { return Get(key, defaultValue); }
         public static void SetFloat(string key, float value) { Set(key, value); }
 
         public static string GetString(string key) { return Get(key, ""); }
-        public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
         public static void SetString(string key, string value) { Set(key, value ?? ""); }
 
         /// <summary>Writes every key to the prefs file (creating its folder), replacing its contents.</summary>
         public static void Save()
         {
-            lock (s_lock)
+            EnsureFile();
+            var sb = new StringBuilder();
+            var keys = new List<string>(s_values.Keys);
+            keys.Sort(StringComparer.Ordinal);
+            foreach (string key in keys)
             {
-                EnsureFile();
-                var sb = new StringBuilder();
-                var keys = new List<string>(s_values.Keys);
-                keys.Sort(StringComparer.Ordinal);
-                foreach (string key in keys)
-                {
-                    object v = s_values[key];
-                    string type = v is int ? "int" : v is float ? "float" : "string";
-                    string text = v is float f ? f.ToString("R", CultureInfo.InvariantCulture)
-                        : Convert.ToString(v, CultureInfo.InvariantCulture);
-                    sb.Append(Escape(key)).Append('\t').Append(type).Append('\t').Append(Escape(text)).Append('\n');
-                }
-                string dir = Path.GetDirectoryName(s_path);
-                if (!string.IsNullOrEmpty(dir))
-                {
-                    Directory.CreateDirectory(dir);
-                }
-                string tmp = s_path + ".tmp";
-                File.WriteAllText(tmp, sb.ToString(), new UTF8Encoding(false));
-                File.Move(tmp, s_path, true);
+                object v = s_values[key];
+                string type = v is int ? "int" : v is float ? "float" : "string";
+                string text = v is float f ? f.ToString("R", CultureInfo.InvariantCulture)
+                    : Convert.ToString(v, CultureInfo.InvariantCulture);
+                sb.Append(Escape(key)).Append('\t').Append(type).Append('\t').Append(Escape(text)).Append('\n');
             }
+            string dir = Path.GetDirectoryName(s_path);
+            if (!string.IsNullOrEmpty(dir))
+            {
+                Directory.CreateDirectory(dir);
+            }
+            string tmp = s_path + ".tmp";
+            File.WriteAllText(tmp, sb.ToString(), new UTF8Encoding(false));
+            File.Move(tmp, s_path, true);
         }
 
         static string Escape(string s)

@@ -30,8 +30,6 @@ public class EventDelegate
     MethodInfo m_method;
     public Parameter[] parameters;
 
-    public EventDelegate() { }
-
     public EventDelegate(MonoBehaviour target, string methodName)
     {
         Set(target, methodName);

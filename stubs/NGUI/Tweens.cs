@@ -15,13 +15,6 @@ public abstract class UITweener : MonoBehaviour
     float m_delayLeft;
     bool m_started;
 
-    /// <summary>0 at the start value, 1 at the target.</summary>
-    public float tweenFactor
-    {
-        get { return m_factor; }
-        set { m_factor = Mathf.Clamp01(value); Sample(m_factor); }
-    }
-
     /// <summary>Plays from the current point back to the start value.</summary>
     public void PlayReverse() { Play(false); }
 

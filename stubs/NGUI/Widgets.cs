@@ -85,7 +85,7 @@ public class UISlider : MonoBehaviour
         get { return m_value; }
         set
         {
-            float v = value < 0f ? 0f : value > 1f ? 1f : value;
+            float v = Mathf.Clamp01(value);
             if (v == m_value) return;
             m_value = v;
             EventDelegate.Execute(onChange);

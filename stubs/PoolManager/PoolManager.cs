@@ -30,12 +30,6 @@ namespace PathologicalGames
             }
         }
 
-        public bool ContainsKey(string poolName)
-        {
-            SpawnPool pool;
-            return TryGetValue(poolName, out pool);
-        }
-
         public bool TryGetValue(string poolName, out SpawnPool pool)
         {
             if (poolName != null && m_pools.TryGetValue(poolName, out pool) && pool != null)
@@ -48,10 +42,9 @@ namespace PathologicalGames
 
         internal void Register(SpawnPool pool, string oldName)
         {
-            SpawnPool current;
-            if (!string.IsNullOrEmpty(oldName) && m_pools.TryGetValue(oldName, out current) && ReferenceEquals(current, pool))
+            if (!string.IsNullOrEmpty(oldName))
             {
-                m_pools.Remove(oldName);
+                Remove(oldName, pool);
             }
             if (!string.IsNullOrEmpty(pool.poolName))
             {
@@ -61,10 +54,16 @@ namespace PathologicalGames
 
         internal void Unregister(SpawnPool pool)
         {
+            Remove(pool.poolName, pool);
+        }
+
+        /// <summary>Removes the name only while it still maps to this pool.</summary>
+        void Remove(string poolName, SpawnPool pool)
+        {
             SpawnPool current;
-            if (pool.poolName != null && m_pools.TryGetValue(pool.poolName, out current) && ReferenceEquals(current, pool))
+            if (poolName != null && m_pools.TryGetValue(poolName, out current) && ReferenceEquals(current, pool))
             {
-                m_pools.Remove(pool.poolName);
+                m_pools.Remove(poolName);
             }
         }
     }
@@ -72,9 +71,8 @@ namespace PathologicalGames
     public class SpawnPool : MonoBehaviour
     {
         string m_poolName = "";
-        readonly List<Transform> m_prefabs = new List<Transform>();
+        // Prefab -> its instances; keys in registration order (nothing removes a prefab).
         readonly Dictionary<Transform, List<Transform>> m_instances = new Dictionary<Transform, List<Transform>>();
-        readonly Dictionary<Transform, Transform> m_prefabOf = new Dictionary<Transform, Transform>();
         readonly Dictionary<Transform, int> m_spawnCount = new Dictionary<Transform, int>();
 
         /// <summary>The name PoolManager.Pools knows this pool by (registered as soon as it is set).</summary>
@@ -108,17 +106,9 @@ namespace PathologicalGames
 
         public void AddPrefab(Transform prefab)
         {
-            if (prefab != null && !m_prefabs.Contains(prefab))
+            if (prefab != null && !m_instances.ContainsKey(prefab))
             {
-                m_prefabs.Add(prefab);
-            }
-        }
-
-        public void AddPrefab(GameObject prefab)
-        {
-            if (prefab != null)
-            {
-                AddPrefab(prefab.transform);
+                m_instances.Add(prefab, new List<Transform>());
             }
         }
 
@@ -130,7 +120,15 @@ namespace PathologicalGames
         /// <summary>Spawns the held prefab of that name (null, with a warning, if there is none).</summary>
         public Transform Spawn(string prefabName, Vector3 pos, Quaternion rot)
         {
-            Transform prefab = m_prefabs.Find(p => p != null && p.name == prefabName);
+            Transform prefab = null;
+            foreach (Transform p in m_instances.Keys)
+            {
+                if (p != null && p.name == prefabName)
+                {
+                    prefab = p;
+                    break;
+                }
+            }
             if (prefab == null)
             {
                 Debug.LogWarning("SpawnPool " + poolName + ": no prefab named '" + prefabName + "'");
@@ -151,16 +149,10 @@ namespace PathologicalGames
                 return null;
             }
             AddPrefab(prefab);
-            List<Transform> list;
-            if (!m_instances.TryGetValue(prefab, out list))
-            {
-                list = new List<Transform>();
-                m_instances.Add(prefab, list);
-            }
+            List<Transform> list = m_instances[prefab];
             list.RemoveAll(t =>
             {
                 if (t != null) return false;
-                m_prefabOf.Remove(t);
                 m_spawnCount.Remove(t);
                 return true;
             });
@@ -172,7 +164,6 @@ namespace PathologicalGames
                 inst = go.transform;
                 inst.SetParent(transform);
                 list.Add(inst);
-                m_prefabOf[inst] = prefab;
             }
             inst.position = pos;
             inst.rotation = rot;
@@ -184,7 +175,7 @@ namespace PathologicalGames
         /// <summary>True if this pool made the instance and it is out (active).</summary>
         public bool IsSpawned(Transform instance)
         {
-            return instance != null && m_prefabOf.ContainsKey(instance) && instance.gameObject.activeSelf;
+            return instance != null && m_spawnCount.ContainsKey(instance) && instance.gameObject.activeSelf;
         }
 
         /// <summary>Deactivates an instance this pool spawned; anything else is left alone with a warning.</summary>
@@ -214,12 +205,7 @@ namespace PathologicalGames
 
         IEnumerator DespawnAfter(Transform instance, float seconds, int spawnCount)
         {
-            float elapsed = 0f;
-            while (elapsed + 1e-4f < seconds)
-            {
-                yield return null;
-                elapsed += Time.deltaTime;
-            }
+            yield return new WaitForSeconds(seconds);
             if (instance != null && SpawnCount(instance) == spawnCount)
             {
                 instance.gameObject.SetActive(false);
@@ -239,7 +225,7 @@ namespace PathologicalGames
                 Debug.LogWarning("SpawnPool " + poolName + ": Despawn called with no instance");
                 return false;
             }
-            if (!m_prefabOf.ContainsKey(instance))
+            if (!m_spawnCount.ContainsKey(instance))
             {
                 Debug.LogWarning("SpawnPool " + poolName + ": " + instance.name + " was not spawned by this pool; left alone");
                 return false;

@@ -20,14 +20,14 @@ namespace SWS
             }
         }
 
-        /// <summary>The waypoints' world positions (local ones if local).</summary>
-        public Vector3[] GetPathPoints(bool local = false)
+        /// <summary>The waypoints' world positions.</summary>
+        public Vector3[] GetPathPoints()
         {
             Transform[] points = waypoints;
             var result = new Vector3[points.Length];
             for (int i = 0; i < points.Length; i++)
             {
-                result[i] = local ? points[i].localPosition : points[i].position;
+                result[i] = points[i].position;
             }
             return result;
         }
@@ -57,15 +57,10 @@ namespace SWS
             m_moving = points.Length > 1;
         }
 
-        public void Stop()
-        {
-            m_moving = false;
-        }
-
         /// <summary>Stops and puts the object back at waypoint 0.</summary>
         public void ResetToStart()
         {
-            Stop();
+            m_moving = false;
             currentPoint = 0;
             Vector3[] points = Points();
             if (points != null)
@@ -113,7 +108,7 @@ namespace SWS
             {
                 Vector3 target = points[currentPoint + 1];
                 Vector3 d = target - pos;
-                float dist = System.MathF.Sqrt(d.x * d.x + d.y * d.y + d.z * d.z);
+                float dist = d.magnitude;
                 if (dist <= budget)
                 {
                     pos = target;

@@ -120,7 +120,7 @@ public class UbhObjectPool : UbhSingletonMonoBehavior<UbhObjectPool>
         return bullet;
     }
 
-    /// <summary>Stops the bullet and deactivates it for reuse (or destroys it).</summary>
+    /// <summary>Stops the bullet and deactivates it for reuse (destroy is kept for the callers; none asks for it).</summary>
     public void ReleaseBullet(UbhBullet bullet, bool destroy = false)
     {
         if (bullet == null)
@@ -128,15 +128,6 @@ public class UbhObjectPool : UbhSingletonMonoBehavior<UbhObjectPool>
             return;
         }
         bullet.OnFinishedShot();
-        if (destroy)
-        {
-            foreach (List<UbhBullet> list in m_pooled.Values)
-            {
-                list.Remove(bullet);
-            }
-            Destroy(bullet.gameObject);
-            return;
-        }
         bullet.gameObject.SetActive(false);
     }
 

@@ -43,12 +43,7 @@ public static class UbhUtil
     /// <summary>Waits waitTime seconds of scaled game time (a time scale of 0 waits forever).</summary>
     public static IEnumerator WaitForSeconds(float waitTime)
     {
-        float elapsed = 0f;
-        while (elapsed + 1e-4f < waitTime)
-        {
-            yield return null;
-            elapsed += Time.deltaTime;
-        }
+        if (waitTime > 0f) yield return new UnityEngine.WaitForSeconds(waitTime);
     }
 
     /// <summary>An active scene object with that tag (a random one if randomSelect), else null.</summary>

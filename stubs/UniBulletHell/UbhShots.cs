@@ -138,10 +138,7 @@ public class UbhShotCtrl : UbhMonoBehaviour
 
     IEnumerator ShotCoroutine(float startDelay)
     {
-        if (startDelay > 0f)
-        {
-            yield return UbhUtil.WaitForSeconds(startDelay);
-        }
+        yield return UbhUtil.WaitForSeconds(startDelay);
         int index = 0;
         bool waitedThisPass = false;
         while (m_shotList.Count > 0)
