@@ -114,8 +114,7 @@ namespace UnityEngine
 			foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
 				foreach (Type need in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
 					if (need != null && !need.IsAbstract && GetComponent(need) == null) AddComponent(need);
-			var c = (Component)Activator.CreateInstance(type, true);
-			Attach(c);
+			Component c = AddComponentSilently(type);
 			Engine.Touch(this);
 			return c;
 		}
@@ -205,6 +204,8 @@ namespace UnityEngine
 
 		/// <summary>Whether the component itself is switched on (Behaviour, Collider, Renderer).</summary>
 		internal virtual bool IsOn => true;
+		/// <summary>Not destroyed, switched on and on a live object.</summary>
+		internal bool Running => !destroyed && IsOn && gameObject.Live;
 		/// <summary>Hooks for built-in components when they start or stop running.</summary>
 		internal virtual void OnRunStart() { }
 		internal virtual void OnRunStop() { }
@@ -241,9 +242,11 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
-			MethodInfo m = Messages.Find(GetType(), methodName, value != null ? 1 : 0) ?? Messages.Find(GetType(), methodName, 1);
+			MethodInfo m = value == null ? Messages.Find(GetType(), methodName, 0) : null;
+			bool withArg = m == null;
+			if (withArg) m = Messages.Find(GetType(), methodName, 1);
 			if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started: no such method on " + GetType().Name); return null; }
-			object[] args = m.GetParameters().Length == 1 ? new[] { value } : null;
+			object[] args = withArg ? new[] { value } : null;
 			return Coroutines.Start(this, m.Invoke(this, args) as IEnumerator, methodName);
 		}
 		public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in routines.ToArray()) if (c.root == routine) c.Stop(); }
@@ -386,11 +389,13 @@ namespace UnityEngine
 		/// <summary>Calls the method (with the argument when it takes one); an IEnumerator result runs as a coroutine.</summary>
 		public static bool Send(Component c, string name, object arg = null, bool withArg = false)
 		{
-			MethodInfo m = withArg ? Find(c.GetType(), name, 1) ?? Find(c.GetType(), name, 0) : Find(c.GetType(), name, 0);
+			MethodInfo m = withArg ? Find(c.GetType(), name, 1) : null;
+			bool takesArg = m != null;
+			m ??= Find(c.GetType(), name, 0);
 			if (m == null) return false;
 			try
 			{
-				object r = m.Invoke(c, m.GetParameters().Length == 1 ? new[] { arg } : null);
+				object r = m.Invoke(c, takesArg ? new[] { arg } : null);
 				if (r is IEnumerator e && c is MonoBehaviour mb) mb.StartCoroutine(e);
 			}
 			catch (TargetInvocationException ex) { Debug.LogException(ex.InnerException ?? ex); }
@@ -409,7 +414,7 @@ namespace UnityEngine
 		internal string method;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal bool done;
-		internal double waitUntil = double.MinValue, waitUntilReal = double.MinValue;
+		internal double waitUntil = double.MinValue;
 		internal Coroutine waitFor;
 		internal AsyncOperation waitOp;
 		internal long lastStep = -1;
@@ -422,10 +427,10 @@ namespace UnityEngine
 			lastStep = Engine.stepCount;
 			while (!done)
 			{
-				if (Engine.gameTime < waitUntil - 1e-6 || Engine.realTime < waitUntilReal - 1e-6) return;
+				if (Engine.gameTime < waitUntil - 1e-6) return;
 				if (waitFor != null && !waitFor.done) return;
 				if (waitOp != null && !waitOp.isDone) return;
-				waitUntil = waitUntilReal = double.MinValue; waitFor = null; waitOp = null;
+				waitUntil = double.MinValue; waitFor = null; waitOp = null;
 				IEnumerator top = stack.Peek();
 				bool more;
 				try { more = top.MoveNext(); }
@@ -435,7 +440,6 @@ namespace UnityEngine
 				switch (top.Current)
 				{
 					case WaitForSeconds w: waitUntil = Engine.gameTime + w.seconds; return;
-					case WaitForSecondsRealtime w: waitUntilReal = Engine.realTime + w.time; return;
 					case Coroutine c: waitFor = c; if (c.done) continue; return;
 					case AsyncOperation op: waitOp = op; return;
 					case IEnumerator e: stack.Push(e); continue;

@@ -19,26 +19,19 @@ namespace UnityEngine
 		internal static readonly List<Coroutine> routines = new List<Coroutine>();
 		static readonly List<(Object obj, double due)> destroys = new List<(Object, double)>();
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-		internal static readonly List<string> sceneOrder = new List<string>();
 		internal static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
 		static readonly List<GameObject> touched = new List<GameObject>();
 		static string pendingScene;
 		static AsyncOperation pendingOp;
 		static int deferDepth;
 		static bool dirty;
-		internal static double gameTime, realTime;
+		internal static double gameTime;
 		internal static long stepCount;
 
 		public static bool QuitRequested { get; set; }
 		public static string ActiveSceneName { get; private set; }
-		/// <summary>The last exception a script threw (it was logged and the step went on).</summary>
-		public static Exception LastException { get; set; }
 
-		public static void RegisterScene(string name, Action build)
-		{
-			if (!scenes.ContainsKey(name)) sceneOrder.Add(name);
-			scenes[name] = build;
-		}
+		public static void RegisterScene(string name, Action build) => scenes[name] = build;
 		public static void RegisterResource(string path, Object prefab) => resources[path] = prefab;
 		internal static bool HasScene(string name) => name != null && scenes.ContainsKey(name);
 
@@ -52,7 +45,7 @@ namespace UnityEngine
 
 		/// <summary>Every live scene object, active or not, in creation order.</summary>
 		public static IEnumerable<GameObject> SceneObjects => objects.Where(g => !g.destroyed && !g.prefab).ToArray();
-		internal static IEnumerable<GameObject> LiveObjects() => objects.Where(g => g.Live).ToArray();
+		internal static IEnumerable<GameObject> LiveObjects() => objects.Where(g => g.Live);
 
 		// ---- input driving ----
 		public static void HoldKey(KeyCode k) => Input.pending.Add(k);
@@ -63,22 +56,18 @@ namespace UnityEngine
 		public static void LoadScene(string name)
 		{
 			if (!HasScene(name)) { Debug.LogError("Scene '" + name + "' couldn't be loaded: it is not registered."); return; }
-			LoadSceneNow(name, false);
+			LoadSceneNow(name);
 		}
 		internal static void RequestScene(string name, AsyncOperation op)
 		{
 			pendingScene = name;
 			pendingOp = op;
 		}
-		internal static void LoadSceneNow(string name, bool additive)
+		static void LoadSceneNow(string name)
 		{
-			if (!additive)
-			{
-				foreach (GameObject go in objects.ToArray())
-					if (!go.destroyed && !go.prefab && go.transform.parent == null) DestroyNow(go);
-				Cleanup();
-				ActiveSceneName = name;
-			}
+			DestroySceneRoots();
+			Cleanup();
+			ActiveSceneName = name;
 			deferDepth++;
 			try { scenes[name](); }
 			catch (Exception ex) { Debug.LogException(ex); }
@@ -107,8 +96,6 @@ namespace UnityEngine
 			float scale = Time.timeScale;
 			Time.deltaTime = StepSeconds * scale;
 			gameTime += StepSeconds * scale;
-			realTime += StepSeconds;
-			Time.frameCount++;
 
 			StartPass();
 			if (scale > 0)
@@ -125,7 +112,7 @@ namespace UnityEngine
 			{
 				string name = pendingScene; AsyncOperation op = pendingOp;
 				pendingScene = null; pendingOp = null;
-				LoadSceneNow(name, false);
+				LoadSceneNow(name);
 				if (op != null) { op.progress = 1f; op.isDone = true; }
 			}
 			Input.EndStep();
@@ -135,7 +122,7 @@ namespace UnityEngine
 		static void StartPass()
 		{
 			foreach (Component c in comps.ToArray())
-				if (c is MonoBehaviour mb && !mb.started && mb.awoken && mb.on && !mb.destroyed && mb.gameObject.Live)
+				if (c is MonoBehaviour mb && !mb.started && mb.awoken && mb.Running)
 				{
 					mb.started = true;
 					Messages.Send(mb, "Start");
@@ -144,7 +131,7 @@ namespace UnityEngine
 		static void CallAll(string message)
 		{
 			foreach (Component c in comps.ToArray())
-				if (c is MonoBehaviour mb && mb.started && mb.on && !mb.destroyed && mb.gameObject.Live) Messages.Send(mb, message);
+				if (c is MonoBehaviour mb && mb.started && mb.Running) Messages.Send(mb, message);
 		}
 		static void RunCoroutines()
 		{
@@ -186,23 +173,26 @@ namespace UnityEngine
 			foreach (Component c in list) Sync(c);
 		}
 
+		static void Enable(Component c)
+		{
+			c.enableSent = true;
+			c.OnRunStart();
+			if (c is MonoBehaviour) Messages.Send(c, "OnEnable");
+		}
+		static void Disable(Component c)
+		{
+			c.enableSent = false;
+			c.OnRunStop();
+			if (c is MonoBehaviour) Messages.Send(c, "OnDisable");
+		}
+
 		static void Sync(Component c)
 		{
 			if (c.destroyed) return;
 			bool live = c.gameObject.Live;
 			bool want = live && c.awoken && c.IsOn;
-			if (want && !c.enableSent)
-			{
-				c.enableSent = true;
-				c.OnRunStart();
-				if (c is MonoBehaviour) Messages.Send(c, "OnEnable");
-			}
-			else if (!want && c.enableSent)
-			{
-				c.enableSent = false;
-				c.OnRunStop();
-				if (c is MonoBehaviour) Messages.Send(c, "OnDisable");
-			}
+			if (want && !c.enableSent) Enable(c);
+			else if (!want && c.enableSent) Disable(c);
 			if (!live && c is MonoBehaviour mb && mb.routines.Count > 0) mb.StopAllCoroutines();
 		}
 
@@ -231,21 +221,24 @@ namespace UnityEngine
 			if (obj is GameObject go)
 			{
 				var tree = go.Tree(true).ToList();
-				var cs = tree.SelectMany(g => g.components).ToList();
-				foreach (Component c in cs) if (!c.destroyed && c.enableSent) { c.enableSent = false; c.OnRunStop(); if (c is MonoBehaviour) Messages.Send(c, "OnDisable"); }
-				foreach (Component c in cs) if (!c.destroyed && c.awoken && c is MonoBehaviour) Messages.Send(c, "OnDestroy");
-				foreach (Component c in cs) Kill(c);
+				Teardown(tree.SelectMany(g => g.components).ToList());
 				foreach (GameObject g in tree) g.destroyed = true;
 				go.transform.DetachSilently();
 			}
 			else if (obj is Component c && !(c is Transform))
 			{
-				if (c.enableSent) { c.enableSent = false; c.OnRunStop(); if (c is MonoBehaviour) Messages.Send(c, "OnDisable"); }
-				if (c.awoken && c is MonoBehaviour) Messages.Send(c, "OnDestroy");
-				Kill(c);
+				Teardown(new[] { c });
 				c.gameObject.components.Remove(c);
 			}
 			else if (!(obj is Component)) obj.destroyed = true;
+		}
+
+		/// <summary>OnDisable to every running one, then OnDestroy to every awoken script, then all are dead.</summary>
+		static void Teardown(IList<Component> cs)
+		{
+			foreach (Component c in cs) if (!c.destroyed && c.enableSent) Disable(c);
+			foreach (Component c in cs) if (!c.destroyed && c.awoken && c is MonoBehaviour) Messages.Send(c, "OnDestroy");
+			foreach (Component c in cs) Kill(c);
 		}
 
 		static void Kill(Component c)
@@ -277,17 +270,21 @@ namespace UnityEngine
 		/// <summary>For tests: back to an empty world (scene registrations are kept).</summary>
 		public static void Reset()
 		{
-			foreach (GameObject go in objects.ToArray())
-				if (!go.destroyed && !go.prefab && go.transform.parent == null) DestroyNow(go);
+			DestroySceneRoots();
 			foreach (GameObject go in objects) { go.destroyed = true; foreach (Component c in go.components) Kill(c); }
 			objects.Clear(); comps.Clear(); routines.Clear(); destroys.Clear(); touched.Clear();
 			Physics.Reset(); Camera.all.Clear();
 			resources.Clear();
 			Input.Reset();
 			pendingScene = null; pendingOp = null; deferDepth = 0; dirty = false;
-			gameTime = realTime = 0; stepCount = 0;
-			Time.timeScale = 1f; Time.deltaTime = 0f; Time.frameCount = 0;
-			QuitRequested = false; ActiveSceneName = null; LastException = null;
+			gameTime = 0; stepCount = 0;
+			Time.timeScale = 1f; Time.deltaTime = 0f;
+			QuitRequested = false; ActiveSceneName = null;
+		}
+		static void DestroySceneRoots()
+		{
+			foreach (GameObject go in objects.ToArray())
+				if (!go.destroyed && !go.prefab && go.transform.parent == null) DestroyNow(go);
 		}
 	}
 
@@ -323,7 +320,6 @@ namespace UnityEngine
 
 		static GameObject CopyTree(GameObject src, Dictionary<object, object> map)
 		{
-			Engine.BeginBatch();
 			var go = new GameObject(src.name) { tag = src.tag, layer = src.layer, active = src.active };
 			map[src] = go;
 			Transform st = src.transform, t = go.transform;
@@ -337,7 +333,6 @@ namespace UnityEngine
 					map[c] = n;
 				}
 			foreach (Transform child in st.children) CopyTree(child.gameObject, map).transform.SetParent(t, false);
-			Engine.EndBatch(go);
 			return go;
 		}
 
@@ -358,12 +353,14 @@ namespace UnityEngine
 			return fieldCache[type] = list.ToArray();
 		}
 
-		static void CopyFields(object src, object dst, Dictionary<object, object> map)
+		/// <summary>Copies each field of src into dst; a Keep field leaves dst's own value, or takes src's when keepOwn is false.</summary>
+		static void CopyFields(object src, object dst, Dictionary<object, object> map, bool keepOwn = true)
 		{
 			foreach (FieldInfo f in Fields(src.GetType()))
 			{
-				object v = Copy(f.GetValue(src), map);
-				if (v != Keep) f.SetValue(dst, v);
+				object v = f.GetValue(src), c = Copy(v, map);
+				if (c != Keep) f.SetValue(dst, c);
+				else if (!keepOwn) f.SetValue(dst, v);
 			}
 		}
 
@@ -374,7 +371,7 @@ namespace UnityEngine
 			if (!t.IsValueType) return false;
 			if (plainCache.TryGetValue(t, out bool p)) return p;
 			plainCache[t] = true;
-			return plainCache[t] = t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).All(f => Plain(f.FieldType));
+			return plainCache[t] = Fields(t).All(f => Plain(f.FieldType));
 		}
 
 		/// <summary>The copied value of a field; Keep leaves the new component's own initial value.</summary>
@@ -387,11 +384,7 @@ namespace UnityEngine
 			if (map.TryGetValue(v, out object done)) return done;
 			if (t.IsValueType)
 			{
-				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-				{
-					object fv = Copy(f.GetValue(v), map);
-					if (fv != Keep) f.SetValue(v, fv);
-				}
+				CopyFields(v, v, map);
 				return v;
 			}
 			if (v is Array a && a.Rank == 1)
@@ -412,20 +405,10 @@ namespace UnityEngine
 			{
 				object n = RuntimeHelpers.GetUninitializedObject(t);
 				map[v] = n;
-				foreach (FieldInfo f in AllFields(t))
-				{
-					object fv = Copy(f.GetValue(v), map);
-					f.SetValue(n, fv == Keep ? f.GetValue(v) : fv);
-				}
+				CopyFields(v, n, map, false);
 				return n;
 			}
 			return Keep;
-		}
-
-		static IEnumerable<FieldInfo> AllFields(Type type)
-		{
-			for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
-				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) yield return f;
 		}
 	}
 }

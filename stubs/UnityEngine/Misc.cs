@@ -2,7 +2,6 @@
 // This file: time, input, screen, camera, application, logging, resources, yield instructions,
 // and the components and assets that only hold what they are given (renderers, materials, animator, particles...).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -13,7 +12,6 @@ namespace UnityEngine
 		public static float deltaTime { get; internal set; }
 		public static float time => (float)Engine.gameTime;
 		public static float timeScale { get; set; } = 1f;
-		public static int frameCount { get; internal set; }
 	}
 
 	public enum KeyCode
@@ -30,7 +28,7 @@ namespace UnityEngine
 	/// <summary>Keys and the pointer as the start holds them (see Engine.HoldKey / SetPointer).</summary>
 	public static class Input
 	{
-		internal static HashSet<KeyCode> pending = new HashSet<KeyCode>(), current = new HashSet<KeyCode>(), previous = new HashSet<KeyCode>();
+		internal static HashSet<KeyCode> pending = new HashSet<KeyCode>(), current = new HashSet<KeyCode>();
 		internal static bool pointerHeld;
 		internal static Vector3 pointerWorld;
 
@@ -40,11 +38,11 @@ namespace UnityEngine
 		}
 		internal static void EndStep()
 		{
-			previous = current; current = new HashSet<KeyCode>();
+			current = new HashSet<KeyCode>();
 		}
 		internal static void Reset()
 		{
-			pending.Clear(); current.Clear(); previous.Clear();
+			pending.Clear(); current.Clear();
 			pointerHeld = false;
 		}
 
@@ -85,7 +83,7 @@ namespace UnityEngine
 		public static void LogWarning(object message) => Console.Error.WriteLine("Warning: " + Text(message));
 		public static void LogWarning(object message, Object context) => LogWarning(message);
 		public static void LogError(object message) => Console.Error.WriteLine("Error: " + Text(message));
-		public static void LogException(Exception exception) { Engine.LastException = exception; Console.Error.WriteLine("Exception: " + exception); }
+		public static void LogException(Exception exception) => Console.Error.WriteLine("Exception: " + exception);
 		static string Text(object m) => m == null ? "Null" : m.ToString();
 	}
 
@@ -93,36 +91,10 @@ namespace UnityEngine
 	public static class Resources
 	{
 		public static Object Load(string path) => Engine.resources.TryGetValue(path, out Object o) && o != null ? o : null;
-		public static Object Load(string path, Type type) => Pick(Load(path), type);
-		public static T Load<T>(string path) where T : Object => (T)Pick(Load(path), typeof(T));
-		public static T[] LoadAll<T>(string path) where T : Object =>
-			Engine.resources.Where(p => p.Key == path || p.Key.StartsWith(path.TrimEnd('/') + "/")).Select(p => Pick(p.Value, typeof(T))).OfType<T>().ToArray();
-		public static Object[] LoadAll(string path) => LoadAll<Object>(path);
-		static Object Pick(Object o, Type type)
-		{
-			if (o == null || type.IsInstanceOfType(o)) return o;
-			if (o is GameObject go && typeof(Component).IsAssignableFrom(type)) return go.GetComponent(type);
-			return null;
-		}
 	}
 
 	// ---- yield instructions ----
 	public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
-	public class WaitForSecondsRealtime : CustomYieldInstruction
-	{
-		public float waitTime { get; set; }
-		internal float time => waitTime;
-		public WaitForSecondsRealtime(float time) { waitTime = time; }
-		public override bool keepWaiting => false;
-	}
-	/// <summary>Runs as a nested enumerator: each step it is asked keepWaiting.</summary>
-	public abstract class CustomYieldInstruction : IEnumerator
-	{
-		public abstract bool keepWaiting { get; }
-		public object Current => null;
-		public bool MoveNext() => keepWaiting;
-		public void Reset() { }
-	}
 
 	public class AsyncOperation : YieldInstruction
 	{
@@ -142,7 +114,7 @@ namespace UnityEngine
 		public float aspect => (float)Screen.width / Screen.height;
 
 		/// <summary>The first enabled camera on an active scene object tagged MainCamera.</summary>
-		public static Camera main => all.FirstOrDefault(c => !c.destroyed && c.on && c.gameObject.Live && c.CompareTag("MainCamera"));
+		public static Camera main => all.FirstOrDefault(c => c.Running && c.CompareTag("MainCamera"));
 
 		/// <summary>Always orthographic (DESIGN: Camera.main is orthographic).</summary>
 		float HalfHeight => orthographicSize;
@@ -254,7 +226,6 @@ namespace UnityEngine
 	public struct Keyframe
 	{
 		public float time, value, inTangent, outTangent;
-		public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = outTangent = 0; }
 		public Keyframe(float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
 	}
 
@@ -264,14 +235,6 @@ namespace UnityEngine
 	{
 		public Keyframe[] keys;
 		public AnimationCurve(params Keyframe[] keys) { this.keys = (keys ?? new Keyframe[0]).OrderBy(k => k.time).ToArray(); }
-		public int length => keys.Length;
-		public Keyframe this[int index] => keys[index];
-		public int AddKey(float time, float value) => AddKey(new Keyframe(time, value));
-		public int AddKey(Keyframe key)
-		{
-			keys = keys.Append(key).OrderBy(k => k.time).ToArray();
-			return Array.IndexOf(keys, key);
-		}
 		public float Evaluate(float t)
 		{
 			if (keys.Length == 0) return 0f;
@@ -372,23 +335,19 @@ namespace UnityEngine.SceneManagement
 		public static bool SetActiveScene(Scene scene) => scene.IsValid() && scene.name == Engine.ActiveSceneName;
 
 		public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
-		public static void LoadScene(int sceneBuildIndex) => LoadScene(NameAt(sceneBuildIndex));
-		public static void LoadScene(string sceneName, LoadSceneMode mode) => Request(sceneName, mode, null);
-		public static AsyncOperation LoadSceneAsync(string sceneName) => LoadSceneAsync(sceneName, LoadSceneMode.Single);
-		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) => LoadSceneAsync(NameAt(sceneBuildIndex));
-		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
+		/// <summary>The game loads Single only: Additive is not modelled and loads as Single.</summary>
+		public static void LoadScene(string sceneName, LoadSceneMode mode) => Request(sceneName, null);
+		public static AsyncOperation LoadSceneAsync(string sceneName)
 		{
 			var op = new AsyncOperation();
-			if (!Request(sceneName, mode, op)) { op.isDone = true; op.progress = 1f; }
+			if (!Request(sceneName, op)) { op.isDone = true; op.progress = 1f; }
 			return op;
 		}
 
-		static string NameAt(int i) => i >= 0 && i < Engine.sceneOrder.Count ? Engine.sceneOrder[i] : "#" + i;
-		static bool Request(string name, LoadSceneMode mode, AsyncOperation op)
+		static bool Request(string name, AsyncOperation op)
 		{
 			if (!Engine.HasScene(name)) { Debug.LogError("Scene '" + name + "' couldn't be loaded: it is not registered."); return false; }
-			if (mode == LoadSceneMode.Additive) { Engine.LoadSceneNow(name, true); if (op != null) { op.isDone = true; op.progress = 1f; } }
-			else Engine.RequestScene(name, op);
+			Engine.RequestScene(name, op);
 			return true;
 		}
 	}

@@ -31,16 +31,17 @@ namespace UnityEngine
 			}
 			return Math.Abs(c.x - o.c.x) <= half.x + o.half.x && Math.Abs(c.y - o.c.y) <= half.y + o.half.y;
 		}
+		public static Shape Box(Vector2 c, Vector2 size) => new Shape { c = c, half = new Vector2(Math.Abs(size.x), Math.Abs(size.y)) * 0.5f, radius = -1 };
+		public static Shape Circle(Vector2 c, float r) => new Shape { c = c, half = new Vector2(r, r), radius = r };
 		public static Shape Box(Transform t, Vector3 offset, Vector2 size)
 		{
 			Vector3 s = t.lossyScale;
-			return new Shape { c = t.TransformPoint(offset), half = new Vector2(Math.Abs(size.x * s.x), Math.Abs(size.y * s.y)) * 0.5f, radius = -1 };
+			return Box(t.TransformPoint(offset), new Vector2(size.x * s.x, size.y * s.y));
 		}
 		public static Shape Circle(Transform t, Vector3 offset, float r)
 		{
 			Vector3 s = t.lossyScale;
-			float rr = Math.Abs(r) * Math.Max(Math.Abs(s.x), Math.Abs(s.y));
-			return new Shape { c = t.TransformPoint(offset), half = new Vector2(rr, rr), radius = rr };
+			return Circle(t.TransformPoint(offset), Math.Abs(r) * Math.Max(Math.Abs(s.x), Math.Abs(s.y)));
 		}
 	}
 
@@ -146,7 +147,6 @@ namespace UnityEngine
 			colliders2D.Clear(); colliders3D.Clear(); bodies.Clear(); pairs2D.Clear(); pairs3D.Clear();
 		}
 
-		static bool Running(Component c) => !c.destroyed && c.IsOn && c.gameObject.Live;
 		static Shape ShapeOf(Component c) => c is Collider2D c2 ? c2.Shape() : ((Collider)c).Shape();
 		static Component BodyOf(Component c) => c is Collider2D ? (Component)c.GetComponentInParent<Rigidbody2D>() : c.GetComponentInParent<Rigidbody>();
 
@@ -161,7 +161,7 @@ namespace UnityEngine
 
 		static HashSet<(Component, Component)> Triggers(List<Component> list, HashSet<(Component, Component)> old, string enter, string stay, string exit)
 		{
-			var items = list.Where(Running).Select(c => (c, s: ShapeOf(c), body: BodyOf(c))).OrderBy(e => e.s.MinX).ToArray();
+			var items = list.Where(c => c.Running).Select(c => (c, s: ShapeOf(c), body: BodyOf(c))).OrderBy(e => e.s.MinX).ToArray();
 			var now = new HashSet<(Component, Component)>();
 			for (int i = 0; i < items.Length; i++)
 				for (int j = i + 1; j < items.Length && items[j].s.MinX <= items[i].s.MaxX; j++)
@@ -172,7 +172,7 @@ namespace UnityEngine
 				}
 			foreach (var p in old) if (!now.Contains(p)) Notify(p, exit);
 			foreach (var p in now.OrderBy(p => p.Item1.id).ThenBy(p => p.Item2.id).ToArray())
-				if (Running(p.Item1) && Running(p.Item2)) Notify(p, old.Contains(p) ? stay : enter);
+				if (p.Item1.Running && p.Item2.Running) Notify(p, old.Contains(p) ? stay : enter);
 			return now;
 		}
 
@@ -191,7 +191,7 @@ namespace UnityEngine
 
 		static bool Accepts(Component c, int mask, float minDepth, float maxDepth)
 		{
-			if (!Running(c) || (mask & (1 << c.gameObject.layer)) == 0) return false;
+			if (!c.Running || (mask & (1 << c.gameObject.layer)) == 0) return false;
 			float z = c.transform.position.z;
 			return z >= minDepth && z <= maxDepth;
 		}
@@ -231,16 +231,18 @@ namespace UnityEngine
 				return t >= 0 ? t : -1;
 			}
 			float tmin = 0, tmax = float.PositiveInfinity;
-			for (int i = 0; i < 2; i++)
-			{
-				float oi = i == 0 ? o.x : o.y, di = i == 0 ? d.x : d.y, lo = (i == 0 ? s.c.x : s.c.y) - (i == 0 ? s.half.x : s.half.y), hi = lo + 2 * (i == 0 ? s.half.x : s.half.y);
-				if (Math.Abs(di) < 1e-9f) { if (oi < lo || oi > hi) return -1; continue; }
-				float t1 = (lo - oi) / di, t2 = (hi - oi) / di;
-				if (t1 > t2) (t1, t2) = (t2, t1);
-				tmin = Math.Max(tmin, t1); tmax = Math.Min(tmax, t2);
-				if (tmin > tmax) return -1;
-			}
+			if (!Slab(o.x, d.x, s.c.x, s.half.x, ref tmin, ref tmax) || !Slab(o.y, d.y, s.c.y, s.half.y, ref tmin, ref tmax)) return -1;
 			return tmin > 0 && !float.IsInfinity(tmax) ? tmin : -1;
+		}
+		/// <summary>Narrows [tmin, tmax] to where the ray is inside the slab center +- half along one axis; false when that leaves nothing.</summary>
+		static bool Slab(float o, float d, float center, float half, ref float tmin, ref float tmax)
+		{
+			float lo = center - half, hi = lo + 2 * half;
+			if (Math.Abs(d) < 1e-9f) return !(o < lo || o > hi);
+			float t1 = (lo - o) / d, t2 = (hi - o) / d;
+			if (t1 > t2) (t1, t2) = (t2, t1);
+			tmin = Math.Max(tmin, t1); tmax = Math.Min(tmax, t2);
+			return !(tmin > tmax);
 		}
 	}
 
@@ -249,17 +251,14 @@ namespace UnityEngine
 		public const int DefaultRaycastLayers = -5;
 		public static Vector2 gravity { get; set; } = new Vector2(0, -9.81f);
 
-		static Shape Area(Vector2 a, Vector2 b) => new Shape { c = (a + b) * 0.5f, half = new Vector2(Math.Abs(a.x - b.x), Math.Abs(a.y - b.y)) * 0.5f, radius = -1 };
-		static Shape Box(Vector2 p, Vector2 size) => new Shape { c = p, half = new Vector2(Math.Abs(size.x), Math.Abs(size.y)) * 0.5f, radius = -1 };
-		static Shape Circle(Vector2 p, float r) => new Shape { c = p, half = new Vector2(r, r), radius = r };
 		const float NegInf = float.NegativeInfinity, PosInf = float.PositiveInfinity;
 
 		public static Collider2D OverlapArea(Vector2 pointA, Vector2 pointB, int layerMask = DefaultRaycastLayers, float minDepth = NegInf, float maxDepth = PosInf) =>
-			Physics.Query2D(Area(pointA, pointB), layerMask, minDepth, maxDepth).FirstOrDefault();
+			Physics.Query2D(Shape.Box((pointA + pointB) * 0.5f, pointA - pointB), layerMask, minDepth, maxDepth).FirstOrDefault();
 		/// <summary>The box's angle is ignored (boxes are axis-aligned here).</summary>
 		public static Collider2D OverlapBox(Vector2 point, Vector2 size, float angle, int layerMask = DefaultRaycastLayers, float minDepth = NegInf, float maxDepth = PosInf) =>
-			Physics.Query2D(Box(point, size), layerMask, minDepth, maxDepth).FirstOrDefault();
+			Physics.Query2D(Shape.Box(point, size), layerMask, minDepth, maxDepth).FirstOrDefault();
 		public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask = DefaultRaycastLayers, float minDepth = NegInf, float maxDepth = PosInf) =>
-			Physics.Query2D(Circle(point, radius), layerMask, minDepth, maxDepth).FirstOrDefault();
+			Physics.Query2D(Shape.Circle(point, radius), layerMask, minDepth, maxDepth).FirstOrDefault();
 	}
 }
