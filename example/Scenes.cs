@@ -34,7 +34,6 @@ public static class LoginScene
 	{
 		Scenes.MainCamera();
 		Transform ui = Obj("UI Root").transform;
-		Label("Label_Title", ui, "STAR SHOOTER");
 
 		GameObject register = Obj("RegisterUser", ui);
 		RegisterUser user = register.AddComponent<RegisterUser>();

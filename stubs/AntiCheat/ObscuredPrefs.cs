@@ -19,7 +19,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
             get { EnsureFile(); return s_path; }
         }
 
-        /// <summary>$GAME_PREFS_FILE, else [LocalApplicationData]/StarShooter/prefs.txt.</summary>
+        /// <summary>$GAME_PREFS_FILE, else [LocalApplicationData]/Game/prefs.txt.</summary>
         public static string DefaultFilePath()
         {
             string env = Environment.GetEnvironmentVariable("GAME_PREFS_FILE");
@@ -27,7 +27,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
             {
                 return env;
             }
-            return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "StarShooter", "prefs.txt");
+            return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Game", "prefs.txt");
         }
 
         /// <summary>Switches to that prefs file, replacing what memory holds with what the file holds (or nothing).</summary>
