@@ -150,9 +150,8 @@ public class MenuController : MonoBehaviour
 
 		purchaseController= purchseControllerObj.GetComponent<PurchaseController>();
 		
-		// Random.Range with ints excludes the upper bound, so the last clip in bgmList is never
-		// picked, and a list of one clip gives Range(0, 0), which returns 0.
-		int playRandNum	= UnityEngine.Random.Range(0, bgmList.Length - 1);
+		// Random.Range with ints excludes the upper bound, so any clip in bgmList can be picked.
+		int playRandNum	= UnityEngine.Random.Range(0, bgmList.Length);
 		string bgmName	= bgmList[playRandNum].name;
 		
 		bgmVolume	= ObscuredPrefs.GetFloat(Header.BGM_VOLUME);
@@ -199,10 +198,9 @@ public class MenuController : MonoBehaviour
 		//-------------------------------------
 		Util.Msg("=== INIT START ===");
 
-		// These defaults are stored as 5 while the sliders and changeBGMVolume use the UISlider
-		// value, which runs from 0 to 1.
-		ObscuredPrefs.SetFloat(Header.BGM_VOLUME, 	5);
-		ObscuredPrefs.SetFloat(Header.FX_VOLUME, 	5);
+		// Full volume on the UISlider scale the sliders and changeBGMVolume use, which runs from 0 to 1.
+		ObscuredPrefs.SetFloat(Header.BGM_VOLUME, 	1);
+		ObscuredPrefs.SetFloat(Header.FX_VOLUME, 	1);
 
 		bgmVolume	= ObscuredPrefs.GetFloat(Header.BGM_VOLUME);
 		fxVolume	= ObscuredPrefs.GetFloat(Header.FX_VOLUME);
@@ -736,11 +734,11 @@ public class MenuController : MonoBehaviour
 		string sceneName = "STAGE_NORMAL";
 		
 		// Recovery times are seeded on the first game start so the timers have a base to count
-		// from.
-		if( ObscuredPrefs.GetString(Header.ENERGY_RECOVER_TIME_SAVED_KEY) == String.Empty)
+		// from, and reset while full so that spending from full starts a fresh count.
+		if( ObscuredPrefs.GetString(Header.ENERGY_RECOVER_TIME_SAVED_KEY) == String.Empty || energyAmount >= Header.ENERGY_RECOVERED_MAX)
 				ObscuredPrefs.SetString(Header.ENERGY_RECOVER_TIME_SAVED_KEY, DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss"));
 
-		if( ObscuredPrefs.GetString(Header.ENERGY_BOSS_RECOVER_TIME_SAVED_KEY) == String.Empty)
+		if( ObscuredPrefs.GetString(Header.ENERGY_BOSS_RECOVER_TIME_SAVED_KEY) == String.Empty || energyBossAmount >= Header.ENERGY_BOSS_RECOVERED_MAX)
 				ObscuredPrefs.SetString(Header.ENERGY_BOSS_RECOVER_TIME_SAVED_KEY, DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss"));
 		
 		if( gameMode == (int)Header.GameMode.Normal )
@@ -905,8 +903,8 @@ public class MenuController : MonoBehaviour
 		}
 
 		// Both slot previews are cleared before the saved drones are spawned again.
+		resetDroneDemoObj(0);
 		resetDroneDemoObj(1);
-		resetDroneDemoObj(2);
 
 		int savedDrone_1	= ObscuredPrefs.GetInt(Header.DRONE_SET_KEY + 0);
 		int savedDrone_2	= ObscuredPrefs.GetInt(Header.DRONE_SET_KEY + 1);
@@ -1035,13 +1033,15 @@ public class MenuController : MonoBehaviour
 	//-------------------------------------------
 	private void despawnDrone()
 	{
-		// despawnDrone and resetDroneDemoObj leave the old transform in droneTransform, so a later
-		// spawnDrone passes it to Despawn again.
+		// despawnDrone and resetDroneDemoObj clear the slot, so a later spawnDrone does not pass a
+		// returned transform to Despawn again.
 		if( droneTransform[ 0 ] != null)
 			PoolManager.Pools[Header.POOL_DRONE].Despawn(droneTransform[ 0 ]);
+		droneTransform[ 0 ] = null;
 
 		if( droneTransform[ 1 ] != null)
 			PoolManager.Pools[Header.POOL_DRONE].Despawn(droneTransform[ 1 ]);
+		droneTransform[ 1 ] = null;
 	}
 
 	// 드론장착
@@ -1155,6 +1155,7 @@ public class MenuController : MonoBehaviour
 	{
 		if( droneTransform[ selectedDroneSlot ] != null)
 			PoolManager.Pools[Header.POOL_DRONE].Despawn( droneTransform[ selectedDroneSlot ]);
+		droneTransform[ selectedDroneSlot ] = null;
 	}
 
 	private void setCheckBox(GameObject btnObject)
@@ -1196,8 +1197,10 @@ public class MenuController : MonoBehaviour
 	private int setEnergyRecoveryCountBetweenTwoTimes(DateTime StartTime, DateTime endTime)
 	{
 		int energyLeft	= ObscuredPrefs.GetInt(Header.ENERGY_AMOUNT);
+		// While full the saved time is kept at now, so energy spent later counts from then.
 		if( energyLeft >= Header.ENERGY_RECOVERED_MAX)
 		{
+			ObscuredPrefs.SetString(Header.ENERGY_RECOVER_TIME_SAVED_KEY, DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss"));
 			return -1;
 		}
 
@@ -1269,8 +1272,9 @@ public class MenuController : MonoBehaviour
 			return -1;
 		}
 		
-		// The saved recovery time is not moved here, so the next start measures from the same base
-		// and counts the recovered seconds again.
+		// The saved time moves on by the recovered periods only, so the remainder carries over and
+		// the next start does not count the same seconds again.
+		ObscuredPrefs.SetString(Header.ENERGY_RECOVER_TIME_SAVED_KEY, StartTime.AddSeconds(energyRecoveryCount * Header.ENERGY_RECOVER_TIME_PERIOD).ToString("yyyy/MM/dd HH:mm:ss"));
 		ObscuredPrefs.SetInt(Header.ENERGY_AMOUNT, energyRecoveryCount + energyLeft);
 		ObscuredPrefs.Save();
 		
@@ -1349,6 +1353,7 @@ public class MenuController : MonoBehaviour
 		int energyLeft			= ObscuredPrefs.GetInt(Header.ENERGY_BOSS_AMOUNT);
 		if( energyLeft >= Header.ENERGY_BOSS_RECOVERED_MAX)
 		{
+			ObscuredPrefs.SetString(Header.ENERGY_BOSS_RECOVER_TIME_SAVED_KEY, DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss"));
 			return -1;
 		}
 		
@@ -1357,7 +1362,7 @@ public class MenuController : MonoBehaviour
 		int hours				= span.Hours;
 		int minutes				= span.Minutes;
 		int seconds				= span.Seconds;
-		int totalSeconds		= 0;
+		int totalSeconds		= hours*3600;
 		int leftSeconds			= 0;
 		
 		if( days > 0 )
@@ -1371,8 +1376,8 @@ public class MenuController : MonoBehaviour
 			return -1;
 		}
 		
-		// Boss energy is filled only when the Hours part exceeds three; for gaps of one to three
-		// hours only the minutes and seconds are counted, so a gap of 2h10m counts as 10 minutes.
+		// Boss energy is filled at once when the Hours part exceeds three; shorter gaps count their
+		// whole hours with the minutes and seconds, so a gap of 2h10m counts as 130 minutes.
 		if( hours > 3 )
 		{
 			ObscuredPrefs.SetString(Header.ENERGY_BOSS_RECOVER_TIME_SAVED_KEY, DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss"));
@@ -1408,6 +1413,7 @@ public class MenuController : MonoBehaviour
 			return -1;
 		}
 		
+		ObscuredPrefs.SetString(Header.ENERGY_BOSS_RECOVER_TIME_SAVED_KEY, StartTime.AddSeconds(energyRecoveryCount * Header.ENERGY_BOSS_RECOVER_TIME_PERIOD).ToString("yyyy/MM/dd HH:mm:ss"));
 		ObscuredPrefs.SetInt(Header.ENERGY_BOSS_AMOUNT, energyRecoveryCount + energyLeft);
 		ObscuredPrefs.Save();
 		

@@ -381,4 +381,66 @@ public class MenuTests
 		Assert.InRange(enerstone[2] / 20000f, 0.42f, 0.48f);
 		Assert.InRange(enerstone[5] / 20000f, 0.07f, 0.12f);
 	}
+
+	[Fact]
+	public void RecoveredEnergyIsNotCountedAgainOnTheNextStart()
+	{
+		Fresh();
+		Played(2, 1);
+		ObscuredPrefs.SetString(Header.ENERGY_RECOVER_TIME_SAVED_KEY, MinutesAgo(12));
+		ObscuredPrefs.SetString(Header.ENERGY_BOSS_RECOVER_TIME_SAVED_KEY, MinutesAgo(40));
+		Load("MENU");
+		Load("MENU");
+		Assert.Equal("3", Text("energyAmountLbl"));
+		Assert.Equal("2", Text("energyBossAmountLbl"));
+		Engine.RunGameSeconds(1.05f);
+		Assert.Contains(Text("energyTimerLabel"), new[] { "08:00", "07:59" });
+		Assert.Contains(Text("energyBossTimerLabel"), new[] { "20:00", "19:59" });
+	}
+
+	[Fact]
+	public void BossEnergyCountsWholeHours()
+	{
+		Fresh();
+		Played(Header.ENERGY_RECOVERED_MAX, 0);
+		ObscuredPrefs.SetString(Header.ENERGY_BOSS_RECOVER_TIME_SAVED_KEY, MinutesAgo(130));
+		Load("MENU");
+		Assert.Equal("4", Text("energyBossAmountLbl"));
+		Engine.RunGameSeconds(1.05f);
+		Assert.Contains(Text("energyBossTimerLabel"), new[] { "20:00", "19:59" });
+	}
+
+	[Fact]
+	public void EnergySpentAfterStayingFullIsNotRefilledAtOnce()
+	{
+		Fresh();
+		Played(Header.ENERGY_RECOVERED_MAX, Header.ENERGY_BOSS_RECOVERED_MAX);
+		ObscuredPrefs.SetString(Header.ENERGY_RECOVER_TIME_SAVED_KEY, MinutesAgo(90));
+		Load("MENU");
+		Click("startGame");
+		Load("MENU");
+		Assert.Equal("4", Text("energyAmountLbl"));
+
+		// Boss energy stays full while the menu is open for hours.
+		ObscuredPrefs.SetString(Header.ENERGY_BOSS_RECOVER_TIME_SAVED_KEY, MinutesAgo(300));
+		Click("CheckboxBoss");
+		Click("startGame");
+		Load("MENU");
+		Assert.Equal("4", Text("energyBossAmountLbl"));
+	}
+
+	[Fact]
+	public void HomePanelShowsOnlyTheEquippedDrones()
+	{
+		Fresh();
+		Load("MENU");
+		ObscuredPrefs.SetInt(Header.DRONE_OWN_NUM_KEY + "012", 1);
+		Click("Btn_Drone");
+		Click("Drone_012");
+		Func<bool> shown = () => Engine.SceneObjects.Any(o => o.activeInHierarchy
+			&& o.name.StartsWith("Drone_012") && o.GetComponent<PlayerUbhShotController>() != null);
+		Assert.True(shown());
+		Click("Btn_Home");
+		Assert.False(shown());
+	}
 }
