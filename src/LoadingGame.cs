@@ -63,13 +63,14 @@ public class LoadingGame : MonoBehaviour
             {
 
                 mainCamera.gameObject.SetActive(false);
-                yield return null;
 
             }
+            yield return null;
             OnLoadLevelProgressUpdate(async.progress);
 
             // The scene can only become active once it is loaded.
-            SceneManager.SetActiveScene(SceneManager.GetSceneByName(sceneName));
+            if (async.isDone)
+                SceneManager.SetActiveScene(SceneManager.GetSceneByName(sceneName));
 
 
         }
