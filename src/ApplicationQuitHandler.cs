@@ -6,8 +6,8 @@ public class ApplicationQuitHandler : MonoBehaviour {
 
     void Update()
     {
-        // GetKey is true every frame Escape is held, so the pop-in restarts each frame.
-        if (Input.GetKey(KeyCode.Escape))
+        // GetKeyDown is true only in the frame Escape is pressed, so the pop-in plays once.
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             Util.Msg("------> BACK BUTTON CLICKED");
             NGUITools.SetActive(this.quitGamePanel, true);

@@ -16,29 +16,28 @@ public class MoveCamera : MonoBehaviour {
 	private float cameraZPosition = -500.0f;
 
 	public void moveCameraToMain(){
-		// Mixes world y into local position, so y only stays put while the parent adds no offset;
-		// z is always forced to -500.
-		transform.localPosition = new Vector3(cameraPosition1,transform.position.y,cameraZPosition);
+		// Keeps the local y; z is always forced to -500.
+		transform.localPosition = new Vector3(cameraPosition1,transform.localPosition.y,cameraZPosition);
 		Debug.Log (transform.position);
 	}
 
 	public void moveCameraToSetting(){
-		transform.localPosition = new Vector3(cameraPosition2,transform.position.y,cameraZPosition);
+		transform.localPosition = new Vector3(cameraPosition2,transform.localPosition.y,cameraZPosition);
 		Debug.Log (transform.position);
 	}
 
 	public void moveCameraToShop(){
-		transform.localPosition = new Vector3(cameraPosition3,transform.position.y,cameraZPosition);
+		transform.localPosition = new Vector3(cameraPosition3,transform.localPosition.y,cameraZPosition);
 		Debug.Log (transform.position);
 	}
 
 	public void moveCameraToRanking(){
-		transform.localPosition = new Vector3(cameraPosition4,transform.position.y,cameraZPosition);
+		transform.localPosition = new Vector3(cameraPosition4,transform.localPosition.y,cameraZPosition);
 		Debug.Log (transform.position);
 	}
 
 	public void moveCameraToConfig(){
-		transform.localPosition = new Vector3(cameraPosition5,transform.position.y,cameraZPosition);
+		transform.localPosition = new Vector3(cameraPosition5,transform.localPosition.y,cameraZPosition);
 		Debug.Log (transform.position);
 	}
 }

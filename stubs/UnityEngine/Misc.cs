@@ -28,7 +28,7 @@ namespace UnityEngine
 	/// <summary>Keys and the pointer as the start holds them (see Engine.HoldKey / SetPointer).</summary>
 	public static class Input
 	{
-		internal static HashSet<KeyCode> pending = new HashSet<KeyCode>(), current = new HashSet<KeyCode>();
+		internal static HashSet<KeyCode> pending = new HashSet<KeyCode>(), current = new HashSet<KeyCode>(), last = new HashSet<KeyCode>();
 		internal static bool pointerHeld;
 		internal static Vector3 pointerWorld;
 
@@ -38,15 +38,18 @@ namespace UnityEngine
 		}
 		internal static void EndStep()
 		{
+			last = current;
 			current = new HashSet<KeyCode>();
 		}
 		internal static void Reset()
 		{
-			pending.Clear(); current.Clear();
+			pending.Clear(); current.Clear(); last.Clear();
 			pointerHeld = false;
 		}
 
 		public static bool GetKey(KeyCode key) => current.Contains(key);
+		/// <summary>True in the step a key is first held, not while it stays held.</summary>
+		public static bool GetKeyDown(KeyCode key) => current.Contains(key) && !last.Contains(key);
 
 		public static bool GetMouseButton(int button) => button == 0 && pointerHeld;
 		/// <summary>The screen point of the held pointer's world point, through the current main camera.</summary>
