@@ -56,11 +56,13 @@ public class BulletAnimator : MonoBehaviour {
 	}
 	
 	public void Shot () {
+		if (shotRoutine != null) StopCoroutine (shotRoutine);
 		shotRoutine = StartCoroutine (ShotCoroutine());
 	}
 
 	/// <summary>
-	/// Runs until stopAnimate sets beamExploded; Start and Shot each start a new run.
+	/// Runs until stopAnimate sets beamExploded; Start and Shot each start a new run, Shot
+	/// stopping the one still running.
 	/// </summary>
 	IEnumerator ShotCoroutine () {
 		// Rotation is reset so each shot's spin starts from identity.

@@ -48,8 +48,8 @@ public class FallMover : MonoBehaviour
 			}
             PoolManager.Pools["SpWpStarFallPool"].Despawn(transform, 1.0f);
 
-			PoolManager.Pools["ParticleEffectPool"].Spawn(explosion.transform, transform.position, transform.rotation);
-			PoolManager.Pools["ParticleEffectPool"].Despawn(transform, 1.0f);
+			Transform impact = PoolManager.Pools["ParticleEffectPool"].Spawn(explosion.transform, transform.position, transform.rotation);
+			PoolManager.Pools["ParticleEffectPool"].Despawn(impact, 1.0f);
         }
     }
 }

@@ -51,8 +51,8 @@ public class FallMoverSuper : MonoBehaviour
 
 			// Waits 2 seconds before despawning, where FallMover waits 1.
 			PoolManager.Pools["SpWpStarFallPool"].Despawn(transform, 2.0f);
-			PoolManager.Pools["ParticleEffectPool"].Spawn(explosion.transform, transform.position, transform.rotation);
-			PoolManager.Pools["ParticleEffectPool"].Despawn(transform, 2.0f);
+			Transform impact = PoolManager.Pools["ParticleEffectPool"].Spawn(explosion.transform, transform.position, transform.rotation);
+			PoolManager.Pools["ParticleEffectPool"].Despawn(impact, 2.0f);
         }
 
     }

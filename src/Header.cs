@@ -515,7 +515,7 @@ public class Header : MonoBehaviour
         int shipLevel = ObscuredPrefs.GetInt(PLAYER_SHIP_LEVEL_KEY + ObscuredPrefs.GetInt(SELECTED_SHIP));
         // Each ship level adds 3 percent: level 10 with weaponPower 2 gives (30 * 0.01 + 1) * 2 =
         // 2.6.
-        shipLevelBonus = ( ( shipLevel * PLAYER_SHIP_UPGRADE_DAMAGE ) * 0.01f + 1 ) * weaponPower ;
+        shipLevelBonus = ( ( shipLevel * PLAYER_SHIP_UPGRADE_DAMAGE ) * 0.01f + 1 ) ;
 
         bulletDamage = (shipLevelBonus * weaponPower) + ( weaponPower * droneBonus ) ;
 

@@ -28,6 +28,7 @@ public class LaserController : MonoBehaviour
 	/// </summary>
 	public int targetLayer = 17;
 	int layerMask;
+	Coroutine shootRoutine;
 
 	void Start ()
 	{
@@ -48,14 +49,15 @@ public class LaserController : MonoBehaviour
 		curCount = shotCount;
 
 		bEnableShot = true;
-		StartCoroutine(StartShooting());
+		shootRoutine = StartCoroutine(StartShooting());
 	}
 
 	public void disableShoot()
 	{
-		// The loop ends after its current wait, once it next checks this flag.
+		// Stops the running loop at once, in its current wait, and the last hit's collider.
 		bEnableShot = false;
-		StopCoroutine(StartShooting());
+		if (shootRoutine != null) StopCoroutine(shootRoutine);
+		boxCollider.GetComponent<Collider>().enabled = false;
 	}
 
     /// <summary>
@@ -101,6 +103,7 @@ public class LaserController : MonoBehaviour
 		{
 			Vector3 newSize = boxCollider.size;
 			newSize.Set(boxCollider.size.x, hit.distance, boxCollider.size.z);
+			boxCollider.size = newSize;
 			
 			boxCollider.center = Vector3.zero;
 			boxCollider.GetComponent<Collider>().enabled = true;
@@ -117,9 +120,6 @@ public class LaserController : MonoBehaviour
 		{
 			boxCollider.GetComponent<Collider>().enabled = false;
 		}
-
-		// The collider ends disabled on every path out of this method.
-		boxCollider.GetComponent<Collider>().enabled = false;
 	}
 	
 	void OnTriggerEnter(Collider other) 

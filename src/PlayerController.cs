@@ -288,7 +288,7 @@ public class PlayerController : MonoBehaviour
 		// least four entries are needed when all drones are set.
 		if (null != drone_L) {
 			drone_L.transform.SetParent (droneList [0].gameObject.transform);
-			drone_L.transform.position = new Vector3 (droneList [0].gameObject.transform.position.x, droneList [2].gameObject.transform.position.y, 0.0f);
+			drone_L.transform.position = new Vector3 (droneList [0].gameObject.transform.position.x, droneList [0].gameObject.transform.position.y, 0.0f);
 		}
 
 		if (null != drone_L2) {
@@ -302,7 +302,7 @@ public class PlayerController : MonoBehaviour
 		}
 
 		if (null != drone_R2) {
-			drone_R2.transform.SetParent (droneList [1].gameObject.transform);
+			drone_R2.transform.SetParent (droneList [3].gameObject.transform);
 			drone_R2.transform.position = new Vector3 (droneList [3].gameObject.transform.position.x, droneList [3].gameObject.transform.position.y, 0.0f);
 		}
 
@@ -404,7 +404,7 @@ public class PlayerController : MonoBehaviour
 	//--- super power call (sp_wp)
 	public void launchSpWpAura()
 	{
-		MasterAudio.PlaySound(getCoinFx.name.ToString());
+		MasterAudio.PlaySound(specialAttackFx.name.ToString());
 
 		// The aura follows the ship and goes back to the pool after 1.5 seconds.
 		Transform trF = PoolManager.Pools [Header.POOL_PARTICLE].Spawn (superWeaponAura.transform, transform.position, transform.rotation);

@@ -8,9 +8,12 @@ public class SelfAddForce : MonoBehaviour {
 	Coroutine addForceRoutine;
 
 	public void StartAddForce(){
-		// Resetting here keeps the ramp from carrying over from an earlier call.
+		// Resetting here and stopping an earlier ramp keep it from carrying over from an earlier call.
 		dropSpeed = orgDropSpeed;
 		transform.GetComponent<Rigidbody2D>().velocity = Vector3.down;
+		if (addForceRoutine != null) {
+			StopCoroutine (addForceRoutine);
+		}
 		addForceRoutine = StartCoroutine (StartAddForce(1.0f, 0.2f));
 	}
 

@@ -19,6 +19,8 @@ public class SpWp_Lightning : MonoBehaviour
 	public int strikeCountBig = 15;
 
 	private UbhShotCtrl ubhShotCtrl;
+	Coroutine strikeRoutine;
+	Coroutine strikeBigRoutine;
 	// Use this for initialization
 	void Start()
 	{
@@ -28,14 +30,15 @@ public class SpWp_Lightning : MonoBehaviour
 
 	public void spWpStart()
     {
-        StartCoroutine(strikeLightning(lightnings, 0.05f, 0.1f));
-        StartCoroutine(strikeLightningBig(0.3f, 0.3f));
+        strikeRoutine = StartCoroutine(strikeLightning(lightnings, 0.05f, 0.1f));
+        strikeBigRoutine = StartCoroutine(strikeLightningBig(0.3f, 0.3f));
     }
 
 	public void spWpStop()
 	{
-		StopCoroutine(strikeLightning(lightnings, 0.1f, 0.1f));
-		StopCoroutine(strikeLightningBig(0.3f, 0.3f));
+		// StopCoroutine(null) throws, so a stop before any start does nothing.
+		if (strikeRoutine != null) StopCoroutine(strikeRoutine);
+		if (strikeBigRoutine != null) StopCoroutine(strikeBigRoutine);
 	}
 
 	/// <summary>

@@ -18,6 +18,7 @@ public class SpWp_SuperMoon : MonoBehaviour
     private Quaternion moonShotOrgRotation;
 
     private UbhShotCtrl ubhShotCtrl;
+    private Coroutine strikeRoutine;
 
     public float delayTimeShoot = 5;
     public float delayTimeReflectBar = 10;
@@ -33,12 +34,14 @@ public class SpWp_SuperMoon : MonoBehaviour
 
     public void spWpStart()
     {
-        StartCoroutine(strikeShooting(2,15));
+        strikeRoutine = StartCoroutine(strikeShooting(2,15));
     }
 
     public void spWpStop()
     {
-        StopCoroutine(strikeShooting(0.1f,0.1f));
+        if (strikeRoutine != null) StopCoroutine(strikeRoutine);
+        moonShot.SetActive(false);
+        reflectBar.SetActive(false);
     }
 
     IEnumerator strikeShooting(float shotAliveTime, float barAliveTime)

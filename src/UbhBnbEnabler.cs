@@ -16,16 +16,16 @@ public class UbhBnbEnabler : MonoBehaviour
 
     public void startShot(float delayTime)
     {
-        // The clamped value is the parameter, not the field the coroutine waits on.
+        // A negative delay waits one second; the coroutine waits on the clamped parameter.
         if (delayTime < 0)
         {
             delayTime = 1f;
         }
 
-        StartCoroutine(startShooting());
+        StartCoroutine(startShooting(delayTime));
     }
 
-    IEnumerator startShooting()
+    IEnumerator startShooting(float delayTime)
     {
         yield return new WaitForSeconds(delayTime);
         transform.GetComponent<UbhShotCtrl>().StartShotRoutine();

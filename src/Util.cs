@@ -67,7 +67,8 @@ public class Util : MonoBehaviour
     {
         Transform[] list = tr.GetComponentsInChildren<Transform>();
 
-        return list[0];
+        // list[0] is tr itself; its first child comes next.
+        return list[1];
     }
 
     /// <summary>

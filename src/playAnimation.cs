@@ -25,6 +25,8 @@ using System.Collections;
 
 	int animationCount;
 
+	float nextFrameTime;
+
 	Renderer renderrer;
 
 
@@ -47,31 +49,38 @@ using System.Collections;
 	// Update is called once per frame
 	void Update () {
 		
+		// A state's routine shows one frame and then waits aniFrameWaitTime, so one is started
+		// per that time, not one every frame.
+		if( Time.time < nextFrameTime ) {
+			return;
+		}
+		nextFrameTime = Time.time + aniFrameWaitTime;
+		
 		if( AS == AniState.None ) {
-			None_ing();
+			StartCoroutine(None_ing());
 		}
 		
 		if( AS == AniState.Idle)
 		{
-			Idle_ing();
+			StartCoroutine(Idle_ing());
 		}
 		if( AS == AniState.Walk)
 		{
 		
-			Walk_ing();
+			StartCoroutine(Walk_ing());
 		}
 		if( AS == AniState.Hit)
 		{
 			
-			Hit_ing();
+			StartCoroutine(Hit_ing());
 		}
 		if( AS == AniState.Dead)
 		{
-			Dead_ing();
+			StartCoroutine(Dead_ing());
 		}
 		if( AS == AniState.Revive)
 		{
-			Revive_ing();
+			StartCoroutine(Revive_ing());
 		}
 		
 	}

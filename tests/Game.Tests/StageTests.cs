@@ -172,7 +172,7 @@ public class StageTests
 		Game.GetComponent<HazardSpawnController>().StopCoroutine("SpawnWaves");
 		PlayerController player = Settled();
 		// The ship's guns held first: drone 023's bullets (base 1, group D02, one grade-3 drone
-		// owned) take, at ship level 5, (5 * 3 * 0.01 + 1) * 1 * 1 + 1 * (0.1 + 1) = 2.25 each.
+		// owned) take, at ship level 5, (5 * 3 * 0.01 + 1) * 1 + 1 * (0.1 + 1) = 2.25 each.
 		player.playerUbhShotController.StopShot();
 		EnemyController enemy = SpawnEnemy(2, 1);
 		float full = 0;
@@ -180,11 +180,11 @@ public class StageTests
 		Assert.Equal(0f, Math.Abs((full - enemy.enemyHealth) / 2.25f - Math.Round((full - enemy.enemyHealth) / 2.25f)), 3);
 		Assert.Equal(Color.red, enemy.GetComponentInChildren<SpriteRenderer>().color);
 
-		// Then the ship's: one bullet (base 2, group P01) takes (5 * 3 * 0.01 + 1) * 2 * 2 = 4.6.
+		// Then the ship's: one bullet (base 2, group P01) takes (5 * 3 * 0.01 + 1) * 2 = 2.3.
 		player.playerUbhShotController.StartShot();
 		bool shipHit = false;
 		float last = enemy.enemyHealth;
-		StepUntil(() => { shipHit |= Math.Abs(last - enemy.enemyHealth - 4.6f) < 0.001f; last = enemy.enemyHealth; return shipHit; }, 4f);
+		StepUntil(() => { shipHit |= Math.Abs(last - enemy.enemyHealth - 2.3f) < 0.001f; last = enemy.enemyHealth; return shipHit; }, 4f);
 		Assert.True(shipHit);
 		Assert.True(StepUntil(() => !enemy.gameObject.activeSelf, 6f), "dies");
 		Assert.Contains(Active<SelfDestructByTime>(), e => e.name.StartsWith("Explosion_Small"));
@@ -506,5 +506,133 @@ public class StageTests
 		Assert.Equal(10, UbhObjectPool.instance.ActiveBullets.Count(b => b.parentShot == shot));
 		Assert.False(shot.shooting);
 		Assert.Equal(2, shot.firedCount);
+	}
+
+	// ---------------------------------------------------------------- player, weapons and bullets (issue 14)
+
+	[Theory]
+	[InlineData(10, 2f, 2.6f)]
+	[InlineData(5, 3f, 3.45f)]
+	[InlineData(1, 1f, 1.03f)]
+	public void BulletDamageTakesThreePercentPerShipLevelOnceTimesThePower(int level, float power, float damage)
+	{
+		Stage(ship: 2, shipLevel: level);
+		Assert.Equal(damage, Header.getBulletDamage("P01", power), 4);
+	}
+
+	[Fact]
+	public void DronesSitOnTheirOwnAnchorsAndGetChildTransformFindsThem()
+	{
+		Stage(drone1: 23, drone2: 105);
+		PlayerController player = Settled();
+		for (int i = 0; i < 2; i++)
+		{
+			Transform anchor = player.droneList[i].transform;
+			Assert.Equal(anchor.position.y, anchor.GetChild(0).position.y, 3);
+			Assert.Same(anchor.GetChild(0), Util.getChildTransform(anchor));
+		}
+	}
+
+	[Theory]
+	[InlineData(0)]
+	[InlineData(2)]
+	public void SpecialWeaponStopEndsTheRunningStrikes(int ship)
+	{
+		Stage(ship: ship);
+		Settled();
+		SpWp_SuperMoon moon = Active<SpWp_SuperMoon>().SingleOrDefault();
+		SpWp_Lightning lightning = Active<SpWp_Lightning>().SingleOrDefault();
+		Func<bool> striking = () => Active<SelfFadeOut>().Any() || TestKit.Find("MoonShot") != null || TestKit.Find("ReflectBar") != null;
+		if (moon != null) moon.spWpStart(); else lightning.spWpStart();
+		Engine.RunGameSeconds(1.5f);
+		Assert.True(striking());
+		if (moon != null) moon.spWpStop(); else lightning.spWpStop();
+		Engine.RunGameSeconds(0.5f);
+		Assert.False(StepUntil(striking, 5f));
+	}
+
+	[Fact]
+	public void FallingStarsReturnTheirImpactsToTheImpactPool()
+	{
+		Stage(ship: 1);
+		Settled();
+		System.IO.TextWriter err = Console.Error;
+		System.IO.StringWriter log = new System.IO.StringWriter();
+		Console.SetError(log);
+		try
+		{
+			Active<SpWp_StarFall>().Single().spWpStart();
+			Assert.True(StepUntil(() => Active<FallMoverSuper>().Any(), 6f));
+			Engine.RunGameSeconds(3f);
+		}
+		finally { Console.SetError(err); }
+		Assert.Contains(Engine.SceneObjects, o => o.name.StartsWith("StarFall_Impact"));
+		Assert.DoesNotContain("SpawnPool ParticleEffectPool", log.ToString());
+	}
+
+	[Fact]
+	public void LaserColliderStaysOnSizedToTheHitAndARestartRunsOneLoop()
+	{
+		Stage();
+		GameObject target = new GameObject("LaserTarget");
+		target.layer = 17;
+		target.transform.position = new Vector3(0f, 10f, 0f);
+		target.AddComponent<BoxCollider>();
+		GameObject gun = new GameObject("Laser");
+		gun.transform.rotation = Quaternion.Euler(-90f, 0f, 0f);
+		LaserController laser = gun.AddComponent<LaserController>();
+		laser.boxCollider = gun.AddComponent<BoxCollider>();
+		laser.muzzleEffect = StagePrefabs.Muzzle();
+		laser.delayPerConsequence = 1f;
+		Engine.Step(2);
+		// The ray points up and enters the target's face at y 9.5.
+		Assert.True(laser.boxCollider.enabled, "left on for the next physics step");
+		Assert.Equal(9.5f, laser.boxCollider.size.y, 3);
+
+		// Each muzzle flash lasts 0.5 s and one loop fires once a second: never two at once.
+		Engine.RunGameSeconds(0.6f);
+		laser.disableShoot();
+		laser.enableShoot();
+		int most = 0;
+		for (int i = 0; i < 150; i++, Engine.Step())
+			most = Math.Max(most, Active<ParticleSystem>().Count(p => p.name.StartsWith("Muzzle")));
+		Assert.Equal(1, most);
+	}
+
+	[Fact]
+	public void PlayAnimationWalksItsSpritesAtItsFps()
+	{
+		Stage();
+		GameObject go = new GameObject("Walker");
+		SpriteRenderer sprite = go.AddComponent<SpriteRenderer>();
+		playAnimation anim = go.AddComponent<playAnimation>();
+		anim.walking = new[] { new Sprite("W0"), new Sprite("W1"), new Sprite("W2") };
+		anim.animationFps = 5f;
+		Engine.Step();
+		Assert.Equal("W0", sprite.sprite.name);
+		Engine.RunGameSeconds(0.1f);
+		Assert.Equal("W0", sprite.sprite.name);
+		Engine.RunGameSeconds(0.2f);
+		Assert.Equal("W1", sprite.sprite.name);
+	}
+
+	[Fact]
+	public void BulletAnimatorShotRestartsTheAnimationNotAddsOne()
+	{
+		Stage();
+		GameObject go = new GameObject("Beam");
+		go.AddComponent<SpriteRenderer>();
+		BulletAnimator anim = go.AddComponent<BulletAnimator>();
+		anim.bulletSprites = new[] { new Sprite("B0"), new Sprite("B1") };
+		anim.sizeType = BulletAnimator.SizeType.Increase;
+		anim.bulletSizeInc = 2f;
+		anim.bulletSizeIncMax = 1e9f;
+		anim.spriteChangeTermBeam = 0.1f;
+		Engine.Step();
+		anim.Shot();
+		float x = go.transform.localScale.x;
+		// One run doubles the width every 0.1 s: ten times in a second.
+		Engine.RunGameSeconds(1f);
+		Assert.InRange(Math.Log(go.transform.localScale.x / x, 2), 9, 11);
 	}
 }
