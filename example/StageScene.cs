@@ -33,7 +33,13 @@ public static class StageScene
 		boundary.transform.position = new Vector3(0f, 4f, 0f);
 		boundary.AddComponent<BoxCollider2D>().size = new Vector2(32f, 52f);
 		boundary.AddComponent<BoundaryEnemyColliderEnabler>();
-		boundary.AddComponent<Boundary_DestroyAllBullet>();
+		// Bullets are cleared in a frame around the play area, on entering it.
+		foreach (Vector4 strip in new[] { new Vector4(0f, 35f, 52f, 10f), new Vector4(0f, -27f, 52f, 10f), new Vector4(-21f, 4f, 10f, 52f), new Vector4(21f, 4f, 10f, 52f) })
+		{
+			GameObject edge = Obj("BulletClearEdge", null, new Vector3(strip.x, strip.y, 0f));
+			edge.AddComponent<BoxCollider2D>().size = new Vector2(strip.z, strip.w);
+			edge.AddComponent<Boundary_DestroyAllBullet>();
+		}
 
 		// Where the falling stars of the StarFall weapon land.
 		GameObject floor = Obj("ImpactFloor", null, "impactFloor");

@@ -10,7 +10,7 @@ public class Boundary_DestroyAllBullet : MonoBehaviour
 		/// Bullets are released on enter, stay and exit. Tag EnemyBolt goes back to the bullet
 		/// pool, and UbhBullet goes back to the Ubh object pool.
 		/// </summary>
-		void OnTrigger2DStay (Collider2D other)
+		void OnTriggerStay2D (Collider2D other)
 		{
 				if (other.tag == "EnemyBolt") {
 						PoolManager.Pools [Header.POOL_BULLET].Despawn (other.gameObject.transform);
@@ -22,7 +22,7 @@ public class Boundary_DestroyAllBullet : MonoBehaviour
 				}
 		}
 		//作動
-		void OnTrigger2DEnter (Collider2D other)
+		void OnTriggerEnter2D (Collider2D other)
 		{
 				if (other.tag == "EnemyBolt") {
 						PoolManager.Pools [Header.POOL_BULLET].Despawn (other.gameObject.transform);

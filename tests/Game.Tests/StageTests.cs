@@ -635,4 +635,24 @@ public class StageTests
 		Engine.RunGameSeconds(1f);
 		Assert.InRange(Math.Log(go.transform.localScale.x / x, 2), 9, 11);
 	}
+
+	[Fact]
+	public void EnemyBulletsAreReleasedOnEnteringTheEdgeOfThePlayArea()
+	{
+		Stage();
+		GameObject gunObj = new GameObject("EnemyGun");
+		gunObj.transform.position = new Vector3(10f, -18f, 0f);
+		UbhSinWaveBulletNwayShot_Custom shot = gunObj.AddComponent<UbhSinWaveBulletNwayShot_Custom>();
+		shot.m_bulletPrefab = StagePrefabs.EnemyBullet();
+		shot.m_bulletSpeed = 5f;
+		shot.m_wayNum = 1;
+		shot.m_bulletNum = 1;
+		shot.m_centerAngle = 180f;
+		Engine.Step();
+		shot.Shot();
+		Assert.Single(UbhObjectPool.instance.ActiveBullets, b => b.parentShot == shot);
+		// Beside the player. The play area ends at y -22 and the edge below it is 10 deep: 2 s to cross.
+		Engine.RunGameSeconds(1.2f);
+		Assert.DoesNotContain(UbhObjectPool.instance.ActiveBullets, b => b.parentShot == shot);
+	}
 }
