@@ -265,9 +265,9 @@ public class EnemyController : MonoBehaviour
             procNormalDrop();
             // Normal enemies explode and despawn at once; the boss instead despawns at the end of
             // its explosion coroutine.
-            PoolManager.Pools[Header.POOL_EXPLOSION].Spawn(explosion.gameObject.transform, transform.position, transform.rotation);
-            explosion.GetComponent<SelfDestructByTime>().resetTimer();
-            PoolManager.Pools[Header.POOL_EXPLOSION].Despawn(explosion.gameObject.transform,1.5f);
+            Transform explosionObj = PoolManager.Pools[Header.POOL_EXPLOSION].Spawn(explosion.gameObject.transform, transform.position, transform.rotation);
+            explosionObj.GetComponent<SelfDestructByTime>().resetTimer();
+            PoolManager.Pools[Header.POOL_EXPLOSION].Despawn(explosionObj,1.5f);
             PoolManager.Pools[Header.POOL_ENEMY].Despawn(gameObject.transform);
         }
 
@@ -275,6 +275,7 @@ public class EnemyController : MonoBehaviour
         // sprite.
         enemyDead = true;
         spRenderer.color = Color.white;
+        isflashing = false;
         enemyHealth = orgHealth;
         gameController.addScore(enemyScore);
         disableState();
@@ -381,13 +382,14 @@ public class EnemyController : MonoBehaviour
     }
 
     /// <summary>
-    /// isflashing is never set true here, so overlapping hits each start their own flash and the
-    /// sprite turns white when the first one ends.
+    /// isflashing is set while a flash runs, so a hit during it starts no second flash that would
+    /// turn the sprite white early.
     /// </summary>
     private IEnumerator flashWhenHit(float delayTime)
     {
         if(!isflashing)
         {
+            isflashing = true;
             spRenderer.color = Color.red;
             yield return new WaitForSeconds(delayTime);
             spRenderer.color = Color.white;

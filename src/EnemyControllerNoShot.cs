@@ -202,14 +202,15 @@ public class EnemyControllerNoShot : MonoBehaviour
 		else {
 			procNormalDrop ();
 			// The explosion is spawned from the pool and despawned after 3 seconds.
-			PoolManager.Pools[Header.POOL_EXPLOSION].Spawn(explosion.gameObject.transform, transform.position, transform.rotation);
-			explosion.GetComponent<SelfDestructByTime> ().resetTimer ();
-			PoolManager.Pools[Header.POOL_EXPLOSION].Despawn(explosion.gameObject.transform, 3f);
+			Transform explosionObj = PoolManager.Pools[Header.POOL_EXPLOSION].Spawn(explosion.gameObject.transform, transform.position, transform.rotation);
+			explosionObj.GetComponent<SelfDestructByTime> ().resetTimer ();
+			PoolManager.Pools[Header.POOL_EXPLOSION].Despawn(explosionObj, 3f);
 			PoolManager.Pools [Header.POOL_ENEMY].Despawn (gameObject.transform);
 		}
 
 		enemyDead = true;
 		spRenderer.color = Color.white;
+		isflashing = false;
 		// Health is refilled here because the object goes back to the pool and is reused.
 		enemyHealth = orgHealth;
 		gameController.addScore (enemyScore); 
@@ -292,6 +293,7 @@ public class EnemyControllerNoShot : MonoBehaviour
 	/// </summary>
 	IEnumerator flashWhenHit(float delayTime) {
 		if (!isflashing) {
+			isflashing = true;
 			spRenderer.color = Color.red;
 			yield return new WaitForSeconds (delayTime);
 			spRenderer.color = Color.white; 

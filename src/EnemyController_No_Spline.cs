@@ -166,11 +166,12 @@ public class EnemyController_No_Spline : MonoBehaviour
         {
             procNormalDrop();
             // The explosion is despawned after 3 seconds so the particle pool gets it back.
-            PoolManager.Pools[Header.POOL_PARTICLE].Spawn(explosion.gameObject.transform, transform.position, transform.rotation);
-            PoolManager.Pools[Header.POOL_PARTICLE].Despawn(explosion.gameObject.transform, 3f);
+            Transform explosionObj = PoolManager.Pools[Header.POOL_PARTICLE].Spawn(explosion.gameObject.transform, transform.position, transform.rotation);
+            PoolManager.Pools[Header.POOL_PARTICLE].Despawn(explosionObj, 3f);
             PoolManager.Pools[Header.POOL_ENEMY].Despawn(gameObject.transform);
         }
         spRenderer.color = Color.white;
+        isflashing = false;
         enemyHealth = orgHealth;
         gameController.addScore(enemyScore);
     }
@@ -185,8 +186,8 @@ public class EnemyController_No_Spline : MonoBehaviour
         {
             Vector3 explosionPos = getRandomPosV3(gameObject);
 
-            PoolManager.Pools[Header.POOL_PARTICLE].Spawn(explosion.gameObject.transform, explosionPos, transform.rotation);
-            PoolManager.Pools[Header.POOL_PARTICLE].Despawn(explosion.gameObject.transform, 3f);
+            Transform explosionObj = PoolManager.Pools[Header.POOL_PARTICLE].Spawn(explosion.gameObject.transform, explosionPos, transform.rotation);
+            PoolManager.Pools[Header.POOL_PARTICLE].Despawn(explosionObj, 3f);
             yield return new WaitForSeconds(explosionDelayTime);
         }
         procBossDrop();
@@ -242,6 +243,7 @@ public class EnemyController_No_Spline : MonoBehaviour
     {
         if (!isflashing)
         {
+            isflashing = true;
             spRenderer.color = Color.red;
             yield return new WaitForSeconds(delayTime);
             spRenderer.color = Color.white;

@@ -158,16 +158,17 @@ public class HazardControllerNoShot : MonoBehaviour {
 		// activeState stays false after despawn, so extra hits in the same frame return early
 		// until the next Boundary contact.
 		setStatedisable();
-		PoolManager.Pools[Header.POOL_EXPLOSION].Spawn (explosion.gameObject.transform, 
+		Transform explosionObj = PoolManager.Pools[Header.POOL_EXPLOSION].Spawn (explosion.gameObject.transform, 
 		                                           transform.position, 
 		                                           transform.rotation
 		                                           );
-		PoolManager.Pools[Header.POOL_EXPLOSION].Despawn(explosion.gameObject.transform, 1.1f);
+		PoolManager.Pools[Header.POOL_EXPLOSION].Despawn(explosionObj, 1.1f);
 		PoolManager.Pools[Header.POOL_HAZARD].Despawn (gameObject.transform);
 		
 		
 		// Restores colour and health so the pooled instance is fresh when spawned again.
 		spRenderer.color = Color.white;
+		isflashing = false;
 		
 		enemyHealth = orgHealth;
 		
@@ -178,6 +179,7 @@ public class HazardControllerNoShot : MonoBehaviour {
 	IEnumerator flashWhenHit(float delayTime)
 	{	
 		if (!isflashing) {
+			isflashing = true;
 			spRenderer.color = Color.red;
 			yield return new WaitForSeconds (delayTime);
 			spRenderer.color = Color.white;
