@@ -218,8 +218,8 @@ public class EnemyControllerNoShot : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Boss death: random small blasts, then each large explosion in order, then one randomly
-	/// chosen final explosion, then despawn.
+	/// Boss death: random small blasts, the boss drop, then each large explosion in order, then one
+	/// randomly chosen final explosion, then despawn.
 	/// </summary>
 	IEnumerator procBossDeadExplosion() {
 		splineMove enemySplineMove = gameObject.GetComponent<splineMove> ();
@@ -240,6 +240,7 @@ public class EnemyControllerNoShot : MonoBehaviour
 
 			yield return new WaitForSeconds (explosionStartDelayTime);
 		}
+		procBossDrop ();
 
 		for (int i = 0; i < explosionStarts.Length ; i++) {
 			explosionStart = PoolManager.Pools [Header.POOL_EXPLOSION].Spawn (explosionStarts[i].transform, transform.position,transform.rotation);
@@ -380,9 +381,10 @@ public class EnemyControllerNoShot : MonoBehaviour
 		enemyDead = false;
 		enemyHealth = orgHealth;
 
-		// Called for every enemy, not only bosses, so the shared boss bar value is reset on each
-		// spawn.
-		gameController.initBossHealth ((int) enemyHealth);
+		// Only a boss resets the shared boss bar value on spawn.
+		if (gameObject.tag == "EnemyBoss") {
+			gameController.initBossHealth ((int) enemyHealth);
+		}
 
 		enemySplineMove = gameObject.GetComponent<splineMove> ();
 		// Restarts from the first waypoint because pooled objects keep their last path position.
