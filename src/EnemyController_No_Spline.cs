@@ -136,10 +136,6 @@ public class EnemyController_No_Spline : MonoBehaviour
         {
             PoolManager.Pools[Header.POOL_ENEMY].Despawn(other.gameObject.transform);
         }
-
-        // Clears the flag set by procEnemyDead, so enemyDead only blocks hits within procEnemyDead
-        // itself.
-        enemyDead = false;
     }
 
     private void procEnemyDead(Collider other)
@@ -265,11 +261,9 @@ public class EnemyController_No_Spline : MonoBehaviour
 
     public void startActing(SWS.PathManager pathContainer)
     {
-        // Only starts the coroutine before init has run; once initialized, this call does nothing.
-        if (!initialized)
-        {
-            StartCoroutine(waitUntilInit(0.5f, pathContainer));
-        }
+        // Each spawn, first or reused from the pool, resets health and starts the weapons once
+        // init has run.
+        StartCoroutine(waitUntilInit(0.5f, pathContainer));
     }
     private IEnumerator waitUntilInit(float delayTime, SWS.PathManager pathContainer)
     {
