@@ -68,9 +68,9 @@ public class EnemySpawnController : MonoBehaviour
 				if (gameController.bossEncounter == 1) {
 					yield return new WaitForSeconds(waveWait);
 				} else {
-					// The int Range excludes its upper bound, so the last entry of hazards is
-					// never picked; with 3 entries only 0 and 1 come up.
-					SpawnTarget = UnityEngine.Random.Range (0,hazards.Length - 1);
+					// The int Range excludes its upper bound, so every entry of hazards can be
+					// picked; with 3 entries 0, 1 and 2 come up.
+					SpawnTarget = UnityEngine.Random.Range (0,hazards.Length);
 
 					if (enemyType == EnemyType.NoShot || EnemyType.SimpleGunner == enemyType) { // 병렬 형태임 - 적군 소환시 좌우 위치가 일렬이 아니라 전후로 선이어짐
 
@@ -99,10 +99,9 @@ public class EnemySpawnController : MonoBehaviour
 							enemyObj.GetComponent<EnemyController> ().gameController = gameController;
 							enemyObjPair.GetComponent<EnemyController> ().gameController = gameController;
 							enemyObj.GetComponent<EnemyController> ().enemyHealth *= gameController.waveHealthModifier;
-							// The pair enemy takes the already scaled health times the modifier
-							// again; with base 10 and modifier 2 the first gets 20 and the pair
-							// 40.
-							enemyObjPair.GetComponent<EnemyController> ().enemyHealth = enemyObj.GetComponent<EnemyController> ().enemyHealth * gameController.waveHealthModifier;
+							// The pair enemy's own health takes the modifier as its twin's does;
+							// with base 10 and modifier 2 both get 20.
+							enemyObjPair.GetComponent<EnemyController> ().enemyHealth *= gameController.waveHealthModifier;
 
 							enemyObj.GetComponent<SWS.splineMove> ().pathContainer = enemyWayPointPath;  // splineMove 필요
 							enemyObjPair.GetComponent<SWS.splineMove> ().pathContainer = enemyWayPointPathPair;  // splineMove 필요
@@ -123,7 +122,7 @@ public class EnemySpawnController : MonoBehaviour
 							enemyObj.GetComponent<EnemyController> ().gameController = gameController;
 							enemyObjPair.GetComponent<EnemyController> ().gameController = gameController;
 							enemyObj.GetComponent<EnemyController> ().enemyHealth *= gameController.waveHealthModifier;
-							enemyObjPair.GetComponent<EnemyController> ().enemyHealth = enemyObj.GetComponent<EnemyController> ().enemyHealth * gameController.waveHealthModifier;
+							enemyObjPair.GetComponent<EnemyController> ().enemyHealth *= gameController.waveHealthModifier;
 
 							enemyObj.GetComponent<SWS.splineMove> ().pathContainer = enemyWayPointPath;  // splineMove 필요
 							enemyObjPair.GetComponent<SWS.splineMove> ().pathContainer = enemyWayPointPathPair;  // splineMove 필요
@@ -162,7 +161,7 @@ public class EnemySpawnController : MonoBehaviour
 							enemyObj.GetComponent<EnemyController> ().gameController = gameController;
 							enemyObjPair.GetComponent<EnemyController> ().gameController = gameController;
 							enemyObj.GetComponent<EnemyController> ().enemyHealth *= gameController.waveHealthModifier;
-							enemyObjPair.GetComponent<EnemyController> ().enemyHealth = enemyObj.GetComponent<EnemyController> ().enemyHealth * gameController.waveHealthModifier;
+							enemyObjPair.GetComponent<EnemyController> ().enemyHealth *= gameController.waveHealthModifier;
 
 							randomWayPointNum = UnityEngine.Random.Range (0, enemyPathContainerArray.Length);
 							enemyWayPointPath = enemyPathContainerArray [randomWayPointNum];

@@ -50,7 +50,7 @@ public class HazardSpawnController : MonoBehaviour {
           yield return new WaitForSeconds (waveWait);      
           continue;
         }
-        spawnTarget = Random.Range(0, hazards.Length - 1);
+        spawnTarget = Random.Range(0, hazards.Length);
         for(int j = 0; j < hazardsSpawnCount[spawnTarget]; j++) {
           GameObject hazard = hazards[spawnTarget];
           var enemy = PoolManager.Pools[Header.POOL_HAZARD].Spawn (hazard.transform, 
