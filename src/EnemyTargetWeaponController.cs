@@ -37,6 +37,9 @@ public class EnemyTargetWeaponController : MonoBehaviour {
 	}
 	
 	public void startShoot() {
+		if (player == null) {
+			player = GameObject.FindGameObjectWithTag ("PlayerHitPoint");
+		}
 		if (player != null) {
 			lockOnFireRoutine = StartCoroutine (StartLockOnFire ());
 		} else {
