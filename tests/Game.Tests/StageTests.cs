@@ -507,4 +507,123 @@ public class StageTests
 		Assert.False(shot.shooting);
 		Assert.Equal(2, shot.firedCount);
 	}
+
+	// ---------------------------------------------------------------- enemies, hazards and spawners
+
+	/// <summary>A blast whose own timer (10 s) outlasts the despawn delay its controller gives it.</summary>
+	static GameObject SlowBlast() => StagePrefabs.Explosion("Explosion_Slow", 10f);
+
+	static GameObject LiveBlast() => Engine.SceneObjects.FirstOrDefault(o => o.activeInHierarchy && o.name.StartsWith("Explosion_Slow"));
+
+	/// <summary>An EnemyControllerNoShot prefab with the given tag, on the path, exploding in the slow blast.</summary>
+	static EnemyControllerNoShot NoShotEnemy(string tag, float health, SWS.PathManager path)
+	{
+		GameObject prefab = SceneKit.Prefab("NoShot_" + tag, null, tag);
+		prefab.layer = Header.TARGET_LAYER;
+		SceneKit.Prefab("Sprite", prefab.transform).AddComponent<SpriteRenderer>();
+		prefab.AddComponent<BoxCollider2D>().size = new Vector2(4f, 4f);
+		prefab.AddComponent<SWS.splineMove>().pathContainer = path;
+		EnemyControllerNoShot enemy = prefab.AddComponent<EnemyControllerNoShot>();
+		enemy.gameController = Game;
+		enemy.enemyHealth = health;
+		enemy.explosion = SlowBlast();
+		enemy.explosionTimes = 1;
+		enemy.explosionSnd = SceneKit.Clip("Blast");
+		enemy.shotSpawn = enemy.explosionStarts = enemy.explosionEnds = new GameObject[0];
+		return enemy;
+	}
+
+	static T FromEnemyPool<T>(T prefab) where T : Component =>
+		PoolManager.Pools[Header.POOL_ENEMY].Spawn(prefab.transform, new Vector3(10f, 10f, 0f), Quaternion.identity).GetComponent<T>();
+
+	[Fact]
+	public void ShotHazardsBlastGoesBackToItsPoolAfterItsDelay()
+	{
+		Stage();
+		foreach (GameObject rock in Game.GetComponent<HazardSpawnController>().hazards)
+			rock.GetComponent<HazardControllerNoShot>().explosion = SlowBlast();
+		GameObject blast = null;
+		Assert.True(StepUntil(() => (blast = LiveBlast()) != null, 10f));
+		Engine.RunGameSeconds(1.2f);
+		Assert.False(blast.activeSelf);
+	}
+
+	[Fact]
+	public void NoShotEnemyLeavesTheBossBarAloneAndItsBlastGoesBackAfterThreeSeconds()
+	{
+		Stage();
+		Game.initBossHealth(2000);
+		Game.updateBossHealth(1000);
+		FromEnemyPool(NoShotEnemy("EnemyUbh", 1f, Game.GetComponent<EnemySpawnController>().enemyPathContainerArray[1]));
+		GameObject blast = null;
+		Assert.True(StepUntil(() => (blast = LiveBlast()) != null, 8f), "shot down");
+		Assert.Equal(0.5f, Game.bossEnergyBarObj.GetComponent<UISlider>().value, 4);
+		Engine.RunGameSeconds(3.1f);
+		Assert.False(blast.activeSelf);
+	}
+
+	[Fact]
+	public void NoShotBossDropsCoinsWhenShotDown()
+	{
+		Stage();
+		EnemyControllerNoShot prefab = NoShotEnemy("EnemyBoss", 100f, Game.GetComponent<BossController>().bosses[0].GetComponent<SWS.splineMove>().pathContainer);
+		prefab.bossDropper = SceneKit.Prefab("BossDropper");
+		prefab.bossDropper.AddComponent<ItemDropController>().coinBank = new GameObject[] { StagePrefabs.Coin() };
+		EnemyControllerNoShot boss = FromEnemyPool(prefab);
+		Assert.True(StepUntil(() => Game.bossEnergyBarObj.activeSelf, 4f), "armed");
+		boss.enemyHealth = 1f;
+		Assert.True(StepUntil(() => Active<ItemController>().Any(i => i.tag == "coin"), 4f));
+	}
+
+	[Fact]
+	public void NoSplineEnemyReusedFromThePoolFiresAgainAndItsBlastGoesBackAfterThreeSeconds()
+	{
+		Stage();
+		GameObject prefab = SceneKit.Prefab("NoSpline", null, "EnemyUbh");
+		prefab.AddComponent<SpriteRenderer>();
+		prefab.AddComponent<BoxCollider>().size = new Vector3(2f, 2f, 1f);
+		EnemyController_No_Spline template = prefab.AddComponent<EnemyController_No_Spline>();
+		template.enemyHealth = 1f;
+		template.explosion = SlowBlast();
+		template.shotSpawn = new GameObject[] { StagePrefabs.EnemyGun(SceneKit.Prefab("ShotSpawn", prefab.transform), 3, 20f, 7f, 1, 1f) };
+		GameObject bolt = SceneKit.Obj("Bolt", null, "piercingBolt", false);
+		bolt.AddComponent<BoxCollider>();
+		bolt.AddComponent<WeaponPower>().weaponGroupName = Header.FIRED_BY_PLAYER;
+		bolt.GetComponent<WeaponPower>().weaponBaseDamage = 5f;
+
+		EnemyController_No_Spline enemy = FromEnemyPool(template);
+		UbhShotCtrl gun = enemy.GetComponentInChildren<UbhShotCtrl>();
+		for (int life = 0; life < 2; life++)
+		{
+			if (life > 0) Assert.Same(enemy, FromEnemyPool(template));
+			enemy.startActing(null);
+			Assert.True(StepUntil(() => gun.shooting, 1f), "fires");
+			bolt.transform.position = enemy.transform.position;
+			bolt.SetActive(true);
+			Assert.True(StepUntil(() => !enemy.gameObject.activeSelf, 1f), "dies");
+			bolt.SetActive(false);
+			GameObject blast = LiveBlast();
+			Engine.RunGameSeconds(3.1f);
+			Assert.False(blast.activeSelf);
+		}
+	}
+
+	[Fact]
+	public void WavesSendEveryKindOfRockAndGunner()
+	{
+		Stage(mode: 1);
+		Assert.True(StepUntil(() => Boss != null, 2f));
+		Game.GetComponent<BossController>().StopCoroutine("SpawnBossWaves");
+		Boss.enemyHealth = 1f;
+		var kinds = new System.Collections.Generic.HashSet<string>();
+		StepUntil(() =>
+		{
+			foreach (Component c in Active<HazardControllerNoShot>().Concat<Component>(Active<EnemyController>()))
+				if (c.tag != "EnemyBoss") kinds.Add(c.name.Replace("(Clone)", ""));
+			return kinds.Count == 6;
+		}, 60f);
+		Assert.Contains("Hazard_Rock_L", kinds);
+		Assert.Contains("Enemy_Gunner_3", kinds);
+		Assert.Equal(6, kinds.Count);
+	}
 }
