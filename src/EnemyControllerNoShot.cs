@@ -202,14 +202,15 @@ public class EnemyControllerNoShot : MonoBehaviour
 		else {
 			procNormalDrop ();
 			// The explosion is spawned from the pool and despawned after 3 seconds.
-			PoolManager.Pools[Header.POOL_EXPLOSION].Spawn(explosion.gameObject.transform, transform.position, transform.rotation);
-			explosion.GetComponent<SelfDestructByTime> ().resetTimer ();
-			PoolManager.Pools[Header.POOL_EXPLOSION].Despawn(explosion.gameObject.transform, 3f);
+			Transform explosionObj = PoolManager.Pools[Header.POOL_EXPLOSION].Spawn(explosion.gameObject.transform, transform.position, transform.rotation);
+			explosionObj.GetComponent<SelfDestructByTime> ().resetTimer ();
+			PoolManager.Pools[Header.POOL_EXPLOSION].Despawn(explosionObj, 3f);
 			PoolManager.Pools [Header.POOL_ENEMY].Despawn (gameObject.transform);
 		}
 
 		enemyDead = true;
 		spRenderer.color = Color.white;
+		isflashing = false;
 		// Health is refilled here because the object goes back to the pool and is reused.
 		enemyHealth = orgHealth;
 		gameController.addScore (enemyScore); 
@@ -217,8 +218,8 @@ public class EnemyControllerNoShot : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Boss death: random small blasts, then each large explosion in order, then one randomly
-	/// chosen final explosion, then despawn.
+	/// Boss death: random small blasts, the boss drop, then each large explosion in order, then one
+	/// randomly chosen final explosion, then despawn.
 	/// </summary>
 	IEnumerator procBossDeadExplosion() {
 		splineMove enemySplineMove = gameObject.GetComponent<splineMove> ();
@@ -239,6 +240,7 @@ public class EnemyControllerNoShot : MonoBehaviour
 
 			yield return new WaitForSeconds (explosionStartDelayTime);
 		}
+		procBossDrop ();
 
 		for (int i = 0; i < explosionStarts.Length ; i++) {
 			explosionStart = PoolManager.Pools [Header.POOL_EXPLOSION].Spawn (explosionStarts[i].transform, transform.position,transform.rotation);
@@ -292,6 +294,7 @@ public class EnemyControllerNoShot : MonoBehaviour
 	/// </summary>
 	IEnumerator flashWhenHit(float delayTime) {
 		if (!isflashing) {
+			isflashing = true;
 			spRenderer.color = Color.red;
 			yield return new WaitForSeconds (delayTime);
 			spRenderer.color = Color.white; 
@@ -378,9 +381,10 @@ public class EnemyControllerNoShot : MonoBehaviour
 		enemyDead = false;
 		enemyHealth = orgHealth;
 
-		// Called for every enemy, not only bosses, so the shared boss bar value is reset on each
-		// spawn.
-		gameController.initBossHealth ((int) enemyHealth);
+		// Only a boss resets the shared boss bar value on spawn.
+		if (gameObject.tag == "EnemyBoss") {
+			gameController.initBossHealth ((int) enemyHealth);
+		}
 
 		enemySplineMove = gameObject.GetComponent<splineMove> ();
 		// Restarts from the first waypoint because pooled objects keep their last path position.

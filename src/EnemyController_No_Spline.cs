@@ -136,10 +136,6 @@ public class EnemyController_No_Spline : MonoBehaviour
         {
             PoolManager.Pools[Header.POOL_ENEMY].Despawn(other.gameObject.transform);
         }
-
-        // Clears the flag set by procEnemyDead, so enemyDead only blocks hits within procEnemyDead
-        // itself.
-        enemyDead = false;
     }
 
     private void procEnemyDead(Collider other)
@@ -166,11 +162,12 @@ public class EnemyController_No_Spline : MonoBehaviour
         {
             procNormalDrop();
             // The explosion is despawned after 3 seconds so the particle pool gets it back.
-            PoolManager.Pools[Header.POOL_PARTICLE].Spawn(explosion.gameObject.transform, transform.position, transform.rotation);
-            PoolManager.Pools[Header.POOL_PARTICLE].Despawn(explosion.gameObject.transform, 3f);
+            Transform explosionObj = PoolManager.Pools[Header.POOL_PARTICLE].Spawn(explosion.gameObject.transform, transform.position, transform.rotation);
+            PoolManager.Pools[Header.POOL_PARTICLE].Despawn(explosionObj, 3f);
             PoolManager.Pools[Header.POOL_ENEMY].Despawn(gameObject.transform);
         }
         spRenderer.color = Color.white;
+        isflashing = false;
         enemyHealth = orgHealth;
         gameController.addScore(enemyScore);
     }
@@ -185,8 +182,8 @@ public class EnemyController_No_Spline : MonoBehaviour
         {
             Vector3 explosionPos = getRandomPosV3(gameObject);
 
-            PoolManager.Pools[Header.POOL_PARTICLE].Spawn(explosion.gameObject.transform, explosionPos, transform.rotation);
-            PoolManager.Pools[Header.POOL_PARTICLE].Despawn(explosion.gameObject.transform, 3f);
+            Transform explosionObj = PoolManager.Pools[Header.POOL_PARTICLE].Spawn(explosion.gameObject.transform, explosionPos, transform.rotation);
+            PoolManager.Pools[Header.POOL_PARTICLE].Despawn(explosionObj, 3f);
             yield return new WaitForSeconds(explosionDelayTime);
         }
         procBossDrop();
@@ -242,6 +239,7 @@ public class EnemyController_No_Spline : MonoBehaviour
     {
         if (!isflashing)
         {
+            isflashing = true;
             spRenderer.color = Color.red;
             yield return new WaitForSeconds(delayTime);
             spRenderer.color = Color.white;
@@ -263,11 +261,9 @@ public class EnemyController_No_Spline : MonoBehaviour
 
     public void startActing(SWS.PathManager pathContainer)
     {
-        // Only starts the coroutine before init has run; once initialized, this call does nothing.
-        if (!initialized)
-        {
-            StartCoroutine(waitUntilInit(0.5f, pathContainer));
-        }
+        // Each spawn, first or reused from the pool, resets health and starts the weapons once
+        // init has run.
+        StartCoroutine(waitUntilInit(0.5f, pathContainer));
     }
     private IEnumerator waitUntilInit(float delayTime, SWS.PathManager pathContainer)
     {
