@@ -1197,10 +1197,8 @@ public class MenuController : MonoBehaviour
 	private int setEnergyRecoveryCountBetweenTwoTimes(DateTime StartTime, DateTime endTime)
 	{
 		int energyLeft	= ObscuredPrefs.GetInt(Header.ENERGY_AMOUNT);
-		// While full the saved time is kept at now, so energy spent later counts from then.
 		if( energyLeft >= Header.ENERGY_RECOVERED_MAX)
 		{
-			ObscuredPrefs.SetString(Header.ENERGY_RECOVER_TIME_SAVED_KEY, DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss"));
 			return -1;
 		}
 
@@ -1353,7 +1351,6 @@ public class MenuController : MonoBehaviour
 		int energyLeft			= ObscuredPrefs.GetInt(Header.ENERGY_BOSS_AMOUNT);
 		if( energyLeft >= Header.ENERGY_BOSS_RECOVERED_MAX)
 		{
-			ObscuredPrefs.SetString(Header.ENERGY_BOSS_RECOVER_TIME_SAVED_KEY, DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss"));
 			return -1;
 		}
 		
