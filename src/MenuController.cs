@@ -658,9 +658,9 @@ public class MenuController : MonoBehaviour
 			nextLevel	= ObscuredPrefs.GetInt(Header.PLAYER_SHIP_LEVEL_KEY + selectedShip) + 1;	// +1 is use to show next price.
 			shipLevelUpCost	= Header.getPlayerShipLevelUpGold(nextLevel);
 			playerShipLevelUpBtnLabel.GetComponent<UILabel>().text		= "LEVEL UP : "+ String.Format("{0:#,###}", shipLevelUpCost)+ "G";
-			int tmpSp = ObscuredPrefs.GetInt(Header.GOLD_AMOUNT);
+			int remainingGold = ObscuredPrefs.GetInt(Header.GOLD_AMOUNT);
 			
-			if( tmpSp == 0)
+			if( remainingGold == 0)
 				goldAmountLbl.GetComponent<UILabel>().text = "0";
 			else
 				goldAmountLbl.GetComponent<UILabel>().text =  String.Format("{0:#,###}", ObscuredPrefs.GetInt(Header.GOLD_AMOUNT));
@@ -986,9 +986,9 @@ public class MenuController : MonoBehaviour
 		string selDroneNumberStr = btn.name.Substring(6, 3);
 		int selDroneInt = Int32.Parse(selDroneNumberStr);
 
-		int savedDrone1		= ObscuredPrefs.GetInt(Header.DRONE_SET_KEY + selectedDroneSlot);
+		int equippedDroneNum	= ObscuredPrefs.GetInt(Header.DRONE_SET_KEY + selectedDroneSlot);
 
-		if( savedDrone1 == selDroneInt)
+		if( equippedDroneNum == selDroneInt)
 		{
 			setDroneEquipped();
 		}
