@@ -21,10 +21,10 @@ public class LoadingGame : MonoBehaviour
         switch (gameMode)
         {
 
-            case 0:
+            case (int)Header.GameMode.Normal:
                 sceneName = "STAGE_NORMAL";
                 break;
-            case 1:
+            case (int)Header.GameMode.Boss:
                 sceneName = "STAGE_VS_BOSS";
                 break;
             default:

@@ -709,13 +709,13 @@ public class MenuController : MonoBehaviour
 		switch( gameMode.name )
 		{
 			case "CheckboxNormal" :
-				ObscuredPrefs.SetInt(Header.GAME_MODE, 0);
+				ObscuredPrefs.SetInt(Header.GAME_MODE, (int)Header.GameMode.Normal);
 				break;
 			case "CheckboxBoss" :
-				ObscuredPrefs.SetInt(Header.GAME_MODE, 1);
+				ObscuredPrefs.SetInt(Header.GAME_MODE, (int)Header.GameMode.Boss);
 				break;
 			default :
-				ObscuredPrefs.SetInt(Header.GAME_MODE, 0);
+				ObscuredPrefs.SetInt(Header.GAME_MODE, (int)Header.GameMode.Normal);
 				break;
 		}
 
