@@ -126,12 +126,12 @@ public class Util : MonoBehaviour
      * */
     public static string getDroneNumStrByI(int i)
     {
-        int temp = i / 5; // 몫
-        int temp2 = i % 5; // 나머지
+        int groupIndex = i / 5; // 몫
+        int gradeIndex = i % 5; // 나머지
 
-        // Example: i = 7 gives temp 1, temp2 2 and num (2 * 10) + 3 = 23. i = 45 gives 101, which
-        // parses back as group 10.
-        int num = ((temp + 1) * 10) + (temp2 + 1);
+        // Example: i = 7 gives groupIndex 1, gradeIndex 2 and num (2 * 10) + 3 = 23. i = 45 gives
+        // 101, which parses back as group 10.
+        int num = ((groupIndex + 1) * 10) + (gradeIndex + 1);
 
         // D3 pads to three digits, so 23 becomes "023". int.Parse still reads it as 23.
         string numStr = string.Format("{0:D3}", num);
