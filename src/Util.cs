@@ -134,9 +134,7 @@ public class Util : MonoBehaviour
         int num = ((groupIndex + 1) * 10) + (gradeIndex + 1);
 
         // D3 pads to three digits, so 23 becomes "023". int.Parse still reads it as 23.
-        string numStr = string.Format("{0:D3}", num);
-
-        return numStr;
+        return string.Format("{0:D3}", num);
     }
 
     public static void Msg(string msg)
