@@ -233,7 +233,7 @@ public class MenuController : MonoBehaviour
 
 		for( int i = 1; i <= 10; ++i)
 		{
-			for( int j = 1; j <= 5; ++j)
+			for( int j = 1; j <= Header.DRONE_GRADE_MAX; ++j)
 			{
 				// Keys are the drone group as two digits followed by the item digit, e.g. group 3
 				// item 4 gives a suffix of "034".
@@ -243,7 +243,7 @@ public class MenuController : MonoBehaviour
 
 		for( int i = 1; i <= 10; ++i)
 		{
-			for( int j = 1; j <= 5; ++j)
+			for( int j = 1; j <= Header.DRONE_GRADE_MAX; ++j)
 			{
 				ObscuredPrefs.SetInt(Header.DRONE_USABLE_KEY + String.Format("{0:D2}", i) + ""+ j, 0);
 			}
