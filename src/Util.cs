@@ -115,9 +115,9 @@ public class Util : MonoBehaviour
 
         Util.Msg("===========>>> getDroneArrayNumByDroneNum groupNum : " + groupNum + " / gradeNum :" + gradeNum);
 
-        Util.Msg("===========>>> getDroneArrayNumByDroneNum result   : " + (((groupNum - 1) * 5) + (gradeNum - 1)));
+        Util.Msg("===========>>> getDroneArrayNumByDroneNum result   : " + (((groupNum - 1) * Header.DRONE_GRADE_MAX) + (gradeNum - 1)));
 
-        return (((groupNum - 1) * 5) + (gradeNum - 1));
+        return (((groupNum - 1) * Header.DRONE_GRADE_MAX) + (gradeNum - 1));
     }
 
     /**
@@ -126,8 +126,8 @@ public class Util : MonoBehaviour
      * */
     public static string getDroneNumStrByI(int i)
     {
-        int groupIndex = i / 5; // 몫
-        int gradeIndex = i % 5; // 나머지
+        int groupIndex = i / Header.DRONE_GRADE_MAX; // 몫
+        int gradeIndex = i % Header.DRONE_GRADE_MAX; // 나머지
 
         // Example: i = 7 gives groupIndex 1, gradeIndex 2 and num (2 * 10) + 3 = 23. i = 45 gives
         // 101, which parses back as group 10.
