@@ -361,22 +361,22 @@ public class EnemyController : MonoBehaviour
 
     private void procBossDrop()
     {
-        Transform boss=
+        Transform dropperObj=
                 PoolManager.Pools[Header.POOL_ITEM].Spawn(bossDropper.transform, transform.position, transform.rotation);
-        boss.GetComponent<ItemDropController>().StartDrop(orgHealth);
+        dropperObj.GetComponent<ItemDropController>().StartDrop(orgHealth);
     }
 
     private void procNormalDrop()
     {
         if (coin != null)
         {
-            Transform temp =
+            Transform coinObj =
                     PoolManager.Pools[Header.POOL_ITEM].Spawn(coin.transform, transform.position, transform.rotation);
         }
 
         if (powerOrb != null)
         {
-            Transform temp=
+            Transform powerOrbObj=
                     PoolManager.Pools[Header.POOL_ITEM].Spawn(powerOrb.transform, transform.position, transform.rotation);
         }
     }
