@@ -40,10 +40,10 @@ public class EnemyController_No_Spline : MonoBehaviour
     private void init()
     {
         // Get GameController
-        GameObject gameControllerTemp = GameObject.FindGameObjectWithTag("GameController");
-        if (gameControllerTemp != null)
+        GameObject gameControllerObject = GameObject.FindGameObjectWithTag("GameController");
+        if (gameControllerObject != null)
         {
-            gameController = gameControllerTemp.GetComponent<GameController>();
+            gameController = gameControllerObject.GetComponent<GameController>();
         }
         if (gameController == null)
         {
@@ -51,10 +51,10 @@ public class EnemyController_No_Spline : MonoBehaviour
         }
 
         // Get PlayerController
-        GameObject playerControllerTemp = GameObject.FindGameObjectWithTag("PlayerBase");
-        if (playerControllerTemp != null)
+        GameObject playerObject = GameObject.FindGameObjectWithTag("PlayerBase");
+        if (playerObject != null)
         {
-            playerController = playerControllerTemp.GetComponent<PlayerController>();
+            playerController = playerObject.GetComponent<PlayerController>();
         }
         if (playerController == null)
         {
@@ -146,10 +146,10 @@ public class EnemyController_No_Spline : MonoBehaviour
             for (int i = 0; i < shotSpawn.Length; i++)
             {
                 shotSpawn[i].GetComponent<UbhShotCtrl>().StopShotRoutine();
-                WeaponController_Enemy tempWC = shotSpawn[i].GetComponent<WeaponController_Enemy>();
-                if (tempWC != null)
+                WeaponController_Enemy enemyWeapon = shotSpawn[i].GetComponent<WeaponController_Enemy>();
+                if (enemyWeapon != null)
                 {
-                    tempWC.stopShoot();
+                    enemyWeapon.stopShoot();
                 }
             }
         }
@@ -206,30 +206,30 @@ public class EnemyController_No_Spline : MonoBehaviour
 
     private void procBossDrop()
     {
-        Transform boss =
+        Transform dropperObj =
                 PoolManager.Pools[Header.POOL_ITEM].Spawn(bossDropper.transform, transform.position, transform.rotation);
-        boss.GetComponent<ItemDropController>().StartDrop(orgHealth);
+        dropperObj.GetComponent<ItemDropController>().StartDrop(orgHealth);
     }
 
     private void procNormalDrop()
     {
         if (coin != null)
         {
-            Transform temp =
+            Transform coinObj =
                     PoolManager.Pools[Header.POOL_ITEM].Spawn(coin.transform, transform.position, transform.rotation);
-            temp.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
+            coinObj.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
             // Integer Range, so the horizontal push is a whole number from -100 to 99, with a
             // fixed upward push of 10.
-            float tempScal = Random.Range(-100, 100);
-            coinForce = new Vector3(tempScal, 10, 0);
-            temp.GetComponent<Rigidbody2D>().AddForce(coinForce);
-            temp.GetComponent<SelfAddForce>().StartAddForce();
+            float xForce = Random.Range(-100, 100);
+            coinForce = new Vector3(xForce, 10, 0);
+            coinObj.GetComponent<Rigidbody2D>().AddForce(coinForce);
+            coinObj.GetComponent<SelfAddForce>().StartAddForce();
         }
 
 
         if (powerOrb != null)
         {
-            Transform temp =
+            Transform powerOrbObj =
                     PoolManager.Pools[Header.POOL_ITEM].Spawn(powerOrb.transform, transform.position, transform.rotation);
 
         }
@@ -282,10 +282,10 @@ public class EnemyController_No_Spline : MonoBehaviour
             for (int i = 0; i < shotSpawn.Length; i++)
             {
                 shotSpawn[i].GetComponent<UbhShotCtrl>().StartShotRoutine();
-                WeaponController_Enemy tempWC = shotSpawn[i].GetComponent<WeaponController_Enemy>();
-                if (tempWC != null)
+                WeaponController_Enemy enemyWeapon = shotSpawn[i].GetComponent<WeaponController_Enemy>();
+                if (enemyWeapon != null)
                 {
-                    tempWC.startShoot();
+                    enemyWeapon.startShoot();
                 }
             }
         }
@@ -293,10 +293,10 @@ public class EnemyController_No_Spline : MonoBehaviour
         {
             for (int i = 0; i < shotSpawn.Length; i++)
             {
-                WeaponController_Enemy tempWC = shotSpawn[i].GetComponent<WeaponController_Enemy>();
-                if (tempWC != null)
+                WeaponController_Enemy enemyWeapon = shotSpawn[i].GetComponent<WeaponController_Enemy>();
+                if (enemyWeapon != null)
                 {
-                    tempWC.startShoot();
+                    enemyWeapon.startShoot();
                 }
             }
         }
