@@ -172,7 +172,7 @@ public class HazardControllerNoShot : MonoBehaviour {
 		
 		enemyHealth = orgHealth;
 		
-		GameController gc = gameController.GetComponent <GameController>() as GameController;
+		GameController gc = gameController.GetComponent <GameController>();
 		gc.addScore (enemyScore);
 	}
 
