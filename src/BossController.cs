@@ -35,7 +35,7 @@ public class BossController : MonoBehaviour
 				//回数制限ゲームがどうかの見分け
 				int gameMode = ObscuredPrefs.GetInt (Header.GAME_MODE);
 				Util.Msg ("--- GAME MODE : " + gameMode);
-				if (gameMode == 0) {
+				if (gameMode == (int)Header.GameMode.Normal) {
 						StartCoroutine ("spawnNormalWave");
 				} else {
 						StartCoroutine ("SpawnBossWaves");
