@@ -21,7 +21,7 @@ public class Explode : MonoBehaviour
         {
             // Master Audio is called with the clip's name, so a sound group of that name must
             // exist.
-            MasterAudio.PlaySound(explodeFx.name.ToString());
+            MasterAudio.PlaySound(explodeFx.name);
         }
 
         yield return new WaitForSeconds(0.3f);

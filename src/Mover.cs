@@ -22,7 +22,7 @@ public class Mover : MonoBehaviour
 	/// </summary>
 	void OnEnable(){
 		if (fireFx != null) {
-			MasterAudio.PlaySound (fireFx.name.ToString());
+			MasterAudio.PlaySound (fireFx.name);
 		}
 	}
 }
