@@ -26,9 +26,9 @@ public class ItemDropController: MonoBehaviour {
 		// under 50 gives none.
 		int dropNum = (int)bossHealth / 50;
 		for (int i = 0; i < dropNum; i++) {
-			GameObject hazard = coinBank [Random.Range (0, coinBank.Length)];
+			GameObject coinPrefab = coinBank [Random.Range (0, coinBank.Length)];
 			Vector3 spawnPosition = transform.position;
-			Transform coin = PathologicalGames.PoolManager.Pools[Header.POOL_ITEM].Spawn(hazard.transform, spawnPosition, hazard.transform.rotation);
+			Transform coin = PathologicalGames.PoolManager.Pools[Header.POOL_ITEM].Spawn(coinPrefab.transform, spawnPosition, coinPrefab.transform.rotation);
 			// Pooled coins may keep an old velocity, so it is cleared to make the burst force the
 			// only push.
 			coin.GetComponent<Rigidbody2D> ().velocity = Vector3.zero;
