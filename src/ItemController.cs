@@ -22,9 +22,9 @@ public class ItemController : MonoBehaviour {
     private bool isEnable = true;
 
     void Start () {
-        GameObject temp = GameObject.FindGameObjectWithTag ("PlayerBase");
-        if (temp != null) {
-            playerController = temp.GetComponent<PlayerController>();
+        GameObject playerObject = GameObject.FindGameObjectWithTag ("PlayerBase");
+        if (playerObject != null) {
+            playerController = playerObject.GetComponent<PlayerController>();
         }
         if (playerController == null) {
                 Util.Msg("Cannot find 'GameController' script");
