@@ -41,7 +41,7 @@ using System.Collections;
 		}
 		
 		// Seconds per frame, so the default fps of 2 gives 0.5 s.
-		aniFrameWaitTime = (float)((1f) / (float)animationFps);
+		aniFrameWaitTime = 1f / animationFps;
 		
 	}
 	
