@@ -50,7 +50,7 @@ public class BulletAnimator : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		spRenderer = gameObject.GetComponent<SpriteRenderer>() as SpriteRenderer;
+		spRenderer = gameObject.GetComponent<SpriteRenderer>();
 
 		shotRoutine = StartCoroutine (ShotCoroutine());
 	}
