@@ -8,8 +8,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The stage jobs (issue 6), each played through the stage as StageScene builds it, then the
-/// GameController and gun rules issue 4 asks for.
+/// The stage jobs, each played through the stage as StageScene builds it, then the
+/// GameController and gun rules.
 /// </summary>
 public class StageTests
 {
@@ -379,7 +379,7 @@ public class StageTests
 		Assert.Equal(gold + 1, int.Parse(TestKit.Text("goldAmountLbl"), System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture));
 	}
 
-	// ---------------------------------------------------------------- issue 4 rules
+	// ---------------------------------------------------------------- GameController and gun rules
 
 	[Fact]
 	public void ScoreAndCoinsAddUpAndCoinsGoToTheSavedWallet()
@@ -508,7 +508,7 @@ public class StageTests
 		Assert.Equal(2, shot.firedCount);
 	}
 
-	// ---------------------------------------------------------------- player, weapons and bullets (issue 14)
+	// ---------------------------------------------------------------- player, weapons and bullets
 
 	[Theory]
 	[InlineData(10, 2f, 2.6f)]
