@@ -575,7 +575,7 @@ public class StageTests
 	{
 		Stage();
 		GameObject target = new GameObject("LaserTarget");
-		target.layer = 17;
+		target.layer = Header.TARGET_LAYER;
 		target.transform.position = new Vector3(0f, 10f, 0f);
 		target.AddComponent<BoxCollider>();
 		GameObject gun = new GameObject("Laser");
