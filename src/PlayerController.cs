@@ -340,7 +340,7 @@ public class PlayerController : MonoBehaviour
 	// if item 'restore player HP full acquired, eacute this func.
 	public void restorePlayerFull()
 	{
-		MasterAudio.PlaySound(healFx.name.ToString());
+		MasterAudio.PlaySound(healFx.name);
 
 		playerHealth = playerHealthMax;
 		gameController.updatePlayerHealth (playerHealth);
@@ -352,7 +352,7 @@ public class PlayerController : MonoBehaviour
 	// if item 'restore player HP acquired, eacute this func.
 	public void restorePlayer()
 	{
-		MasterAudio.PlaySound(healFx.name.ToString());
+		MasterAudio.PlaySound(healFx.name);
 
 		// A single heal restores health first; shield is raised only when health is already full,
 		// and nothing happens when both are full.
@@ -397,14 +397,14 @@ public class PlayerController : MonoBehaviour
 
 	public void addCoin(int coin)
 	{
-		MasterAudio.PlaySound(getCoinFx.name.ToString());
+		MasterAudio.PlaySound(getCoinFx.name);
 		gameController.addCoin (coin);
 	}
 
 	//--- super power call (sp_wp)
 	public void launchSpWpAura()
 	{
-		MasterAudio.PlaySound(specialAttackFx.name.ToString());
+		MasterAudio.PlaySound(specialAttackFx.name);
 
 		// The aura follows the ship and goes back to the pool after 1.5 seconds.
 		Transform trF = PoolManager.Pools [Header.POOL_PARTICLE].Spawn (superWeaponAura.transform, transform.position, transform.rotation);
@@ -421,7 +421,7 @@ public class PlayerController : MonoBehaviour
 
 		PoolManager.Pools [Header.POOL_EXPLOSION].Spawn (deadParticle [0].gameObject.transform, transform.position, transform.rotation);
 
-		MasterAudio.PlaySound(hitFx.name.ToString());
+		MasterAudio.PlaySound(hitFx.name);
 		StartCoroutine (hitEffect (delay, nHitSplash));
 	}	
 
