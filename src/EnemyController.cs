@@ -482,7 +482,7 @@ public class EnemyController : MonoBehaviour
         if (gameObject.tag == "EnemyBoss")
         {
             gameController.bossEncounter = 1;
-            // Uses orgHealth from the previous life, since health is only reset two lines later;
+            // Uses enemyHealth from the previous life, since health is only reset two lines later;
             // enableState sets the bar again with the wave modifier.
             gameController.initBossHealth((int)enemyHealth);
         }

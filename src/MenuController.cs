@@ -235,8 +235,8 @@ public class MenuController : MonoBehaviour
 		{
 			for( int j = 1; j <= Header.DRONE_GRADE_MAX; ++j)
 			{
-				// Keys are the drone group as two digits followed by the item digit, e.g. group 3
-				// item 4 gives a suffix of "034".
+				// Keys are the drone group as two digits followed by the grade digit, e.g. group 3
+				// grade 4 gives a suffix of "034".
 				ObscuredPrefs.SetInt(Header.DRONE_OWN_NUM_KEY + String.Format("{0:D2}", i) + ""+ j, 0);
 			}
 		}
@@ -682,8 +682,8 @@ public class MenuController : MonoBehaviour
 		int level		= ObscuredPrefs.GetInt(Header.PLAYER_SHIP_LEVEL_KEY + selectedShip);
 		int shipLevelUpCost	= Header.getPlayerShipLevelUpGold(level + 1);
 
-		// Damage bonus is level times PLAYER_SHIP_UPGRADE_DAMAGE, e.g. level 4 with a value of 5
-		// shows DMG+20%.
+		// Damage bonus is level times PLAYER_SHIP_UPGRADE_DAMAGE, e.g. level 4 with a value of 3
+		// shows DMG+12%.
 		playerShipDamageLbl.GetComponent<UILabel>().text		= "DMG+"+ level*Header.PLAYER_SHIP_UPGRADE_DAMAGE +"%";
 		// With "#,###" a level of 0 prints as "LEVEL " with no number.
 		playerShipLevelLbl.GetComponent<UILabel>().text		= "LEVEL "+ String.Format("{0:#,###}", level);
@@ -1248,8 +1248,8 @@ public class MenuController : MonoBehaviour
 		totalSeconds	+= seconds;
 		leftSeconds		= totalSeconds % Header.ENERGY_RECOVER_TIME_PERIOD;			// 남은 시간
 		
-		// For example, 7 minutes 30 seconds is 450 seconds; with a 300-second period that recovers
-		// one energy and leaves 150 seconds toward the next.
+		// For example, 25 minutes is 1500 seconds; with a 600-second period that recovers two
+		// energy and leaves 300 seconds toward the next.
 		int energyRecoveryCount = totalSeconds/Header.ENERGY_RECOVER_TIME_PERIOD;		// 회복한 에너지량
 		
 		Util.Msg("== totalSeconds : " + totalSeconds + " / leftSeconds : " + leftSeconds + " / recoveryEnergyCount : " + energyRecoveryCount);

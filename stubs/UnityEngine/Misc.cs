@@ -119,7 +119,7 @@ namespace UnityEngine
 		/// <summary>The first enabled camera on an active scene object tagged MainCamera.</summary>
 		public static Camera main => all.FirstOrDefault(c => c.Running && c.CompareTag("MainCamera"));
 
-		/// <summary>Always orthographic (Camera.main is orthographic).</summary>
+		/// <summary>Always orthographic.</summary>
 		float HalfHeight => orthographicSize;
 		public Vector3 ViewportToWorldPoint(Vector3 v)
 		{
