@@ -21,7 +21,7 @@ public class AimBulletController : MonoBehaviour {
 
 	private int curCount;
 	public int shotCount;
-	public int targetLayer = 17;
+	public int targetLayer = Header.TARGET_LAYER;
 	public float delayPerShot;
 	public float delayPerConsequence;
 	private LayerMask mTargetLayer;

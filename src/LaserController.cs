@@ -26,7 +26,7 @@ public class LaserController : MonoBehaviour
 	/// <summary>
 	/// Only colliders on this layer stop the raycast.
 	/// </summary>
-	public int targetLayer = 17;
+	public int targetLayer = Header.TARGET_LAYER;
 	int layerMask;
 	Coroutine shootRoutine;
 

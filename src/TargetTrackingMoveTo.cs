@@ -10,7 +10,7 @@ public class TargetTrackingMoveTo : MonoBehaviour
     public float scanTargetRange;                     /** 목표를 스캔할 원의 반지름 */
     public float scanMinDepth;                        /** 스캔 최소 Z 깊이 */
     public float scanMaxDepth = 8.0f;                 /** 스캔 최대 Z 깊이 */
-    public int targetLayer = 17;
+    public int targetLayer = Header.TARGET_LAYER;
     public float mSpeed;                              /** 목표물로 유도 되는 속도 */
     public float mSpeedUp;                            /** 목표물이 없을 때 이동 속도 */
     public Transform mTarget;                         /** 스캔된 목표물 */
